@@ -1,0 +1,57 @@
+using Pridania.Miriro.Common.Utils;
+using System.IO.Compression;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace Pridania.Miriro.Common.Contribution.Xls
+{
+    /// <summary>
+    /// Liest die Namen aller Tabellen innerhalb der aktuellen Arbeitsmappe aus.
+    /// </summary>
+    public class SheetNames
+    {
+        private string filepath;
+        /// <summary>
+        /// Der Pfad zur Arbeitsmappe auf der festplatte;
+        /// </summary>
+        /// <param name="filePath">Der Pfad zur Arbeitsmappe auf der festplatte</param>
+        public SheetNames(string filePath)
+        {
+            FilePath = filePath;
+        }
+
+        /// <summary>
+        /// Der Pfad zur Arbeitsmappe auf der festplatte;
+        /// </summary>
+        private string FilePath
+        {
+            get => filepath;
+            set => filepath = value;
+        }
+
+        /// <summary>
+        /// Enumeriert die Tabellennamen.
+        /// </summary>
+        public string[] Enumerate()
+        {
+            var restr = new string[0];
+            if (!string.IsNullOrWhiteSpace(FilePath) && System.IO.File.Exists(FilePath))
+                Execute.Call(() =>
+                {
+                    using (var archive = ZipFile.OpenRead(FilePath))
+                    {
+                        var s1 = archive.GetEntry(@"xl/workbook.xml");
+                        if (s1 != null)
+                            using (var s = s1.Open())
+                            using (var sr = new System.IO.StreamReader(s))
+                            {
+                                var slides = XElement.Parse(sr.ReadToEnd());
+                                restr = slides.Element(@"sheets").Elements(@"sheet")
+                                    .Select(a => a.Attribute(@"name").Value).ToArray();
+                            }
+                    }
+                }, Execute.CatchMode.CatchDoNothing);
+            return restr;
+        }
+    }
+}

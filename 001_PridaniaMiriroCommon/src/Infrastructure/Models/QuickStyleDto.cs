@@ -1,0 +1,24 @@
+namespace Pridania.Miriro.Common.Infrastructure.Models
+{
+    public class QuickStyleDto
+    {
+        private string _name;
+        private string _thumbnail;
+
+        public QuickStyleDto()
+        {
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { _name = value; }
+        }
+
+        public string Thumbnail
+        {
+            get { return _thumbnail; }
+            set { _thumbnail = value; }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Pridania.Miriro.Common.Library.Sync
+{
+    public class LibrarySyncDetector
+    {
+        public LibrarySyncDetector()
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Microsoft.Office.Tools
+{
+    using System;
+    using System.Runtime.InteropServices;
+    using System.Runtime.CompilerServices;
+
+    [Guid("881b42fd-484d-4494-8500-779de4e4aac1")]
+    [TypeIdentifier]
+    [ComImport]
+    public interface CustomTaskPane : IDisposable
+    {
+        bool Visible { get; set; }
+    }
+
+}

@@ -1,0 +1,36 @@
+using Pridania.Miriro.Common.Extensions;
+using Pridania.Miriro.Common.Model.Data;
+
+namespace Pridania.Miriro.Common.Model.Library
+{
+    /// <summary>
+    /// Deletes a library folder from disk and from the tree.
+    /// </summary>
+    internal sealed class DeleteFolderCommand : CommandBase
+    {
+        private readonly LibraryFolder _node;
+
+        public DeleteFolderCommand(LibraryFolder node)
+            : base(new Annotation("<delete-folder>"), "<delete-folder-detail>")
+        {
+            _node = node;
+        }
+
+        public LibraryFolder Node
+        {
+            get { return _node; }
+        }
+
+        protected override bool CanExecuteCore(object parameter)
+        {
+            return !(Node is LibraryProvider) && !Node.ThisOrParentOfType<LibraryProvider>().IsReadonly.Value;
+        }
+
+        protected override void ExecuteCore(object parameter)
+        {
+            DirectoryExtensions.DeleteDirectory(Node.FolderPath(null), false);
+            Node.Parent.RemoveNode(Node);
+            Node.Dispose();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Pridania.Miriro.Ppt.Base.Panes
+{
+    public enum PaneAvaliable
+    {
+        MustHavePresentation,
+        Always
+    }
+}

@@ -1,0 +1,8 @@
+namespace Pridania.Miriro.Ppt.Base.Service
+{
+    public enum SelectionChangedType
+    {
+        WindowSelection,
+        SlideSelection
+    }
+}

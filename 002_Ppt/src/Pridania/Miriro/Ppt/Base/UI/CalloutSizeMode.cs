@@ -1,0 +1,9 @@
+namespace Pridania.Miriro.Ppt.Base.UI
+{
+    public enum CalloutSizeMode
+    {
+        None,
+        AutoSize,
+        AutoSizeKeepMinimum
+    }
+}

@@ -1,0 +1,11 @@
+namespace Pridania.Miriro.Ppt.Base.UI
+{
+    public interface ICalloutParent
+    {
+        void DoClose();
+
+        void SuspendMouseHook();
+
+        void ResumeMouseHook();
+    }
+}

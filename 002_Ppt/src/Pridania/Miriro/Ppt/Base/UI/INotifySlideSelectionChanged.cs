@@ -1,0 +1,7 @@
+namespace Pridania.Miriro.Ppt.Base.UI
+{
+    public interface INotifySlideSelectionChanged
+    {
+        void SlideSelectionChanged();
+    }
+}

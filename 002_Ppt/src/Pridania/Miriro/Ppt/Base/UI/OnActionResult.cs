@@ -1,0 +1,26 @@
+using System;
+using Pridania.Miriro.Common.Extensions;
+
+namespace Pridania.Miriro.Ppt.Base.UI
+{
+    public class OnActionResult
+    {
+        public OnActionResult()
+        {
+            Passed = true;
+        }
+
+        public OnActionResult(Exception error)
+        {
+            Error = error;
+        }
+
+        static OnActionResult _empty = new OnActionResult();
+
+        public bool Passed { get; private set; }
+
+        public Exception Error { get; private set; }
+
+        public static OnActionResult EmptyPassed => _empty;
+    }
+}

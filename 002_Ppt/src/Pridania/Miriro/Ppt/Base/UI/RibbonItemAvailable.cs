@@ -1,0 +1,8 @@
+namespace Pridania.Miriro.Ppt.Base.UI
+{
+    public enum RibbonItemAvailable
+    {
+        MustHavePresentation,
+        Always
+    }
+}

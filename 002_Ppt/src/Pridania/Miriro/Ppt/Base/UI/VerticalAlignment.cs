@@ -1,0 +1,11 @@
+namespace Pridania.Miriro.Ppt.Base.UI
+{
+    public enum VerticalAlignment
+    {
+        TopOuter,
+        TopInner,
+        Middle,
+        BottomInner,
+        BottomOuter
+    }
+}

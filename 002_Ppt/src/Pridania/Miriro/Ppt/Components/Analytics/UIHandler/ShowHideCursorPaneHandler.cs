@@ -1,0 +1,10 @@
+using Pridania.Miriro.Ppt.Base.UI;
+using Pridania.Miriro.Ppt.Components.Analytics.Panes;
+
+namespace Pridania.Miriro.Ppt.Components.Analytics.UIHandler
+{
+    [HandlerId("ShowHideCursorPane")]
+    public class ShowHideCursorPaneHandler : ShowHidePaneHandler<CursorPane>
+    {
+    }
+}

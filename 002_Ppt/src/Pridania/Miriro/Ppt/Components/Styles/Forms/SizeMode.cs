@@ -1,0 +1,8 @@
+namespace Pridania.Miriro.Ppt.Components.Styles.Forms
+{
+    public enum SizeMode
+    {
+        Automatic,
+        Fixed
+    }
+}

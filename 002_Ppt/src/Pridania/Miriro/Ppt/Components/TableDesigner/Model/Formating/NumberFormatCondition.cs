@@ -1,0 +1,12 @@
+namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.Formating
+{
+    public enum NumberFormatCondition
+    {
+        Match,
+        DontMatch,
+        Above,
+        AboveOrEqual,
+        Below,
+        BelowOrEqual
+    }
+}

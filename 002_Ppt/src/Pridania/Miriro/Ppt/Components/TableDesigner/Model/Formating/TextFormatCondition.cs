@@ -1,0 +1,12 @@
+namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.Formating
+{
+    public enum TextFormatCondition
+    {
+        Equal,
+        NotEqual,
+        Contains,
+        ContainsNot,
+        StartsWith,
+        EndsWith,
+    }
+}

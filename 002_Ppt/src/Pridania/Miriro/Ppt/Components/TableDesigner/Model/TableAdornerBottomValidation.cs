@@ -1,0 +1,8 @@
+namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
+{
+    public enum TableAdornerBottomValidation
+    {
+        DontValidate,
+        Validate
+    }
+}

@@ -1,0 +1,9 @@
+namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
+{
+    public enum TablePaintState
+    {
+        Normal,
+        Error,
+        Unexpected
+    }
+}

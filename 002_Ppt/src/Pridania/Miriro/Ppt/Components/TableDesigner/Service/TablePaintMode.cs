@@ -1,0 +1,8 @@
+namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
+{
+    public enum TablePaintMode
+    {
+        Edit,
+        Render
+    }
+}

@@ -1,0 +1,9 @@
+namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
+{
+    public enum TableValidationReason
+    {
+        Other,
+        InvalidTableAdornerCoordinates,
+        InvalidTableCellsCoordinates
+    }
+}

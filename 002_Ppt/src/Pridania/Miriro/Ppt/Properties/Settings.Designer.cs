@@ -1,0 +1,16 @@
+namespace Pridania.Miriro.Ppt.Properties {
+    
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.4.0.0")]
+    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
+        public Settings() {
+        }
+
+		private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+
+		public static Settings Default()
+		{
+			return defaultInstance;
+		}
+    }
+}

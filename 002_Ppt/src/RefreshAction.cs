@@ -1,0 +1,9 @@
+internal enum RefreshAction
+{
+    None,
+    Paint,
+    Deleted,
+    Restored,
+    Unexpected,
+    Error
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using Pridania.Miriro.Common;
+using Pridania.Miriro.Common.Analytics;
+using Pridania.Miriro.Common.Extensions;
+using Pridania.Miriro.Common.Extensions.Ppt;
+using Microsoft.Office.Interop.PowerPoint;
+using Excel = Microsoft.Office.Interop.Excel;
+using _Excel = Microsoft.Office.Interop.Excel;
+
+internal sealed class SlideTemplateFiller
+{
+	internal static void FillTemplateSlides()
+	{
+		PridaniaFactory.GetInstance<AnalyticsService>().Log(StringTable.mm(-1869450390), StringTable.mm(-1869450481));
+		ApplicationExtensions.ApplicationResult application = null;
+		try
+		{
+			application = ApplicationExtensions.GetCreateApplication();
+			application.Application.Visible = Microsoft.Office.Core.MsoTriState.msoTrue;
+
+			var excel = PridaniaFactory.GetInstance<Excel.Application>();
+
+			var sheet = (Excel.Worksheet)excel.ActiveSheet;
+
+			var indizes = NetData(sheet, 9999);
+			var i = 1;
+
+			var _slide = (Slide)application.Application.ActiveWindow.View.Slide;
+			_ = _slide.CustomLayout;
+			((Presentation)application.Application.ActivePresentation).Slides[_slide.SlideIndex].Copy();
+
+			foreach (var rowIndex in indizes)
+			{
+				var _slide2 = ((Presentation)application.Application.ActivePresentation).Slides.Paste(_slide.SlideIndex + i)[1];
+				_slide2.Select();
+				foreach (Shape shape in _slide2.Shapes)
+				{
+					if (shape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue)
+					{
+						var sidx = 0;
+						while (shape.TextFrame2.TextRange.Text.Contains("<"))
+						{
+							sidx = shape.TextFrame2.TextRange.Text.IndexOf("<");
+							var len = shape.TextFrame2.TextRange.Text.IndexOf(">");
+							var _name = shape.TextFrame2.TextRange.Text.Substring(sidx + 1, len - sidx - 1);
+
+							shape.TextFrame.TextRange.Characters(sidx + 1, len - sidx + 1).Text = Convert.ToString(((Excel.Range)sheet.Cells[rowIndex,
+								excel.WorksheetFunction.Match(_name, sheet.Rows[1], 0)]).Value2);
+						}
+					}
+				}
+				i++;
+			}
+		}
+		catch
+		{
+			if (application?.IsNewlyCreated == true)
+				application.SafeQuitApplication();
+			throw;
+		}
+	}
+
+	private static int[] NetData(_Excel.Worksheet sheet, int maxCount)
+	{
+		int firstRow = 1;
+		var relevantRows = new List<int>();
+		for (int i = firstRow + 1; i <= sheet.Cells.SpecialCells(_Excel.XlCellType.xlCellTypeLastCell).Row; i++)
+		{
+			if (!sheet.Rows[i].To<_Excel.Range>().Hidden.To<bool>() &&
+				sheet.Application.WorksheetFunction.CountA(sheet.Rows[i]) > 0)
+				relevantRows.Add(i);
+
+			if (relevantRows.Count == maxCount)
+				break;
+		}
+		return relevantRows.ToArray();
+	}
+}
