@@ -11,7 +11,6 @@ using Pridania.Miriro.Common.Model.Library;
 using Pridania.Miriro.Common.Properties;
 using Pridania.Miriro.Common.Service.Cloud;
 using Pridania.Miriro.Common.Service.Task;
-using Pridania.Miriro.Common.Translation;
 using Pridania.Miriro.Common.Utils;
 
 namespace Pridania.Miriro.Common.Configuration
@@ -238,7 +237,9 @@ namespace Pridania.Miriro.Common.Configuration
             NotFound,
             Good,
             Indexing,
-            Corrupted
+            Corrupted,
+            NewIndex,
+            Updated
         }
     }
 }

@@ -270,7 +270,7 @@ namespace Pridania.Miriro.Common.Configuration
         {
             var localDefault = new LibraryInstancePath(
                 PridaniaFolderConstants.CommonFolderName, 
-                Library.LibraryInstanceType.Local, PridaniaFolderConstants.CommonFolderPath);
+                Model.Library.LibraryInstanceType.Local, PridaniaFolderConstants.CommonFolderPath);
 
             var items = new ObservableCollectionEx<LibraryInstancePath> { localDefault };
 
@@ -284,7 +284,7 @@ namespace Pridania.Miriro.Common.Configuration
                 foreach (var element in customLibraryElem.Descendants()
                     .Where(a => a.Name.LocalName.StartsWith(PridaniaFolderConstants.CustomFolderName)))
                 {
-                    items.Add(new LibraryInstancePath(element.Name.LocalName, Library.LibraryInstanceType.Team, element.Value));
+                    items.Add(new LibraryInstancePath(element.Name.LocalName, Model.Library.LibraryInstanceType.Team, element.Value));
                 }
             }
 
@@ -296,7 +296,7 @@ namespace Pridania.Miriro.Common.Configuration
                     .FirstOrDefault(a => a.Name.LocalName.EqualsIgnoreCaseSafe(PridaniaLocalConstants.CompanyDestination));
                 if (localElement != null)
                 {
-                    items.Add(new LibraryInstancePath(localElement.Name.LocalName, Library.LibraryInstanceType.Company, localElement.Value));
+                    items.Add(new LibraryInstancePath(localElement.Name.LocalName, Model.Library.LibraryInstanceType.Company, localElement.Value));
                 }
             }
 
@@ -306,7 +306,7 @@ namespace Pridania.Miriro.Common.Configuration
         private ColorDto[] GetDefaultColors()
         {
             var fileSerializer = new FileSerializer();
-            var companyPath = this.LibraryPaths.FirstOrDefault(a => a.LibraryInstanceType == Library.LibraryInstanceType.Company);
+            var companyPath = this.LibraryPaths.FirstOrDefault(a => a.LibraryInstanceType == Model.Library.LibraryInstanceType.Company);
 
             this.CanChangeIsShowShadeColor.Value = true;
             this.CanChangeIsShowThemeColor.Value = true;

@@ -10,7 +10,7 @@ namespace Pridania.Miriro.Common.Extensions
         /// Attempts to delete the specified file. Do not raise an exception while failed.
         /// </summary>
         /// <param name="fileName">Name of the file.</param>
-        public static bool TryDeleteFile(string fileName)
+        public static bool TryDeleteFile(this string fileName)
         {
             bool result = false;
 
@@ -55,7 +55,7 @@ namespace Pridania.Miriro.Common.Extensions
             return result;
         }
 
-        public static bool Exists(string fileName)
+        public static bool Exists(this string fileName)
         {
             var result = false;
 
@@ -112,6 +112,14 @@ namespace Pridania.Miriro.Common.Extensions
         public static bool IsValidFileName(string fileName)
         {
             return !string.IsNullOrWhiteSpace(fileName) && !PathExtensions.ContainsInvalidCharacters(fileName);
+        }
+
+        /// <summary>
+        /// Creates the directory that the given file is to be placed in, if it does not exist yet.
+        /// </summary>
+        public static void CreateDirectoryByFile(this string fileName)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(fileName));
         }
 
         public static string GetDirectoryName(this string path)

@@ -50,11 +50,45 @@ namespace Pridania.Miriro.Common.Extensions
         }
 
         /// <summary>
+        /// Lädt ein Bild über seine Adresse (Pack-URI wie "pack://application:,,,/..." oder Dateipfad) in ein BitmapImage
+        /// </summary>
+        public static BitmapImage ToBitmapImageFromUri(this string uri)
+        {
+            var result = new BitmapImage();
+            result.BeginInit();
+            result.CacheOption = BitmapCacheOption.OnLoad;
+            result.UriSource = new Uri(uri, UriKind.RelativeOrAbsolute);
+            result.EndInit();
+            return result;
+        }
+
+        /// <summary>
+        /// Wandelt einen Bild-String (Pack-URI oder Dateipfad) in ein BitmapImage; null, wenn kein Bild angegeben ist
+        /// </summary>
+        public static BitmapImage ToBitmapImage(this string image)
+        {
+            return string.IsNullOrEmpty(image) ? null : image.ToBitmapImageFromUri();
+        }
+
+        /// <summary>
+        /// Wandelt einen Base64String in ein System.Drawing.Image; null, wenn der String leer ist
+        /// </summary>
+        public static System.Drawing.Image ToImage(this string base64)
+        {
+            if (string.IsNullOrEmpty(base64))
+            {
+                return null;
+            }
+            // Der Stream bleibt offen, solange das Bild lebt (Vorgabe von GDI+)
+            return System.Drawing.Image.FromStream(new MemoryStream(Convert.FromBase64String(base64)));
+        }
+
+        /// <summary>
         /// Lädt das Bild aus einer Datei über eine Kopie im Speicher, damit die Datei nicht gesperrt bleibt
         /// </summary>
         /// <param name="fileName"></param>
         /// <returns></returns>
-        public static System.Drawing.Image TryFromFileCopy(string fileName)
+        public static System.Drawing.Image TryFromFileCopy(this string fileName)
         {
             var fileNameCopy = fileName;
             System.Drawing.Image returnValue = null;

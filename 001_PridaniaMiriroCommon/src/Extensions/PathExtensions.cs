@@ -16,6 +16,14 @@ namespace Pridania.Miriro.Common.Extensions
         }
 
         /// <summary>
+        /// Prüft ob der Name Zeichen enthält, die in einem Dateinamen nicht erlaubt sind
+        /// </summary>
+        public static bool ContainsInvalidCharacters(string fileName)
+        {
+            return !string.IsNullOrEmpty(fileName) && fileName.IndexOfAny(InvalidFileNameChars().ToCharArray()) >= 0;
+        }
+
+        /// <summary>
         /// Gibt den Pfad wieder ohne File Extension
         /// </summary>
         /// <param name="path"></param>

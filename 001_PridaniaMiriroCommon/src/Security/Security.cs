@@ -11,7 +11,7 @@ namespace Pridania.Miriro.Common.Security
                 return algorithm.ComputeHash(Encoding.UTF8.GetBytes(inputString));
         }
 
-        public static string GetHashString(string inputString)
+        public static string GetHashString(this string inputString)
         {
             var sb = new StringBuilder();
             foreach (byte b in GetHash(inputString))

@@ -25,6 +25,21 @@ namespace Pridania.Miriro.Common.Contribution.Acc
         }
 
         /// <summary>
+        /// Gets the database engine of Access.
+        /// </summary>
+        public AccDbEngine DBEngine
+        {
+            get
+            {
+                if (this._accDbEngine == null)
+                {
+                    this._accDbEngine = this.GetProxyObjectSafe<AccDbEngine>("DBEngine");
+                }
+                return this._accDbEngine;
+            }
+        }
+
+        /// <summary>
         /// Call command but do not throw any exception.
         /// </summary>
         /// <param name="commandName">The name of the command</param>

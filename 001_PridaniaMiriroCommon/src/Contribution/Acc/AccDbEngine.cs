@@ -21,6 +21,21 @@ namespace Pridania.Miriro.Common.Contribution.Acc
         }
 
         /// <summary>
+        /// Gets the default workspace (Workspaces(0)).
+        /// </summary>
+        public AccWorkspace Workspace
+        {
+            get
+            {
+                if (this._workspace == null)
+                {
+                    this._workspace = this.GetObject<AccWorkspace>(this.GetObject("Workspaces"), "Item", 0);
+                }
+                return this._workspace;
+            }
+        }
+
+        /// <summary>
         /// Gets the object indicated by the specified name.
         /// </summary>
         /// <param name="name">The name of the object</param>

@@ -32,6 +32,16 @@ namespace Pridania.Miriro.Common.Contribution.Acc
         }
 
         /// <summary>
+        /// Reads the fields (with the values of the current record) anew.
+        /// </summary>
+        public AccFields Fields()
+        {
+            this._fields?.Dispose();
+            this._fields = this.GetProperty<AccFields>("Fields");
+            return this._fields;
+        }
+
+        /// <summary>
         /// Helper method to create proxy objects
         /// </summary>
         /// <typeparam name="T">Partial class type</typeparam>

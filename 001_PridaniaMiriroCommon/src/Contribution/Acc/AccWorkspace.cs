@@ -21,6 +21,18 @@ namespace Pridania.Miriro.Common.Contribution.Acc
         }
 
         /// <summary>
+        /// Opens the database file.
+        /// </summary>
+        /// <param name="fileName">Path of the database</param>
+        /// <returns>The opened database</returns>
+        public AccDatabase OpenDatabase(string fileName)
+        {
+            this._database?.Dispose();
+            this._database = this.GetMethod<AccDatabase>("OpenDatabase", fileName);
+            return this._database;
+        }
+
+        /// <summary>
         /// Helper method to create proxy objects
         /// </summary>
         /// <typeparam name="T">Partial class type</typeparam>

@@ -1,5 +1,4 @@
 using Pridania.Miriro.Common.Extensions;
-using Pridania.Miriro.Common.Helpers;
 using Pridania.Miriro.Common.Contribution.Models;
 using System;
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using Pridania.Miriro.Common.BusinessLogic.ExcelTables;
 using Pridania.Miriro.Common.Exceptions;
 
 namespace Pridania.Miriro.Common.Contribution.Xls {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Pridania.Miriro.Common.BusinessLogic.ExcelTables;
 using Pridania.Miriro.Common.Exceptions;
 using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Utils;

@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using ColorFormat = Microsoft.Office.Interop.PowerPoint.ColorFormat;
 
 namespace Pridania.Miriro.Common.Extensions.Ppt
 {

@@ -1,6 +1,7 @@
 using System;
 using Pridania.Miriro.Common.StylePackage;
 using Pridania.Miriro.Common.License;
+using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Data;
 using Pridania.Miriro.Common.Security;
 using Pridania.Miriro.Common.Utils;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Pridania.Miriro.Common.Configuration;
 using Pridania.Miriro.Common.Extensions;
+using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Data;
 using Pridania.Miriro.Common.UI;
 using Pridania.Miriro.Common.Utils;

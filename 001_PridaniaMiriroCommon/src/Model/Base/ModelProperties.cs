@@ -536,6 +536,13 @@ namespace Pridania.Miriro.Common.Model.Base
             Trace.WriteLine(message);
         }
 
+        internal void LogPropertyChanged(PridaniaLogProxy log, string caller, string propertyName, object value, object modelValue)
+        {
+            object left = value != null ? value : "NULL";
+            object right = modelValue != null ? modelValue : "NULL";
+            log.Log($"Property {propertyName} changed from {left} to {right}", this.InstanceType.FullName, caller);
+        }
+
         internal void LogFromSourceError(PridaniaLogProxy log, string caller, string propertyName, object value, object modelValue)
         {
             object left = value != null ? value : "NULL";

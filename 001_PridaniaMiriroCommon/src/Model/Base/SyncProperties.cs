@@ -1,9 +1,7 @@
 using Pridania.Miriro.Common.Analytics;
-using Pridania.Miriro.Common.PridaniaMath;
 using Pridania.Miriro.Common.Exceptions;
 using Pridania.Miriro.Common.Logging;
 using Pridania.Miriro.Common.Utils;
-using Pridania.Miriro.Common.Utils.Extensions;
 using System;
 using System.Collections.Generic;
 

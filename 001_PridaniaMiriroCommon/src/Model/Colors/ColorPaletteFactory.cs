@@ -13,7 +13,7 @@ namespace Pridania.Miriro.Common.Model.Colors
     {
         public virtual Dictionary<string, ColorPalette> CreateColorPalettes(Presentation presentation)
         {
-            var settings = Pridania.Miriro.Common.PridaniaFactory.GetInstance<Settings>();
+            var settings = Pridania.Miriro.Common.PridaniaFactory.GetInstance<Configuration.Settings>();
             var palette = settings.Colors
                 .GroupBy(a => a.Group)
                 .Select(a => a.Select(b => Color.Parse(b.Hex, b.Name)));

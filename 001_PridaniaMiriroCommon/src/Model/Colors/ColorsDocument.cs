@@ -1,4 +1,3 @@
-using Pridania.Miriro.Common.BindingModel;
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common.Model.Data;
 using System;
@@ -28,11 +27,11 @@ namespace Pridania.Miriro.Common.Model.Colors
             PaletteGroup.UpdateCurrentSlide();
         }
 
-        private void Application_SelectionChange(Ppt.Selection colorChangedEventArgs)
+        private void Application_SelectionChange(Microsoft.Office.Interop.PowerPoint.Selection colorChangedEventArgs)
         {
             PaletteGroup.ResetIsChecked(null);
 
-            var selection = Pridania.Miriro.Common.PridaniaFactory.GetInstance<Ppt.Application>().SelectedShapes().ToArray();
+            var selection = Pridania.Miriro.Common.PridaniaFactory.GetInstance<Microsoft.Office.Interop.PowerPoint.Application>().SelectedShapes().ToArray();
             if (selection.Length == 1)
             {
                 PaletteGroup.UpdateIsChecked(selection.First());

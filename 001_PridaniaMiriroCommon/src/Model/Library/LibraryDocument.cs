@@ -68,7 +68,7 @@ namespace Pridania.Miriro.Common.Model.Library
 
 			this._CommandCleanSearch=new RelayCommand(this._CleanSearchCommand_ExecuteCommand, null);
 
-			this._ListViewSizer=new PridaniaListViewSizer(1280, 20, PridaniaFactory.GetInstance<Settings>().LibrarySliderZoom.Value);
+			this._ListViewSizer=new PridaniaListViewSizer(1280, 20, PridaniaFactory.GetInstance<Configuration.Settings>().LibrarySliderZoom.Value);
 			this._ListViewSource=new NotifiableObject<VirtualizingCollection<LibraryItem>>(new VirtualizingCollection<LibraryItem>(new InMemoryItemsProvider<LibraryItem>(), 30));
 			this._RecreateListView=new NotifiableObject<bool>();
 			this._SelectionWatcher=new PridaniaTreeNodeSelectionWatcher(this);

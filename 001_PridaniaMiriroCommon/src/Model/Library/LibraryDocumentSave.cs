@@ -77,9 +77,9 @@ namespace Pridania.Miriro.Common.Model.Library
             IsSavingAsFolder.PropertyChanged += (a, b) => UpdateValidity();
 
             _treeViewSource = new ObservableCollection<PridaniaTreeNode>(_providers.ToArray());
-            _commandsTree = new CommandCollection(new[]
+            _commandsTree = new CommandCollection(new CommandBase[]
             {
-                new CommandRunForSelectedItems<LibraryFolder, CommandDeleteItems>(Labels.cm_delete, PridaniaUiImageUtlConstants.Delete, this, true),
+                new CommandRunForSelectedItems<LibraryFolder, CommandDeleteFolder>(Labels.cm_delete, PridaniaUiImageUtlConstants.Delete, this, true),
                 new CommandRunForSelectedItems<LibraryFolder, CommandRenameFolder>(Labels.cm_rename, PridaniaUiImageUtlConstants.Rename, this, false),
             });
 

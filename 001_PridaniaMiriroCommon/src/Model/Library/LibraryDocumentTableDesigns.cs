@@ -3,6 +3,7 @@ using Pridania.Miriro.Common.Model.Data;
 using Pridania.Miriro.Common.Model.Library.Commands;
 using Pridania.Miriro.Common.UI;
 using Pridania.Miriro.Common.Utils;
+using hp = Pridania.Miriro.Common.Model.HelperProperties;
 
 namespace Pridania.Miriro.Common.Model.Library {
     public class LibraryDocumentTableDesigns : LibraryDocument {

@@ -15,7 +15,7 @@ namespace Pridania.Miriro.Common.Model.Library {
 
         public LibraryFolder(string name, LibraryItemType type, NotifiableObject<bool> isReadonly) : base(name, type) {
             this.IsReadonly = isReadonly;
-            this.Commands = new CommandCollection(new CommandBase[] { new CommandCreateFolder(this), new CommandRenameFolder(this), new CommandRemoveFolder(this), new CommandCloneFolder(this), new CommandOpenFolderLocation(this) });
+            this.Commands = new CommandCollection(new CommandBase[] { new CommandCreateFolder(this), new CommandRenameFolder(this), new CommandDeleteFolder(this), new CommandCloneFolder(this), new CommandOpenFolderLocation(this) });
             this.MessageReceived += this.OnMessageReceived;
             this._folders = new ObservableCollection<LibraryFolder>();
             this.Children.CollectionChanged += this.OnChildrenCollectionChanged;

@@ -12,7 +12,7 @@ namespace Pridania.Miriro.Common.Model.Library {
         public LibraryHost(LibraryLoaderOptions options) {
             this._options = options;
             this._instances = new List<LibraryInstance>();
-            PridaniaFactory.GetInstance<Settings>().LibraryPaths.CollectionChangedInit += this.OnLibraryPathsChanged;
+            PridaniaFactory.GetInstance<Configuration.Settings>().LibraryPaths.CollectionChangedInit += this.OnLibraryPathsChanged;
         }
 
         public LibraryLoaderOptions Options {
@@ -36,7 +36,7 @@ namespace Pridania.Miriro.Common.Model.Library {
         }
 
         private void SynchronizeInstances() {
-            var paths = PridaniaFactory.GetInstance<Settings>().LibraryPaths.ToArray();
+            var paths = PridaniaFactory.GetInstance<Configuration.Settings>().LibraryPaths.ToArray();
             var removed = this.GetInstanceList().Where(instance => !paths.Contains(instance.LibraryPath)).ToArray();
             var added = paths.Where(path => !this.GetInstanceList().Any(instance => instance.LibraryPath.Equals(path))).ToArray();
             foreach (var item in removed) {
@@ -68,7 +68,7 @@ namespace Pridania.Miriro.Common.Model.Library {
         }
 
         public void Dispose() {
-            PridaniaFactory.GetInstance<Settings>().LibraryPaths.CollectionChanged -= this.OnLibraryPathsChanged;
+            PridaniaFactory.GetInstance<Configuration.Settings>().LibraryPaths.CollectionChanged -= this.OnLibraryPathsChanged;
         }
     }
 }

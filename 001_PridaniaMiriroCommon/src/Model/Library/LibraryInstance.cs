@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using hp = Pridania.Miriro.Common.Model.HelperProperties;
 
 namespace Pridania.Miriro.Common.Model.Library {
     public class LibraryInstance {

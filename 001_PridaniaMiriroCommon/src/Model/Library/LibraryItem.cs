@@ -5,6 +5,7 @@ using Pridania.Miriro.Common.Base;
 using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Model.Library.Commands;
 using Microsoft.Office.Interop.PowerPoint;
+using hp = Pridania.Miriro.Common.Model.HelperProperties;
 
 namespace Pridania.Miriro.Common.Model.Library {
     public abstract class LibraryItem : LibraryNode, IClonable<LibraryItem>, ICloneable {

@@ -1,5 +1,4 @@
 using Pridania.Miriro.Common.Model.Base;
-using Pridania.Miriro.Common.Tools;
 using Office = Microsoft.Office.Core;
 using System;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.Linq;
 using System.Windows.Media;
 using Pridania.Miriro.Common.Base;
 using Drawing = System.Drawing;
-using Pridania.Miriro.Common.Resources.l10n.miriro.common.view;
 
 namespace Pridania.Miriro.Common.Model.Mso
 {

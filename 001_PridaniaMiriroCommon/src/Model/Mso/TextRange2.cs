@@ -63,13 +63,13 @@ namespace Pridania.Miriro.Common.Model.Mso
 
             if (ToTargetCustomPassed(customPassed, string.Empty, target))
             {
-                if (type == nameof(MsoShape))
+                if (type == "MsoShape")
                 {
                     Value<Font2>(nameof(Font)).DoToTarget(target.Font, errorLog, type);
                     Value<ParagraphFormat2>(nameof(ParagraphFormat2)).DoToTarget(target.ParagraphFormat, errorLog, type, customPassed);
                 }
                 else if (type == LibraryItemType.PridaniaPptSmartSticker.ToString() ||
-                         type == nameof(SmartArtShape))
+                         type == "SmartArtShape")
                 {
                     target.Text = Value<string>(nameof(Microsoft.Office.Core.TextRange2.Text));
                     foreach (var run in FontRuns)

@@ -7,7 +7,6 @@ using Pridania.Miriro.Common.Model.Base;
 using Pridania.Miriro.Common.Model.Library;
 using Pridania.Miriro.Common.Model.Mso;
 using Pridania.Miriro.Common.Model.Tags;
-using Pridania.Miriro.Common.Util;
 using Microsoft.Office.Core;
 using core = Microsoft.Office.Core;
 using powerpoint = Microsoft.Office.Interop.PowerPoint;

@@ -4,7 +4,6 @@ using Pridania.Miriro.Common.Base;
 using Pridania.Miriro.Common.Interop.PowerPoint;
 using Pridania.Miriro.Common.Logging;
 using Pridania.Miriro.Common.Model.Base;
-using Pridania.Miriro.Common.Util;
 using Microsoft.Office.Core;
 using core = Microsoft.Office.Core;
 using powerpoint = Microsoft.Office.Interop.PowerPoint;

@@ -7,7 +7,6 @@ using Pridania.Miriro.Common.Model.Base;
 using Pridania.Miriro.Common.Model.Library;
 using Pridania.Miriro.Common.Model.Mso;
 using Pridania.Miriro.Common.Model.Tags;
-using Pridania.Miriro.Common.Util;
 using Microsoft.Office.Core;
 using core = Microsoft.Office.Core;
 using powerpoint = Microsoft.Office.Interop.PowerPoint;
@@ -38,5 +37,31 @@ namespace Pridania.Miriro.Common.Model.Ppt
         }
 
         #endregion FromSource
+
+        #region ToTarget
+
+        public override void ToTarget(powerpoint.ShapeNodes target, List<Exception> errorLog, string type, ToTargetCustom customPassed = null)
+        {
+            if (target == null)
+            {
+                throw new ArgumentNullException(nameof(target));
+            }
+
+            ToTargetCustomPassed(customPassed, string.Empty, target);
+        }
+        #endregion ToTarget
+
+        #region IExtendedEquatable members
+
+        public bool Equals(ShapeNodes other)
+        {
+            return IsEqualModelProperties(other);
+        }
+
+        public override SameResult HasSamePropertyValues(powerpoint.ShapeNodes other, List<Exception> errorLog, string type, IsEqualCustomMethod isEqualMethod = null)
+        {
+            return SameResult.Equal;
+        }
+        #endregion
     }
 }

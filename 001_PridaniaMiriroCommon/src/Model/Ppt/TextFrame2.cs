@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Pridania.Miriro.Common.Base;
-using Pridania.Miriro.Common.Model.Attribute;
+using TextRange2 = Pridania.Miriro.Common.Model.Mso.TextRange2;
+using Ruler2 = Pridania.Miriro.Common.Model.Mso.Ruler2;
 using Pridania.Miriro.Common.Model.Base;
 using Pridania.Miriro.Common.Model.Mso;
 using Microsoft.Office.Core;

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Input;
+using Pridania.Miriro.Common.Library.Commands;
 
 
 namespace Pridania.Miriro.Common.Model.Settings
@@ -38,7 +39,7 @@ namespace Pridania.Miriro.Common.Model.Settings
             IsReadOnly = Path.IsReadonly;
             _commandRebuildIndex = new CommandRebuildIndex(Path);
             Initialize();
-            CommandEnterKey = new RelayCommand(() => {CommandEdit.Execute(null);});
+            CommandEnterKey = new RelayCommand(() => {((System.Windows.Input.ICommand)CommandEdit).Execute(null);});
 
             CommandEscapeKey = new RelayCommand(() =>
             {

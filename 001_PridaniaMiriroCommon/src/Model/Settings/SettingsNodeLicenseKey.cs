@@ -2,6 +2,7 @@ using System.ComponentModel;
 
 namespace Pridania.Miriro.Common.Model.Settings
 {
+    using Data;
     using License;
     using Patterns;
     using Utils;

@@ -20,7 +20,7 @@ namespace Pridania.Miriro.Common.Service.Cloud
             return new FileInfo(UnifyFilePath(path, transform, mustExist));
         }
 
-        public string UnifyFilePath(string path, Transform transform, bool mustExist)
+        public string UnifyFilePath(string path, Transform transform, bool mustExist = false)
         {
             var p = GetInternalPath(path, File.Exists, transform, mustExist);
             return p.IsUrl() ? p : p.NormalizeAbsoluteFilePath();

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Pridania.Miriro.Common.Forms.Util;
 
 namespace Pridania.Miriro.Common.Forms.Controls.PridaniaTitleBar
 {

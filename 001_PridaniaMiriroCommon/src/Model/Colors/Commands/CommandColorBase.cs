@@ -14,6 +14,12 @@ namespace Pridania.Miriro.Common.Model.Colors.Commands
 {
     public abstract class CommandColorBase : CommandOnOff
     {
+        /// <summary>Start of the names of the colour command classes.</summary>
+        public const string CommandTypeAppendix = "CommandColor";
+
+        /// <summary>File ending of the colour command images.</summary>
+        public const string ImageTypeAppendix = ".png";
+
         private bool _isChecked;
         private System.Drawing.Bitmap _icon;
         private Color _color;

@@ -11,7 +11,7 @@ namespace Pridania.Miriro.Common.Model.Library.Commands
 		private readonly PridaniaTreeNode _Node;
 		private readonly bool _AllowMultiSelect;
 
-		public CommandRunForSelectedItems(string title, string imageStr, PridaniaTreeNode node, bool allowMultiSelect)
+		public CommandRunForSelectedItems(string title, string imageStr, PridaniaTreeNode node, bool allowMultiSelect = false)
 			: base(new Annotation(title), imageStr)
 		{
 			this._Node = node;

@@ -6,11 +6,11 @@ namespace Pridania.Miriro.Common.Model.Library
     /// <summary>
     /// Opens the folder of a library node in the shell.
     /// </summary>
-    internal sealed class OpenFolderCommand : CommandBase
+    internal sealed class CommandOpenFolderLocation : CommandBase
     {
         private readonly LibraryNode _node;
 
-        public OpenFolderCommand(LibraryNode node)
+        public CommandOpenFolderLocation(LibraryNode node)
             : base(new Annotation("<open-folder>"), string.Empty)
         {
             _node = node;

@@ -6,11 +6,11 @@ namespace Pridania.Miriro.Common.Model.Library
     /// <summary>
     /// Deletes a library folder from disk and from the tree.
     /// </summary>
-    internal sealed class DeleteFolderCommand : CommandBase
+    internal sealed class CommandDeleteFolder : CommandBase
     {
         private readonly LibraryFolder _node;
 
-        public DeleteFolderCommand(LibraryFolder node)
+        public CommandDeleteFolder(LibraryFolder node)
             : base(new Annotation("<delete-folder>"), "<delete-folder-detail>")
         {
             _node = node;

@@ -1,0 +1,13 @@
+namespace Pridania.Miriro.Common.Extensions
+{
+    public static class DrawingColorExtensions
+    {
+        /// <summary>
+        /// Wandelt eine System.Drawing.Color in eine WPF-Farbe
+        /// </summary>
+        public static System.Windows.Media.Color ToMediaColor(this System.Drawing.Color color)
+        {
+            return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
+        }
+    }
+}

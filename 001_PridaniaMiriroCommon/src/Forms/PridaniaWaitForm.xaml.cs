@@ -1,0 +1,76 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.ExceptionServices;
+using System.Threading.Tasks;
+using System.Windows;
+
+namespace Pridania.Miriro.Common.Forms
+{
+    /// <summary>
+    /// Interaction logic for PridaniaWaitForm.xaml:
+    /// a modal window shown while an action runs in the background; it closes itself when the action ends.
+    /// </summary>
+    public partial class PridaniaWaitForm : Window
+    {
+        private readonly Action _action;
+        private Exception _error;
+        private bool _isFinished;
+
+        public PridaniaWaitForm(string message, Action action)
+        {
+            InitializeComponent();
+
+            _action = action;
+            if (!string.IsNullOrWhiteSpace(message))
+            {
+                _message.Text = message;
+            }
+        }
+
+        /// <summary>
+        /// Runs the action in the background and shows the wait form until it ends.
+        /// An exception of the action is thrown again after the form has closed.
+        /// </summary>
+        public static void ShowFormModal(Action action)
+        {
+            ShowFormModal(null, action);
+        }
+
+        /// <summary>
+        /// Runs the action in the background and shows the wait form with the message until it ends.
+        /// An exception of the action is thrown again after the form has closed.
+        /// </summary>
+        public static void ShowFormModal(string message, Action action)
+        {
+            var form = new PridaniaWaitForm(message, action);
+            form.ShowDialog();
+
+            if (form._error != null)
+            {
+                ExceptionDispatchInfo.Capture(form._error).Throw();
+            }
+        }
+
+        protected override void OnContentRendered(EventArgs e)
+        {
+            base.OnContentRendered(e);
+
+            Task.Run(_action).ContinueWith(task =>
+            {
+                _error = task.Exception?.GetBaseException();
+                Dispatcher.Invoke(() =>
+                {
+                    _isFinished = true;
+                    Close();
+                });
+            });
+        }
+
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            // The form stays open until the action has ended
+            e.Cancel = !_isFinished;
+            base.OnClosing(e);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Pridania.Miriro.Common.Model.Library
+{
+    /// <summary>
+    /// Library view model shown in a library dialog.
+    /// </summary>
+    public interface ILibraryDocument
+    {
+    }
+}

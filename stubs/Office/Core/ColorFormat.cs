@@ -1,0 +1,38 @@
+// Stand-in for the shared Office object model (Microsoft.Office.Core): holds in memory what the add-in sets and reads back.
+namespace Microsoft.Office.Core
+{
+    public class ColorFormat
+    {
+        private int _rgb;
+        private MsoThemeColorIndex _objectThemeColor = MsoThemeColorIndex.msoNotThemeColor;
+
+        public int RGB
+        {
+            get { return _rgb; }
+            set
+            {
+                _rgb = value;
+                _objectThemeColor = MsoThemeColorIndex.msoNotThemeColor;
+                Type = MsoColorType.msoColorTypeRGB;
+            }
+        }
+
+        public MsoThemeColorIndex ObjectThemeColor
+        {
+            get { return _objectThemeColor; }
+            set
+            {
+                _objectThemeColor = value;
+                Type = MsoColorType.msoColorTypeScheme;
+            }
+        }
+
+        public int SchemeColor { get; set; }
+
+        public float Brightness { get; set; }
+
+        public float TintAndShade { get; set; }
+
+        public MsoColorType Type { get; private set; } = MsoColorType.msoColorTypeRGB;
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the shared Office enumerations (Microsoft.Office.Core): MsoArrowheadLength, with the values Office gives its members.
+namespace Microsoft.Office.Core
+{
+    public enum MsoArrowheadLength
+    {
+        msoArrowheadLengthMixed = -2,
+        msoArrowheadShort = 1,
+        msoArrowheadLengthMedium = 2,
+        msoArrowheadLong = 3
+    }
+}

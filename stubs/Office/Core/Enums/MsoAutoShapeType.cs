@@ -1,0 +1,19 @@
+// Stand-in for the shared Office enumerations (Microsoft.Office.Core): MsoAutoShapeType, with the values Office gives its members.
+namespace Microsoft.Office.Core
+{
+    public enum MsoAutoShapeType
+    {
+        msoShapeMixed = -2,
+        msoShapeRectangle = 1,
+        msoShapeParallelogram = 2,
+        msoShapeTrapezoid = 3,
+        msoShapeDiamond = 4,
+        msoShapeRoundedRectangle = 5,
+        msoShapeOctagon = 6,
+        msoShapeIsoscelesTriangle = 7,
+        msoShapeRightTriangle = 8,
+        msoShapeOval = 9,
+        msoShapeHexagon = 10,
+        msoShapeNotPrimitive = 138
+    }
+}

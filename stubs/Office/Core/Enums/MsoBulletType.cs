@@ -1,0 +1,12 @@
+// Stand-in for the shared Office enumerations (Microsoft.Office.Core): MsoBulletType, with the values Office gives its members.
+namespace Microsoft.Office.Core
+{
+    public enum MsoBulletType
+    {
+        msoBulletMixed = -2,
+        msoBulletNone = 0,
+        msoBulletUnnumbered = 1,
+        msoBulletNumbered = 2,
+        msoBulletPicture = 3
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the shared Office enumerations (Microsoft.Office.Core): MsoShadowStyle, with the values Office gives its members.
+namespace Microsoft.Office.Core
+{
+    public enum MsoShadowStyle
+    {
+        msoShadowStyleMixed = -2,
+        msoShadowStyleInnerShadow = 1,
+        msoShadowStyleOuterShadow = 2
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the shared Office enumerations (Microsoft.Office.Core): MsoTextDirection, with the values Office gives its members.
+namespace Microsoft.Office.Core
+{
+    public enum MsoTextDirection
+    {
+        msoTextDirectionMixed = -2,
+        msoTextDirectionLeftToRight = 1,
+        msoTextDirectionRightToLeft = 2
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the shared Office object model (Microsoft.Office.Core): holds in memory what the add-in sets and reads back.
+namespace Microsoft.Office.Core
+{
+    public class RulerLevel2
+    {
+        public float FirstMargin { get; set; }
+        public float LeftMargin { get; set; }
+    }
+}

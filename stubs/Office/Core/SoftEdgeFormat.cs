@@ -1,0 +1,9 @@
+// Stand-in for the shared Office object model (Microsoft.Office.Core): holds in memory what the add-in sets and reads back.
+namespace Microsoft.Office.Core
+{
+    public class SoftEdgeFormat
+    {
+        public float Radius { get; set; }
+        public MsoSoftEdgeType Type { get; set; } = MsoSoftEdgeType.msoSoftEdgeTypeNone;
+    }
+}

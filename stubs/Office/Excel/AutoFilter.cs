@@ -1,0 +1,13 @@
+// Stand-in for the Excel object model (Microsoft.Office.Interop.Excel): holds in memory what the add-in sets and reads back.
+namespace Microsoft.Office.Interop.Excel
+{
+    public class AutoFilter
+    {
+        internal AutoFilter(Range range)
+        {
+            Range = range;
+        }
+
+        public Range Range { get; }
+    }
+}

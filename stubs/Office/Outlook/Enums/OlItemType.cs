@@ -1,0 +1,15 @@
+// Stand-in for the Outlook enumerations (Microsoft.Office.Interop.Outlook): OlItemType, with the values Office gives its members.
+namespace Microsoft.Office.Interop.Outlook
+{
+    public enum OlItemType
+    {
+        olMailItem = 0,
+        olAppointmentItem = 1,
+        olContactItem = 2,
+        olTaskItem = 3,
+        olJournalItem = 4,
+        olNoteItem = 5,
+        olPostItem = 6,
+        olDistributionListItem = 7
+    }
+}

@@ -1,0 +1,122 @@
+// Stand-in for the PowerPoint object model (Microsoft.Office.Interop.PowerPoint): holds in memory what the add-in sets and reads back.
+using System.Runtime.InteropServices;
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class Application
+    {
+        private DocumentWindow _activeWindow;
+
+        public Application()
+        {
+            Presentations = new Presentations(this);
+            Windows = new DocumentWindows();
+            CommandBars = new CommandBars(ExecuteMso);
+        }
+
+        public CommandBars CommandBars { get; }
+
+        public Presentations Presentations { get; }
+
+        public DocumentWindows Windows { get; }
+
+        public DocumentWindow ActiveWindow
+        {
+            get
+            {
+                if (_activeWindow == null)
+                {
+                    throw new COMException("Application.ActiveWindow : Invalid request.  There is no active document window.");
+                }
+                return _activeWindow;
+            }
+        }
+
+        public Presentation ActivePresentation
+        {
+            get
+            {
+                if (_activeWindow == null)
+                {
+                    throw new COMException("Application.ActivePresentation : Invalid request.  There is no active presentation.");
+                }
+                return _activeWindow.Presentation;
+            }
+        }
+
+        public string Name { get; } = "Microsoft PowerPoint";
+
+        public string Version { get; set; } = "16.0";
+
+        public int HWND { get; set; }
+
+        public float Left { get; set; }
+
+        public float Top { get; set; }
+
+        public float Width { get; set; } = 1280f;
+
+        public float Height { get; set; } = 720f;
+
+        public MsoTriState Visible { get; set; } = MsoTriState.msoTrue;
+
+        // What Copy put on the clipboard: a list of shapes or a list of slides.
+        internal object Clipboard { get; set; }
+
+        internal Shape PickedUpFormat { get; set; }
+
+        public void Activate()
+        {
+        }
+
+        public void StartNewUndoEntry()
+        {
+        }
+
+        public void Quit()
+        {
+            while (Presentations.Count > 0)
+            {
+                Presentations[1].Close();
+            }
+        }
+
+        // The built-in commands the add-in runs: pasting (slides after the current slide, shapes onto it).
+        private void ExecuteMso(string idMso)
+        {
+            switch (idMso)
+            {
+                case "Paste":
+                case "PasteSourceFormatting":
+                case "PasteDestinationTheme":
+                    Slide current = ActiveWindow.View.Slide as Slide;
+                    if (Clipboard is System.Collections.Generic.List<Slide>)
+                    {
+                        ActivePresentation.Slides.Paste(current != null ? current.SlideIndex + 1 : -1);
+                    }
+                    else if (current != null)
+                    {
+                        current.Shapes.Paste();
+                    }
+                    break;
+                default:
+                    throw new COMException("ExecuteMso : The command " + idMso + " is not available.");
+            }
+        }
+
+        internal void SetActiveWindow(DocumentWindow window)
+        {
+            _activeWindow = window;
+        }
+
+        internal void WindowClosed(DocumentWindow window)
+        {
+            Windows.Remove(window);
+            if (_activeWindow == window)
+            {
+                _activeWindow = Windows.Count > 0 ? Windows[Windows.Count] : null;
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+// Stand-in for the PowerPoint object model (Microsoft.Office.Interop.PowerPoint): holds in memory what the add-in sets and reads back.
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class Cell
+    {
+        private readonly Shape _tableShape;
+
+        internal Cell(Shape tableShape)
+        {
+            _tableShape = tableShape;
+            Shape = new Shape(tableShape.Root, MsoShapeType.msoAutoShape) { AutoShapeType = MsoAutoShapeType.msoShapeRectangle };
+        }
+
+        public object Parent => _tableShape.Table;
+
+        public Shape Shape { get; }
+
+        public Borders Borders { get; } = new Borders();
+
+        public bool Selected { get; private set; }
+
+        public void Select()
+        {
+            Selected = true;
+            _tableShape.Select();
+        }
+
+        internal void CopyTo(Cell target)
+        {
+            StateCopier.Copy(Shape.Fill, target.Shape.Fill);
+            Shape.TextFrame2.CopyTo(target.Shape.TextFrame2);
+            Borders.CopyTo(target.Borders);
+        }
+    }
+}

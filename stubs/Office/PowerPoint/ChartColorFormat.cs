@@ -1,0 +1,10 @@
+// Stand-in for the PowerPoint object model (Microsoft.Office.Interop.PowerPoint): holds in memory what the add-in sets and reads back.
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class ChartColorFormat
+    {
+        public int RGB { get; set; }
+
+        public int SchemeColor { get; set; }
+    }
+}

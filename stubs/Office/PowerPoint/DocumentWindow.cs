@@ -1,0 +1,79 @@
+// Stand-in for the PowerPoint object model (Microsoft.Office.Interop.PowerPoint): holds in memory what the add-in sets and reads back.
+using System;
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class DocumentWindow
+    {
+        private PpViewType _viewType = PpViewType.ppViewNormal;
+
+        internal DocumentWindow(Presentation presentation)
+        {
+            Presentation = presentation;
+            View = new View(this);
+            Selection = new Selection(this);
+            Panes = new Panes(this);
+            ActivePane = Panes[2];
+        }
+
+        public Presentation Presentation { get; }
+
+        public Application Application => Presentation.Application;
+
+        public object Parent => Application;
+
+        public Selection Selection { get; }
+
+        public View View { get; }
+
+        public Panes Panes { get; }
+
+        public Pane ActivePane { get; internal set; }
+
+        public PpViewType ViewType
+        {
+            get { return _viewType; }
+            set
+            {
+                _viewType = value;
+                Panes.Reset();
+                ActivePane = Panes[Panes.Count > 1 ? 2 : 1];
+            }
+        }
+
+        public MsoTriState Active => Application.Windows.Count > 0 && Application.ActiveWindow == this ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+
+        public float Left { get; set; }
+
+        public float Top { get; set; }
+
+        public float Width { get; set; } = 1280f;
+
+        public float Height { get; set; } = 720f;
+
+        public string Caption => Presentation.Name;
+
+        public void Activate()
+        {
+            Application.SetActiveWindow(this);
+        }
+
+        public void Close()
+        {
+            Presentation.Windows.Remove(this);
+            Application.WindowClosed(this);
+        }
+
+        // Points on the slide to screen pixels at 96 dpi and the view's zoom, from the window's left/top.
+        public int PointsToScreenPixelsX(float Points)
+        {
+            return (int)Math.Round(Left + Points * 96f / 72f * View.Zoom / 100f);
+        }
+
+        public int PointsToScreenPixelsY(float Points)
+        {
+            return (int)Math.Round(Top + Points * 96f / 72f * View.Zoom / 100f);
+        }
+    }
+}

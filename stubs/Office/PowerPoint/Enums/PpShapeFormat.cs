@@ -1,0 +1,13 @@
+// Stand-in for the PowerPoint enumerations (Microsoft.Office.Interop.PowerPoint): PpShapeFormat, with the values Office gives its members.
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public enum PpShapeFormat
+    {
+        ppShapeFormatGIF = 0,
+        ppShapeFormatJPG = 1,
+        ppShapeFormatPNG = 2,
+        ppShapeFormatBMP = 3,
+        ppShapeFormatWMF = 4,
+        ppShapeFormatEMF = 5
+    }
+}
