@@ -85,7 +85,7 @@ namespace Pridania.Miriro.Common.Model.Settings
             }
         }
 
-        private readonly NotifiableObject<string> version = new NotifiableObject<string>(ApplicationDeploymentExtensions.IsNetworkDeployed() ? ApplicationDeploymentExtensions.CurrentDeploymentVersion().ToString(4) + " (Installiert)" : typeof(PridaniaAboutForm).Assembly.AssemblyVersion().ToString(4) ?? string.Empty);
+        private readonly NotifiableObject<string> version = new NotifiableObject<string>(ApplicationDeploymentExtensions.IsNetworkDeployed() ? ApplicationDeploymentExtensions.CurrentDeploymentVersion().ToString(4) + " (Installiert)" : typeof(PridaniaAboutFormNew).Assembly.AssemblyVersion().ToString(4) ?? string.Empty);
         public NotifiableObject<string> Version
         {
             get
