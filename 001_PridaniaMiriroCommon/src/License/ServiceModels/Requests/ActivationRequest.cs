@@ -1,8 +1,6 @@
-using System.Xml.Linq;
 using Pridania.LicenceRepository.Common.Attributes;
 using Pridania.LicenceRepository.Common.Data;
 using Pridania.LicenceRepository.Common.Extensions;
-using Pridania.LicenceRepository.Common.Services;
 
 namespace Pridania.Miriro.Common.License.ServiceModels.Requests
 {
@@ -12,20 +10,12 @@ namespace Pridania.Miriro.Common.License.ServiceModels.Requests
     /// </summary>
     public class ActivationRequest : DataRequestObject
     {
-        public ActivationRequest() : base()
-        {
-        }
-
         public ActivationRequest(string licenceKey, string magic, string responsePass, byte[] responseSalt) : base()
         {
             _dictionary.Add(nameof(LicenceKey), licenceKey);
             _dictionary.Add(nameof(Magic), magic);
             _dictionary.Add(nameof(ResponsePass), responsePass);
             _dictionary.Add(nameof(ResponseSalt), responseSalt.CopyBytes());
-        }
-
-        public ActivationRequest(XElement element, AsymetricDecryptionService decryption) : base(element, decryption)
-        {
         }
 
         [RequestCommunication(RequestCommunicationMode.Default)]

@@ -1,9 +1,7 @@
 using System;
-using System.Xml.Linq;
 using Pridania.LicenceRepository.Common.Attributes;
 using Pridania.LicenceRepository.Common.Data;
 using Pridania.LicenceRepository.Common.Extensions;
-using Pridania.LicenceRepository.Common.Services;
 
 namespace Pridania.Miriro.Common.License.ServiceModels.Requests
 {
@@ -13,20 +11,12 @@ namespace Pridania.Miriro.Common.License.ServiceModels.Requests
     /// </summary>
     public class ValidationRequest : DataRequestObject
     {
-        public ValidationRequest() : base()
-        {
-        }
-
         public ValidationRequest(Guid activationID, string magic, string responsePass, byte[] responseSalt) : base()
         {
             _dictionary.Add(nameof(ActivationID), activationID);
             _dictionary.Add(nameof(Magic), magic);
             _dictionary.Add(nameof(ResponsePass), responsePass);
             _dictionary.Add(nameof(ResponseSalt), responseSalt.CopyBytes());
-        }
-
-        public ValidationRequest(XElement element, AsymetricDecryptionService decryption) : base(element, decryption)
-        {
         }
 
         [RequestCommunication(RequestCommunicationMode.Default)]
