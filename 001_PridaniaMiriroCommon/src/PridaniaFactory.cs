@@ -70,6 +70,14 @@ namespace Pridania.Miriro.Common
         }
 
         /// <summary>
+        /// Creates a new instance of <paramref name="type"/>, a class that is a <typeparamref name="T"/>.
+        /// </summary>
+        public static T CreateInstance<T>(Type type)
+        {
+            return (T)Activator.CreateInstance(type, true);
+        }
+
+        /// <summary>
         /// Creates a new instance of the class that implements <typeparamref name="T"/>.
         /// </summary>
         public static T CreateByType<T>(params object[] args)

@@ -23,7 +23,25 @@ namespace Pridania.Miriro.Common.Utils
             /// <summary>Catch the exception and log it as an error.</summary>
             CatchAndLogError = 4,
             /// <summary>Log the exception as an error, then rethrow it.</summary>
-            ThrowAndLog = 8
+            ThrowAndLog = 8,
+            /// <summary>Catch the exception, log it as an error and show it to the user.</summary>
+            ShowUser = 16,
+            /// <summary>No handling: the exception is rethrown.</summary>
+            None = Throw,
+            Rethrow = ThrowAndLog,
+            IgnoreException = CatchDoNothing,
+            Ignore = CatchDoNothing,
+            Silent = CatchDoNothing,
+            NotLogged = CatchDoNothing,
+            Log = CatchAndLogError,
+            LogActualCaller = CatchAndLogError,
+            LogAndContinue = CatchAndLogError,
+            DontThrow = CatchAndLogError,
+            CatchException = CatchAndLogError,
+            CONSIDER_ERROR = CatchAndLogError,
+            Show = ShowUser,
+            User = ShowUser,
+            WarnUser = ShowUser
         }
 
         public static void Call(Action action, CatchMode catchMode = CatchMode.CatchAndLogError)
@@ -121,7 +139,9 @@ namespace Pridania.Miriro.Common.Utils
             ILogger logger = PridaniaFactory.TryGetInstance<ILogger>();
             if (catchMode.HasFlag(CatchMode.CatchAndLogWarn))
                 logger?.LogWarning(ex);
-            if (catchMode.HasFlag(CatchMode.CatchAndLogError) || catchMode.HasFlag(CatchMode.ThrowAndLog))
+            if (catchMode.HasFlag(CatchMode.ShowUser))
+                logger?.LogExceptionUI(ex);
+            else if (catchMode.HasFlag(CatchMode.CatchAndLogError) || catchMode.HasFlag(CatchMode.ThrowAndLog))
                 logger?.LogException(ex);
             if (catchMode == CatchMode.Throw || catchMode.HasFlag(CatchMode.ThrowAndLog))
                 ExceptionDispatchInfo.Capture(ex).Throw();

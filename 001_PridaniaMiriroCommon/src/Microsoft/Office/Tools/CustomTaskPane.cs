@@ -7,11 +7,18 @@ namespace Microsoft.Office.Tools
     using System.Runtime.CompilerServices;
 
     [Guid("881b42fd-484d-4494-8500-779de4e4aac1")]
-    [TypeIdentifier]
     [ComImport]
     public interface CustomTaskPane : IDisposable
     {
         bool Visible { get; set; }
+
+        int Width { get; set; }
+
+        Microsoft.Office.Core.MsoCTPDockPosition DockPosition { get; set; }
+
+        Microsoft.Office.Core.MsoCTPDockPositionRestrict DockPositionRestrict { get; set; }
+
+        event EventHandler VisibleChanged;
     }
 
 }
