@@ -6,7 +6,7 @@ using Microsoft.Office.Core;
 using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Localization;
-using Pridania.Miriro.Common.Log;
+using Pridania.Miriro.Common.Logging;
 using Pridania.Miriro.Xls.Base.UI;
 
 [HandlerId(new string[] { "ApplyDataValidation" })]

@@ -39,7 +39,7 @@ internal sealed class PowerPointAddInLauncher
 
             dynamic addinAddinInstance = addin.Object;
             if (addinAddinInstance == null) throw new PridaniaException(_instanceNotFoundMessageInfo);
-            else addinAddinInstance.UpdateDataFromXlsInstrumentation(data, status, name);
+            else addinAddinInstance.CreateNewGrid(data, status, name);
         }
         catch
         {
@@ -65,7 +65,7 @@ internal sealed class PowerPointAddInLauncher
 
             dynamic addinAddinInstance = addin.Object;
             if (addinAddinInstance == null) throw new PridaniaException(_instanceNotFoundMessageInfo);
-            else addinAddinInstance.UpdateDataBenchmarkXlsInstrumentation(data, status, shortcut, name);
+            else addinAddinInstance.EditGrid(data, status, shortcut, name);
         }
         catch
         {
@@ -91,7 +91,7 @@ internal sealed class PowerPointAddInLauncher
 
             dynamic addinAddinInstance = addin.Object;
             if (addinAddinInstance == null) throw new PridaniaException(_instanceNotFoundMessageInfo);
-            else addinAddinInstance.UpdateDataFromXlsInstrumentation(data, status, name, deleteExisting);
+            else addinAddinInstance.RenderGrid(data, status, name, deleteExisting);
         }
         catch
         {

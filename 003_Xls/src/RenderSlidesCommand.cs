@@ -1,6 +1,6 @@
 using Pridania.Miriro.Common.Contribution.Models;
 using Pridania.Miriro.Common.Extensions;
-using Pridania.Miriro.Common.Log;
+using Pridania.Miriro.Common.Logging;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Data;
 using System.Linq;

@@ -95,7 +95,7 @@ internal abstract class RibbonHandlerBase : IDisposable
     internal virtual bool GetEnabled(IRibbonControl control)
     {
         bool enabled = true;
-        if (!PridaniaFactory.GetInstance<WorkbookWatcher>().HasWorkbook() && GetAvailable() == RibbonItemAvailable.WithWorkbook)
+        if (!PridaniaFactory.GetInstance<WorkbookWatcher>().HasWorkbook() && GetAvailable() == RibbonItemAvailable.MustHaveWorkBook)
         {
             enabled = false;
         }

@@ -9,6 +9,13 @@ namespace Pridania.Miriro.Common.Extensions
 {
     public static class ImageExtensions
     {
+        /// <summary>
+        /// A copy of the image drawn at the given size
+        /// </summary>
+        public static System.Drawing.Image ResizeImage(this System.Drawing.Image image, int width, int height)
+        {
+            return new System.Drawing.Bitmap(image, width, height);
+        }
 
         public static System.Windows.Media.ImageSource ToImageSource(this System.Drawing.Image image)
         {

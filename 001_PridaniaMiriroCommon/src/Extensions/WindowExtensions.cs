@@ -77,6 +77,17 @@ namespace Pridania.Miriro.Common.Extensions
                 ConvertPixelsToDIPixelsY(rectangle.Height));
         }
 
+        /// <summary>
+        /// Setzt das Fenster mittig über ein Rechteck in Bildschirmpixeln, ohne es anzuzeigen
+        /// </summary>
+        public static void ShowCenteredAtWin32Location(this Window window, Rectangle location)
+        {
+            RectangleF area = location.ConvertPixelsToDIPixels();
+            window.WindowStartupLocation = WindowStartupLocation.Manual;
+            window.Left = area.Left + (area.Width - (double.IsNaN(window.Width) ? 0 : window.Width)) / 2;
+            window.Top = area.Top + (area.Height - (double.IsNaN(window.Height) ? 0 : window.Height)) / 2;
+        }
+
         private static PointF Dpi()
         {
             return PridaniaFactory.GetCreateInstance<GraphicsService>().Dpi;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
 using System.Windows;
+using Pridania.Miriro.Common.Contracts;
 
 namespace Pridania.Miriro.Common.Forms
 {
@@ -42,8 +43,30 @@ namespace Pridania.Miriro.Common.Forms
         /// </summary>
         public static void ShowFormModal(string message, Action action)
         {
+            ShowFormModal(message, action, null);
+        }
+
+        /// <summary>
+        /// Runs the action in the background and shows each message it reports to <paramref name="progress"/> until it ends.
+        /// </summary>
+        public static void ShowFormModal(Action action, IProgressCallbackSubscriber progress)
+        {
+            ShowFormModal(null, action, progress);
+        }
+
+        private static void ShowFormModal(string message, Action action, IProgressCallbackSubscriber progress)
+        {
             var form = new PridaniaWaitForm(message, action);
+            Action<string> report = text => form.Dispatcher.Invoke(() => form._message.Text = text);
+            if (progress != null)
+            {
+                progress.ProgressOccured += report;
+            }
             form.ShowDialog();
+            if (progress != null)
+            {
+                progress.ProgressOccured -= report;
+            }
 
             if (form._error != null)
             {

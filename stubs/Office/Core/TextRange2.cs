@@ -49,6 +49,13 @@ namespace Microsoft.Office.Core
 
         public Font2 Font => _store.Format<Font2>(_start, Length);
 
+        // The whole text keeps one proofing language.
+        public MsoLanguageID LanguageID
+        {
+            get { return _store.LanguageID; }
+            set { _store.LanguageID = value; }
+        }
+
         public ParagraphFormat2 ParagraphFormat => _store.Format<ParagraphFormat2>(_start, Length);
 
         public TextRange2 get_Characters(int Start = -1, int Length = -1)

@@ -11,6 +11,8 @@ namespace Microsoft.Office.Core
 
         public string Text { get; set; } = string.Empty;
 
+        public MsoLanguageID LanguageID { get; set; }
+
         public T Format<T>(int start, int length) where T : new()
         {
             if (start == 1 && (length == -1 || length >= Text.Length))

@@ -16,6 +16,12 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Name { get; set; }
 
+        public string DisplayName
+        {
+            get { return Name; }
+            set { Name = value; }
+        }
+
         public Range Range { get; }
 
         public bool ShowHeaders { get; set; } = true;

@@ -31,13 +31,13 @@ namespace Microsoft.Office.Interop.Excel
             return _items[Convert.ToInt32(key) - 1];
         }
 
-        public Name Add(object Name = null, object RefersTo = null, object Visible = null, object MacroType = null, object ShortcutKey = null, object Category = null, object NameLocal = null, object RefersToLocal = null)
+        public Name Add(object Name = null, object RefersTo = null, object Visible = null, object MacroType = null, object ShortcutKey = null, object Category = null, object NameLocal = null, object RefersToLocal = null, object CategoryLocal = null, object RefersToR1C1 = null, object RefersToR1C1Local = null)
         {
-            string name = (string)(Name ?? NameLocal);
-            object refersTo = RefersTo ?? RefersToLocal;
+            string name = (string)(Given(Name) ?? NameLocal);
+            object refersTo = Given(RefersTo) ?? RefersToLocal;
             string formula = refersTo is Range range ? "=" + range.Worksheet.Name + "!" + range.get_Address() : Convert.ToString(refersTo);
             _items.RemoveAll(a => string.Equals(a.NameLocal, name, StringComparison.OrdinalIgnoreCase));
-            var item = new Name(_workbook, name, formula);
+            var item = new NameItem(_workbook, name, formula, !(Given(Visible) is bool visible) || visible);
             _items.Add(item);
             return item;
         }
@@ -45,6 +45,11 @@ namespace Microsoft.Office.Interop.Excel
         public IEnumerator GetEnumerator()
         {
             return _items.ToList().GetEnumerator();
+        }
+
+        private static object Given(object value)
+        {
+            return value is System.Reflection.Missing ? null : value;
         }
 
         internal void Remove(Name name)

@@ -134,6 +134,51 @@ namespace Microsoft.Office.Interop.Excel
 
         public FormatConditions FormatConditions { get; } = new FormatConditions();
 
+        // The stand-in computes nothing: a formula is kept as the cell's text.
+        public object Formula
+        {
+            get { return Value; }
+            set { Value = value; }
+        }
+
+        public object FormulaLocal
+        {
+            get { return Value; }
+            set { Value = value; }
+        }
+
+        // Whole columns hide columns; rows and cells hide their rows.
+        public bool Hidden
+        {
+            get
+            {
+                return RowCount == Worksheet.MaxRows
+                    ? Enumerable.Range(Column, ColumnCount).All(_sheet.HiddenColumns.Contains)
+                    : Enumerable.Range(Row, RowCount).All(_sheet.HiddenRows.Contains);
+            }
+            set
+            {
+                var hidden = RowCount == Worksheet.MaxRows ? _sheet.HiddenColumns : _sheet.HiddenRows;
+                foreach (int i in RowCount == Worksheet.MaxRows ? Enumerable.Range(Column, ColumnCount) : Enumerable.Range(Row, RowCount))
+                {
+                    if (value)
+                    {
+                        hidden.Add(i);
+                    }
+                    else
+                    {
+                        hidden.Remove(i);
+                    }
+                }
+            }
+        }
+
+        public Validation Validation => _sheet.Validations.FirstOrDefault(a => a.Area.Contains(Row, Column)) ?? new Validation(this);
+
+        public ListObject ListObject => _sheet.ListObjects.Cast<ListObject>().FirstOrDefault(a => a.Range.Contains(Row, Column));
+
+        public PivotTable PivotTable => throw new System.Runtime.InteropServices.COMException("Unable to get the PivotTable property of the Range class");
+
         internal int LastRow { get; }
 
         internal int LastColumn { get; }
@@ -232,6 +277,41 @@ namespace Microsoft.Office.Interop.Excel
             return null;
         }
 
+        public object ClearContents()
+        {
+            return Clear();
+        }
+
+        public object Select()
+        {
+            _sheet.Selection = Cells;
+            _sheet.Activate();
+            Application.OnSelectionChange(_sheet, Cells);
+            return true;
+        }
+
+        public object Copy(object Destination = null)
+        {
+            Application.Clipboard = Cells;
+            return true;
+        }
+
+        // Pastes the values of the copied range; widths and formats are not held here.
+        public object PasteSpecial(XlPasteType Paste = XlPasteType.xlPasteAll, XlPasteSpecialOperation Operation = XlPasteSpecialOperation.xlPasteSpecialOperationNone, object SkipBlanks = null, object Transpose = null)
+        {
+            Range source = Application.Clipboard;
+            if (source != null && (Paste == XlPasteType.xlPasteValues || Paste == XlPasteType.xlPasteAll))
+            {
+                new Range(_sheet, Row, Column, Row + source.RowCount - 1, Column + source.ColumnCount - 1, RangeKind.Cells).Value = source.Value;
+            }
+            return true;
+        }
+
+        public object AutoFit()
+        {
+            return true;
+        }
+
         public IEnumerator GetEnumerator()
         {
             for (int i = 1; i <= Count; i++)
@@ -250,7 +330,7 @@ namespace Microsoft.Office.Interop.Excel
             return Contains(other.Row, other.Column) && Contains(other.LastRow, other.LastColumn);
         }
 
-        private bool Intersects(Range other)
+        internal bool Intersects(Range other)
         {
             return other.Row <= LastRow && other.LastRow >= Row && other.Column <= LastColumn && other.LastColumn >= Column;
         }

@@ -3,7 +3,7 @@ using System.IO;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class Workbook
+    public class Workbook : _Workbook
     {
         internal Workbook(Application application, string name)
         {
@@ -33,7 +33,23 @@ namespace Microsoft.Office.Interop.Excel
 
         public Names Names { get; }
 
-        public object ActiveSheet => Worksheets.Count > 0 ? Worksheets[1] : null;
+        public object ActiveSheet => ActiveWorksheet ?? (Worksheets.Count > 0 ? Worksheets[1] : null);
+
+        public PublishObjects PublishObjects => new PublishObjects(this);
+
+        internal Worksheet ActiveWorksheet { get; set; }
+
+        public void Activate()
+        {
+            Application.Activate(this);
+        }
+
+        public void SaveCopyAs(object Filename)
+        {
+            string fullName = System.IO.Path.GetFullPath((string)Filename);
+            Workbooks.Store(fullName, this);
+            File.WriteAllBytes(fullName, new byte[0]);
+        }
 
         public void Save()
         {

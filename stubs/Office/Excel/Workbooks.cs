@@ -44,6 +44,7 @@ namespace Microsoft.Office.Interop.Excel
             var workbook = new Workbook(_application, "Book" + _untitled);
             workbook.Worksheets.Add();
             _items.Add(workbook);
+            workbook.Activate();
             return workbook;
         }
 
@@ -69,6 +70,7 @@ namespace Microsoft.Office.Interop.Excel
                 workbook.Worksheets.Add();
             }
             _items.Add(workbook);
+            workbook.Activate();
             return workbook;
         }
 
@@ -90,6 +92,10 @@ namespace Microsoft.Office.Interop.Excel
         internal void Remove(Workbook workbook)
         {
             _items.Remove(workbook);
+            if (_application.ActiveWorkbook == workbook)
+            {
+                _application.Activate(_items.LastOrDefault());
+            }
         }
     }
 }

@@ -11,6 +11,7 @@ namespace Microsoft.Office.Interop.Excel
         internal const int MaxColumns = 16384;
 
         private readonly Workbook _workbook;
+        private Range _selection;
 
         internal Worksheet(Workbook workbook, string name)
         {
@@ -68,8 +69,23 @@ namespace Microsoft.Office.Interop.Excel
 
         internal List<Range> MergedAreas { get; } = new List<Range>();
 
+        // The selected cells; the first cell of the sheet until a range is selected.
+        public Range Selection
+        {
+            get { return _selection ?? new Range(this, 1, 1, 1, 1, RangeKind.Cells); }
+            internal set { _selection = value; }
+        }
+
+        internal HashSet<int> HiddenRows { get; } = new HashSet<int>();
+
+        internal HashSet<int> HiddenColumns { get; } = new HashSet<int>();
+
+        internal List<Validation> Validations { get; } = new List<Validation>();
+
         public void Activate()
         {
+            ((Workbook)Parent).ActiveWorksheet = this;
+            ((Workbook)Parent).Activate();
         }
 
         public void Delete()

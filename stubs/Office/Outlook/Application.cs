@@ -6,10 +6,14 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public class Application
     {
-        public NameSpace Session { get; } = new NameSpace();
+        // Outlook runs once a machine: every Application object reaches the same session and items.
+        private static readonly NameSpace RunningSession = new NameSpace();
+        private static readonly List<object> RunningItems = new List<object>();
+
+        public NameSpace Session => RunningSession;
 
         // The items CreateItem made, in order.
-        public List<object> CreatedItems { get; } = new List<object>();
+        public List<object> CreatedItems => RunningItems;
 
         public object CreateItem(OlItemType ItemType)
         {

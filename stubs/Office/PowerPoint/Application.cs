@@ -15,7 +15,29 @@ namespace Microsoft.Office.Interop.PowerPoint
             CommandBars = new CommandBars(ExecuteMso);
         }
 
+        public event EApplication_WindowSelectionChangeEventHandler WindowSelectionChange;
+
+        public event EApplication_SlideSelectionChangedEventHandler SlideSelectionChanged;
+
+        public event EApplication_WindowActivateEventHandler WindowActivate;
+
+        public event EApplication_WindowDeactivateEventHandler WindowDeactivate;
+
+        public event EApplication_NewPresentationEventHandler NewPresentation;
+
+        public event EApplication_AfterPresentationOpenEventHandler AfterPresentationOpen;
+
+        public event EApplication_PresentationNewSlideEventHandler PresentationNewSlide;
+
+        public event EApplication_PresentationBeforeCloseEventHandler PresentationBeforeClose;
+
+        public event EApplication_PresentationCloseEventHandler PresentationClose;
+
+        public event EApplication_PresentationCloseFinalEventHandler PresentationCloseFinal;
+
         public CommandBars CommandBars { get; }
+
+        public COMAddIns COMAddIns { get; } = new COMAddIns();
 
         public Presentations Presentations { get; }
 
@@ -107,7 +129,55 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal void SetActiveWindow(DocumentWindow window)
         {
+            if (_activeWindow != null && _activeWindow != window)
+            {
+                WindowDeactivate?.Invoke(_activeWindow.Presentation, _activeWindow);
+            }
             _activeWindow = window;
+            WindowActivate?.Invoke(window.Presentation, window);
+        }
+
+        internal void OnSelectionChanged(Selection selection, bool slides)
+        {
+            WindowSelectionChange?.Invoke(selection);
+            if (slides)
+            {
+                SlideSelectionChanged?.Invoke(selection.SlideRange);
+            }
+        }
+
+        internal void OnNewPresentation(Presentation presentation, bool opened)
+        {
+            if (opened)
+            {
+                AfterPresentationOpen?.Invoke(presentation);
+            }
+            else
+            {
+                NewPresentation?.Invoke(presentation);
+            }
+        }
+
+        internal void OnPresentationNewSlide(Slide slide)
+        {
+            PresentationNewSlide?.Invoke(slide);
+        }
+
+        // True when a handler cancelled the closing.
+        internal bool OnPresentationBeforeClose(Presentation presentation)
+        {
+            bool cancel = false;
+            PresentationBeforeClose?.Invoke(presentation, ref cancel);
+            if (!cancel)
+            {
+                PresentationClose?.Invoke(presentation);
+            }
+            return cancel;
+        }
+
+        internal void OnPresentationCloseFinal(Presentation presentation)
+        {
+            PresentationCloseFinal?.Invoke(presentation);
         }
 
         internal void WindowClosed(DocumentWindow window)

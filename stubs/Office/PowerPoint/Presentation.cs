@@ -86,11 +86,16 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void Close()
         {
+            if (Application.OnPresentationBeforeClose(this))
+            {
+                return;
+            }
             foreach (DocumentWindow window in Windows)
             {
                 Application.WindowClosed(window);
             }
             Application.Presentations.Remove(this);
+            Application.OnPresentationCloseFinal(this);
         }
 
         internal void CopyContentTo(Presentation target)

@@ -43,6 +43,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             _untitled++;
             var presentation = new Presentation(Application, "Presentation" + _untitled);
             Register(presentation, WithWindow);
+            Application.OnNewPresentation(presentation, false);
             return presentation;
         }
 
@@ -62,6 +63,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             presentation.ReadOnly = ReadOnly;
             saved?.CopyContentTo(presentation);
             Register(presentation, WithWindow);
+            Application.OnNewPresentation(presentation, true);
             return presentation;
         }
 

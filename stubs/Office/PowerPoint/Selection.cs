@@ -116,6 +116,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             {
                 _window.View.Slide = slide;
             }
+            Application.OnSelectionChanged(this, false);
         }
 
         internal void SelectSlide(Slide slide, bool replace)
@@ -129,6 +130,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 _slides.Add(slide);
             }
             _window.View.Slide = slide;
+            Application.OnSelectionChanged(this, true);
         }
 
         internal void SelectText(Shape shape, TextRange range)

@@ -52,6 +52,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public float Rotation { get; set; }
 
+        public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoFalse;
+
         public MsoTriState Visible { get; set; } = MsoTriState.msoTrue;
 
         public MsoTriState Connector { get; internal set; } = MsoTriState.msoFalse;
@@ -63,6 +65,10 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoTriState HasTextFrame { get; internal set; }
 
         public MsoTriState HasTable => _table != null ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+
+        public MsoTriState HasSmartArt => SmartArt != null ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+
+        public SmartArt SmartArt { get; internal set; }
 
         public FillFormat Fill { get; } = new FillFormat();
 

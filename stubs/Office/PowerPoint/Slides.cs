@@ -118,6 +118,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 slide.Shapes.Insert(placeholder.CloneInto(slide.Shapes));
             }
             _items.Insert(index - 1, slide);
+            _presentation.Application.OnPresentationNewSlide(slide);
             return slide;
         }
     }

@@ -16,6 +16,8 @@ namespace Microsoft.Office.Tools
 
         public CustomTaskPane Add(UserControl control, string title)
         {
+            // The host shows the control in its own window, so the control has a handle.
+            control.CreateControl();
             var pane = new HostTaskPane(control, title);
             _panes.Add(pane);
             return pane;

@@ -2,6 +2,7 @@ using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Utils;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

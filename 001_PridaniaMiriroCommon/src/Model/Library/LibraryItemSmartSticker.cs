@@ -7,6 +7,7 @@ using Pridania.Miriro.Common.Infrastructure;
 using Pridania.Miriro.Common.Utils;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
 
 namespace Pridania.Miriro.Common.Model.Library

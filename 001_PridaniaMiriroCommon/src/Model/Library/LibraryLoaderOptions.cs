@@ -15,6 +15,7 @@ namespace Pridania.Miriro.Common.Model.Library
         TableDesigns = 8,
         TableLayouts = 16,
         LoadRibbons = 32,
-        LoadTaskPanes = 64
+        LoadTaskPanes = 64,
+        ReverseDetectionForPowerPoint = 128
     }
 }

@@ -12,6 +12,8 @@ namespace Microsoft.Office.Tools
     {
         bool Visible { get; set; }
 
+        System.Windows.Forms.UserControl Control { get; }
+
         int Width { get; set; }
 
         Microsoft.Office.Core.MsoCTPDockPosition DockPosition { get; set; }

@@ -8,6 +8,7 @@ using Pridania.Miriro.Common.Model.Data;
 using Pridania.Miriro.Common.Utils;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using ApplicationExtensions = Pridania.Miriro.Common.Extensions.Ppt.ApplicationExtensions;
 
 namespace Pridania.Miriro.Common.Model.Colors.Commands

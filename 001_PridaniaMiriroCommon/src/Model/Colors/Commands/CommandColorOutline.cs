@@ -1,6 +1,7 @@
 using Pridania.Miriro.Common.Utils;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace Pridania.Miriro.Common.Model.Colors.Commands
 {

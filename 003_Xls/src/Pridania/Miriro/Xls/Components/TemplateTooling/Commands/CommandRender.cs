@@ -6,6 +6,7 @@ namespace Pridania.Miriro.Xls.Components.TemplateTooling.Commands
     using Common.Contribution.Models;
     using Common.Extensions.Ppt;
     using Common.Forms;
+    using Common.Model;
     using Common.Model.Data;
     using Common.Model.Library;
     using Common.Model.Library.Commands;

@@ -1,0 +1,9 @@
+using System;
+
+namespace Pridania.Miriro.Xls.Base.UI
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public class AlwaysOnAttribute : Attribute
+    {
+    }
+}

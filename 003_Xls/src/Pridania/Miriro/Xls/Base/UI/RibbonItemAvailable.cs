@@ -1,0 +1,8 @@
+namespace Pridania.Miriro.Xls.Base.UI
+{
+    public enum RibbonItemAvailable
+    {
+        MustHaveWorkBook,
+        Always
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Excel;
+using Microsoft.VisualStudio.Tools.Applications.Runtime;
+using NUnit.Framework;
+using Pridania.Miriro.Common;
+using Pridania.Miriro.Common.License;
+using Pridania.Miriro.Xls.Base.UI;
+
+namespace Pridania.Miriro.Xls.Test
+{
+    /// <summary>
+    /// Starts the add-in once, as Excel does, on a stand-in Excel with a fresh user profile (the first-run trial).
+    /// </summary>
+    [SetUpFixture]
+    public class ExcelAddIn
+    {
+        public static Application Excel { get; private set; }
+
+        public static ThisAddIn AddIn { get; private set; }
+
+        public static Ribbon Ribbon { get; private set; }
+
+        [OneTimeSetUp]
+        public void Start()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName);
+            Excel = new Application();
+            Excel.Workbooks.Add();
+            AddIn = new ThisAddIn(new Microsoft.Office.Tools.Excel.ApplicationFactory(), new Services(Excel));
+            IEntryPoint entryPoint = AddIn;
+            entryPoint.Initialize();
+            entryPoint.InitializeDataBindings();
+            entryPoint.FinishInitialization();
+            Ribbon = (Ribbon)entryPoint.CreateRibbonExtensibilityObject();
+        }
+
+        /// <summary>
+        /// A new sheet holding the rows, with the AutoFilter on its first row.
+        /// </summary>
+        public static Worksheet Sheet(params object[][] rows)
+        {
+            var sheet = (Worksheet)Excel.ActiveWorkbook.Worksheets.Add();
+            for (int r = 0; r < rows.Length; r++)
+                for (int c = 0; c < rows[r].Length; c++)
+                    sheet.Cells[r + 1, c + 1].Value = rows[r][c];
+            if (rows.Length > 0)
+                sheet.Range[sheet.Cells[1, 1], sheet.Cells[rows.Length, rows[0].Length]].AutoFilter();
+            sheet.Activate();
+            return sheet;
+        }
+
+        /// <summary>
+        /// Behind the licence check as the Ribbon's OnAction, the handler for the id, found by its [HandlerId] and
+        /// created as RibbonHandlerRegistry creates it (the registry itself can't list the add-in's types under Mono).
+        /// </summary>
+        internal static RibbonHandlerBase Handler(string id)
+        {
+            Assert.That(PridaniaFactory.GetInstance<LicenceIntegrity>().IsAquired(), "licence");
+            Type[] types;
+            try { types = typeof(ThisAddIn).Assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            string start = id.StartsWith(BqTags.OptixButtonIdTag) ? BqTags.OptixButtonIdTag + id.Split(new[] { BqTags.OptixButtonIdTag }, StringSplitOptions.RemoveEmptyEntries)[0] : null;
+            var type = types.First(t => t.GetCustomAttribute<HandlerIdAttribute>(false)?.ControlIds.Any(c => start == null ? c == id : c.StartsWith(start)) == true);
+            return PridaniaFactory.CreateInstance<RibbonHandlerBase>(type);
+        }
+
+        internal sealed class Control : IRibbonControl
+        {
+            public Control(string id)
+            {
+                Id = id;
+            }
+
+            public string Id { get; }
+
+            public object Context => null;
+
+            public string Tag => string.Empty;
+        }
+
+        private sealed class Services : IServiceProvider
+        {
+            private readonly Application _excel;
+
+            public Services(Application excel)
+            {
+                _excel = excel;
+            }
+
+            public object GetService(Type serviceType) => serviceType == typeof(Application) ? _excel : null;
+        }
+    }
+}

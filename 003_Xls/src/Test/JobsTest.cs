@@ -1,0 +1,54 @@
+using System.IO;
+using System.Linq;
+using Microsoft.Office.Interop.Excel;
+using NUnit.Framework;
+using Outlook = Microsoft.Office.Interop.Outlook;
+
+namespace Pridania.Miriro.Xls.Test
+{
+    public class JobsTest
+    {
+        [Test]
+        public void ApplyDataValidationSetsTheNamedListOnTheSelection()
+        {
+            var sheet = ExcelAddIn.Sheet(new object[] { "Region", "Sales" }, new object[] { "North", 1 });
+            sheet.Range["A2:A4"].Select();
+            var control = new ExcelAddIn.Control("_ApplyDataValidation_Region_Dynamic_Range_List");
+
+            ExcelAddIn.Handler(control.Id).OnAction(control);
+
+            var validation = sheet.Range["A3"].Validation;
+            Assert.That(validation.Type, Is.EqualTo(XlDVType.xlValidateList));
+            Assert.That(validation.Formula1, Is.EqualTo("=Region_Dynamic_Range_List"));
+        }
+
+        [Test]
+        public void CopyToClipboardSavesACopyOfTheWorkbook()
+        {
+            var workbook = ExcelAddIn.Excel.ActiveWorkbook;
+            string copy = Path.GetTempPath() + workbook.Name + ".xlsx";
+            File.Delete(copy);
+
+            ExcelAddIn.Handler("copyToClipboard").OnAction(new ExcelAddIn.Control("copyToClipboard"));
+
+            Assert.That(File.Exists(copy));
+        }
+
+        [Test]
+        public void MiriroSendMailWritesTheMailTheSheetLists()
+        {
+            var sheet = ExcelAddIn.Sheet(
+                new object[] { "MailName", "Art", "Name", "Value" },
+                new object[] { "Report", "to", "", "boss@example.com" },
+                new object[] { "Report", "subject", "", "Monthly report" },
+                new object[] { "Other", "to", "", "nobody@example.com" });
+            sheet.Name = "ExcelMails";
+
+            ((Common.Service.OLE.IExternalCalls)((Microsoft.VisualStudio.Tools.Applications.Runtime.IEntryPoint)ExcelAddIn.AddIn).RequestComAddInAutomationService()).MiriroSendMail("Report");
+
+            var mail = (Outlook.MailItem)new Outlook.Application().CreatedItems.Last();
+            Assert.That(mail.To, Does.EndWith("boss@example.com").And.Not.Contains("nobody"));
+            Assert.That(mail.Subject, Is.EqualTo("Monthly report"));
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the shared Office enumerations (Microsoft.Office.Core): MsoControlType, with the values Office gives its members.
+namespace Microsoft.Office.Core
+{
+    public enum MsoControlType
+    {
+        msoControlButton = 1,
+        msoControlComboBox = 4,
+        msoControlSplitDropdown = 6
+    }
+}

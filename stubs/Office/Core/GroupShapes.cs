@@ -1,0 +1,22 @@
+// Stand-in for the shared Office object model (Microsoft.Office.Core): holds in memory what the add-in sets and reads back.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Microsoft.Office.Core
+{
+    public class GroupShapes : IEnumerable
+    {
+        private readonly List<Shape> _items = new List<Shape>();
+
+        internal GroupShapes()
+        {
+        }
+
+        public int Count => _items.Count;
+
+        public IEnumerator GetEnumerator()
+        {
+            return _items.GetEnumerator();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the shared Office object model (Microsoft.Office.Core): holds in memory what the add-in sets and reads back.
+namespace Microsoft.Office.Core
+{
+    public class SmartArt
+    {
+        public SmartArtNodes AllNodes { get; } = new SmartArtNodes();
+    }
+}

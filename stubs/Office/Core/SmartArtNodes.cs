@@ -1,0 +1,30 @@
+// Stand-in for the shared Office object model (Microsoft.Office.Core): holds in memory what the add-in sets and reads back.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Microsoft.Office.Core
+{
+    public class SmartArtNodes : IEnumerable
+    {
+        private readonly List<SmartArtNode> _items = new List<SmartArtNode>();
+
+        internal SmartArtNodes()
+        {
+        }
+
+        public int Count => _items.Count;
+
+        // A new node with its own shape.
+        public SmartArtNode Add()
+        {
+            var node = new SmartArtNode();
+            _items.Add(node);
+            return node;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _items.GetEnumerator();
+        }
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the Excel object model (Microsoft.Office.Interop.Excel): holds in memory what the add-in sets and reads back.
+namespace Microsoft.Office.Interop.Excel
+{
+    public delegate void AppEvents_WorkbookActivateEventHandler(Workbook Wb);
+}

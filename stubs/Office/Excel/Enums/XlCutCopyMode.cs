@@ -1,0 +1,9 @@
+// Stand-in for the Excel enumerations (Microsoft.Office.Interop.Excel): XlCutCopyMode, with the values Office gives its members.
+namespace Microsoft.Office.Interop.Excel
+{
+    public enum XlCutCopyMode
+    {
+        xlCopy = 1,
+        xlCut = 2
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Excel enumerations (Microsoft.Office.Interop.Excel): XlDVAlertStyle, with the values Office gives its members.
+namespace Microsoft.Office.Interop.Excel
+{
+    public enum XlDVAlertStyle
+    {
+        xlValidAlertStop = 1,
+        xlValidAlertWarning = 2,
+        xlValidAlertInformation = 3
+    }
+}

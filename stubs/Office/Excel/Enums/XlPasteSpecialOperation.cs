@@ -1,0 +1,12 @@
+// Stand-in for the Excel enumerations (Microsoft.Office.Interop.Excel): XlPasteSpecialOperation, with the values Office gives its members.
+namespace Microsoft.Office.Interop.Excel
+{
+    public enum XlPasteSpecialOperation
+    {
+        xlPasteSpecialOperationNone = -4142,
+        xlPasteSpecialOperationAdd = 2,
+        xlPasteSpecialOperationSubtract = 3,
+        xlPasteSpecialOperationMultiply = 4,
+        xlPasteSpecialOperationDivide = 5
+    }
+}
