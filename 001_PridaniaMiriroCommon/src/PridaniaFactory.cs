@@ -31,23 +31,23 @@ namespace Pridania.Miriro.Common
         /// </summary>
         public static T GetInstance<T>()
         {
+            return GetCreateInstance<T>();
+        }
+
+        /// <summary>
+        /// Returns the instance of <typeparamref name="T"/>, created on first use with the given constructor arguments.
+        /// </summary>
+        public static T GetCreateInstance<T>(params object[] args)
+        {
             lock (_lock)
             {
                 if (!_instances.TryGetValue(typeof(T), out object instance))
                 {
-                    instance = CreateByType(typeof(T));
+                    instance = CreateByType(typeof(T), args);
                     _instances[typeof(T)] = instance;
                 }
                 return (T)instance;
             }
-        }
-
-        /// <summary>
-        /// Returns the instance of <typeparamref name="T"/>, created on first use.
-        /// </summary>
-        public static T GetCreateInstance<T>()
-        {
-            return GetInstance<T>();
         }
 
         /// <summary>
@@ -117,11 +117,24 @@ namespace Pridania.Miriro.Common
                     implementation = AppDomain.CurrentDomain.GetAssemblies()
                         .Where(a => !a.IsDynamic)
                         .SelectMany(LoadableTypes)
-                        .FirstOrDefault(t => t.IsClass && !t.IsAbstract && type.IsAssignableFrom(t));
+                        .FirstOrDefault(t => Implements(type, t));
                     if (implementation != null)
                         _implementations[type] = implementation;
                 }
                 return implementation;
+            }
+        }
+
+        private static bool Implements(Type type, Type candidate)
+        {
+            try
+            {
+                return candidate.IsClass && !candidate.IsAbstract && type.IsAssignableFrom(candidate);
+            }
+            catch (TypeLoadException)
+            {
+                // a class whose fields name types that can't be loaded can't serve
+                return false;
             }
         }
 

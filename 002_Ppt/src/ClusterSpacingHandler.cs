@@ -7,8 +7,8 @@ using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Ppt.Model;
 using Microsoft.Office.Interop.PowerPoint;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using Microsoft.Office.Core;
-using Pridania.Miriro.Ppt.Components.Filter.Service;
 
 using Pridania.Miriro.Common.Extensions.Ppt;
 

@@ -1,4 +1,3 @@
-using Pridania.Miriro.Common.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,5 @@
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common.Model;
-using Pridania.Miriro.Ppt.Base.Extensions.Components;
-using Pridania.Miriro.Ppt.Base.Shapes.Adorner;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Service;
 using System;
 using System.Linq;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Analytics;
 using Pridania.Miriro.Common.Configuration;
@@ -19,7 +20,7 @@ internal sealed class ShapeAlignmentCommands
     public static int GetReferenceShapeIndex()
     {
         int result = 0;
-        if (PridaniaFactory.GetInstance<Settings>().RefShapeInSelection.Value == 1)
+        if (PridaniaFactory.GetInstance<Settings>().RefShapeInSelection.Value == "First")
         {
             result = 1;
         }

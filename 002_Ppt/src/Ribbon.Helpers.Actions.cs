@@ -4,8 +4,6 @@ using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Ppt;
 using Pridania.Miriro.Ppt.Base.UI;
-using Pridania.Miriro.Ppt.Helpers;
-using Pridania.Miriro.Ppt.Logic;
 using Pridania.Miriro.Ppt.Model;
 
 [HandlerId(
@@ -20,7 +18,7 @@ using Pridania.Miriro.Ppt.Model;
     "addFitBoxContextGroup",
     "transparentOverlayContextGroup",
     "addFitBoxText",
-    "transparentOverlayContextShape",
+    "transparentOverlayText",
     "addFitBoxTextEdit",
     "transparentOverlayTextEdit",
     "addFitBoxTable",

@@ -3,6 +3,7 @@ using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using System.Drawing;
 using System.IO;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Drawing;
+using Color = System.Drawing.Color;
 using System.Windows.Forms;
 using DrawingImage = System.Drawing.Image;
 using Microsoft.Office.Core;
@@ -12,7 +13,6 @@ using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Extensions.Ppt;
-using Pridania.Miriro.Common.Extensions.Ppt.Primitves;
 
 internal sealed class ShapeSelectionTools
 {

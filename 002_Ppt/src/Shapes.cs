@@ -205,7 +205,7 @@ sealed class ProofingLanguageApplier {
             { "Pashto – Afghanistan", MsoLanguageID.msoLanguageIDPashto },
             { "Persian – Afghanistan", MsoLanguageID.msoLanguageIDFarsi },
             { "Polish", MsoLanguageID.msoLanguageIDPolish },
-            { "Portuguese – Brazil", MsoLanguageID.msoLanguageIDBrazilian },
+            { "Portuguese – Brazil", MsoLanguageID.msoLanguageIDBrazilianPortuguese },
             { "Portuguese – Portugal", MsoLanguageID.msoLanguageIDPortuguese },
             { "Punjabi (India)", MsoLanguageID.msoLanguageIDPunjabi },
             { "Quechua (Bolivia)", MsoLanguageID.msoLanguageIDQuechuaBolivia },

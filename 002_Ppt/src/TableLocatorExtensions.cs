@@ -6,7 +6,6 @@ using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Base;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Model;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Service;
-using Pridania.Miriro.Ppt.Extensions.Ppt;
 using Pridania.Miriro.Ppt.Model;
 using System;
 using System.Collections.Generic;

@@ -15,6 +15,7 @@ using Pridania.Miriro.Common.Contribution.Models;
 using Pridania.Miriro.Common.Model.Tags;
 using Pridania.Miriro.Common.Exceptions;
 using Pridania.Miriro.Common.Forms;
+using Pridania.Miriro.Common.Interop.PowerPoint;
 
 using Pridania.Miriro.Ppt.Base.Service;
 using Pridania.Miriro.Ppt.Base.Panes;
@@ -197,7 +198,7 @@ internal sealed class TableSlideRenderer {
 				}
 				if (!removed) {
 					TableType tableType = tableService.Tables[0].TableType;
-					if (tableType == TableType.Data) {
+					if (tableType == TableType.DynamicGrid) {
 						PridaniaFactory.GetInstance<TaskPaneService>().Pane<SelectedTablePane2>(true).Pane.Visible = true;
 						throw new PridaniaException(Lang.ribbon_exc_only_one_table_limit);
 					} else if (tableType == TableType.Design) {
@@ -230,7 +231,7 @@ internal sealed class TableSlideRenderer {
 			float top = table.Adorner.Top;
 			column = table.Columns.Add(columnName.Position, left, top, columnLayout.Width, dataSourceIndex, columnName.DisplayValue, columnLayout);
 		}
-		table.Columns.A_RaiseColumnAdded(column);
+		table.Columns.RaiseAdded(column);
 		return column;
 	}
 
@@ -246,7 +247,7 @@ internal sealed class TableSlideRenderer {
 			float top = table.Adorner.Top;
 			column = table.Columns.Add(columnName.Position, left, top, dataSourceIndex, columnName.DisplayValue, columnType, columnLayout);
 		}
-		table.Columns.A_RaiseColumnAdded(column);
+		table.Columns.RaiseAdded(column);
 		return column;
 	}
 

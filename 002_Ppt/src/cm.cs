@@ -10,7 +10,6 @@ using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Extensions.Ppt;
-using Pridania.Miriro.Common.Extensions.Ppt.Primitves;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Service;
 using Pridania.Miriro.Ppt.Base.Service;
 using Pridania.Miriro.Ppt.Base.UI;

@@ -51,7 +51,7 @@ namespace Pridania.Miriro.Common.Analytics
         /// </summary>
         public List<string> Local => _local;
 
-        public void Log(string message, string module, string caller)
+        public void Log(string message, string module = null, string caller = null)
         {
             var text = string.IsNullOrEmpty(_comment) ? message : $"({_comment}) {message}";
             _log.Log(text, string.IsNullOrEmpty(module) ? _module : module, string.IsNullOrEmpty(caller) ? _caller : caller);

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace Pridania.Miriro.Common.Contribution
@@ -97,7 +98,7 @@ namespace Pridania.Miriro.Common.Contribution
             try
             {
                 ClearItemsUnsafe();
-                foreach (var item in items)
+                foreach (var item in items ?? Enumerable.Empty<T>())
                 {
                     AddItemUnsafe(item);
                 }

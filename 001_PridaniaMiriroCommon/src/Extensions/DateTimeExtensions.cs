@@ -20,5 +20,16 @@ namespace Pridania.Miriro.Common.Extensions
         {
             return value.Date;
         }
+
+        public static string ToInvariantString(this DateTime value)
+        {
+            return value.ToString("o", CultureInfo.InvariantCulture);
+        }
+
+        public static DateTime FromInvariantString(this string invariant, DateTime faulty)
+        {
+            DateTime value;
+            return DateTime.TryParse(invariant, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out value) ? value : faulty;
+        }
     }
 }

@@ -9,5 +9,13 @@ namespace Pridania.Miriro.Common.Extensions
         {
             return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
+
+        /// <summary>
+        /// Die Farbe als OLE-Farbwert (wie Office ihn in RGB erwartet)
+        /// </summary>
+        public static int ToOle(this System.Drawing.Color color)
+        {
+            return System.Drawing.ColorTranslator.ToOle(color);
+        }
     }
 }

@@ -111,7 +111,7 @@ namespace Pridania.Miriro.Common.Extensions
             return returnValue;
         }
 
-        public static float FromInvariantString(XElement element, string name, float faulty)
+        public static float FromInvariantString(this XElement element, string name, float faulty)
         {
             var result = faulty;
             if (element?.Element(name) != null)
@@ -127,7 +127,7 @@ namespace Pridania.Miriro.Common.Extensions
             return result;
         }
 
-        public static float FromInvariantString(string invariant, float faulty)
+        public static float FromInvariantString(this string invariant, float faulty)
         {
             var result = faulty;
 

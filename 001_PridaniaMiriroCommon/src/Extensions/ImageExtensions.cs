@@ -190,7 +190,7 @@ namespace Pridania.Miriro.Common.Extensions
         /// <param name="Width"></param>
         /// <param name="Height"></param>
         /// <returns></returns>
-        public static System.Drawing.Image ResizeAndPadImage(System.Drawing.Image imgPhoto, int width, int height)
+        public static System.Drawing.Image ResizeAndPadImage(this System.Drawing.Image imgPhoto, int width, int height)
         {
             int sourceWidth = imgPhoto.Width;
             int sourceHeight = imgPhoto.Height;

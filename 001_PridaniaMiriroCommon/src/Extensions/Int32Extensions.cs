@@ -5,7 +5,7 @@ namespace Pridania.Miriro.Common.Extensions
 {
     public static class Int32Extensions
     {
-        public static int FromInvariantString(XElement element, string name, int faulty)
+        public static int FromInvariantString(this XElement element, string name, int faulty)
         {
             int result = faulty;
             if (element?.Element(name) != null)

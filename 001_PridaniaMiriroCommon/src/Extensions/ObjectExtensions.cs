@@ -4,6 +4,7 @@ namespace Pridania.Miriro.Common.Extensions
 {
     public static class ObjectExtensions
     {
+        public const string StringRgb = "RGB";
 
         /// <summary>
         /// cast the object or return null

@@ -122,5 +122,28 @@ namespace Pridania.Miriro.Common.Extensions
         {
             return Uri.UnescapeDataString(fileName);
         }
+
+        /// <summary>
+        /// Der Text mit kleinem ersten Buchstaben, z.B. "FormatRules" -> "formatRules"
+        /// </summary>
+        public static string LowercaseFirstChar(this string value)
+        {
+            return string.IsNullOrEmpty(value) ? value : char.ToLowerInvariant(value[0]) + value.Substring(1);
+        }
+
+        /// <summary>
+        /// Liest den Text als XML-Element; null, wenn er leer oder kein XML ist
+        /// </summary>
+        public static System.Xml.Linq.XElement TryParse(this string value)
+        {
+            try
+            {
+                return string.IsNullOrWhiteSpace(value) ? null : System.Xml.Linq.XElement.Parse(value);
+            }
+            catch (System.Xml.XmlException)
+            {
+                return null;
+            }
+        }
     }
 }

@@ -74,9 +74,29 @@ namespace Pridania.Miriro.Common.Forms
             }
         }
 
+        /// <summary>
+        /// Shows the wait form with the message without waiting; it stays until <see cref="ForceClose"/>.
+        /// </summary>
+        public static PridaniaWaitForm ShowForm(string message)
+        {
+            var form = new PridaniaWaitForm(message, null);
+            form.Show();
+            return form;
+        }
+
+        public void ForceClose()
+        {
+            _isFinished = true;
+            Close();
+        }
+
         protected override void OnContentRendered(EventArgs e)
         {
             base.OnContentRendered(e);
+            if (_action == null)
+            {
+                return;
+            }
 
             Task.Run(_action).ContinueWith(task =>
             {

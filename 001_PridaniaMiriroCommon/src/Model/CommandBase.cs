@@ -19,6 +19,11 @@ namespace Pridania.Miriro.Common.Model
 
         public NotifiableObject<string> ImageStr => _imageStr;
 
+        /// <summary>
+        /// Whether the UI shows the command (e.g. while it matches a search); shown at first.
+        /// </summary>
+        public NotifiableObject<bool> IsVisible { get; } = new NotifiableObject<bool>(true);
+
         public event EventHandler CanExecuteChanged;
 
         bool ICommand.CanExecute(object parameter)

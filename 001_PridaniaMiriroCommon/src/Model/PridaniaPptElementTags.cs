@@ -13,6 +13,8 @@ namespace Pridania.Miriro.Common.Model
         public const string GridBounding = "PridaniaGridBounding";
         public const string GridCell = "PridaniaGridCell";
         public const string GridCellContent = "PridaniaGridCellContent";
+        public const string GridCellContent1 = "PridaniaGridCellContent1";
+        public const string GridCellContent2 = "PridaniaGridCellContent2";
         public const string GridCellContentGroup = "PridaniaGridCellContentGroup";
         public const string GridColumn = "PridaniaGridColumn";
         public const string GridSeperator = "PridaniaGridSeperator";

@@ -6,7 +6,7 @@ namespace Pridania.Miriro.Common.Properties
     /// <summary>
     /// Strongly typed access to the strings of Resources.resx.
     /// </summary>
-    internal static class Resources
+    public static class Resources
     {
         private static ResourceManager resourceManager;
 
@@ -44,5 +44,45 @@ namespace Pridania.Miriro.Common.Properties
         /// Looks up a localized string similar to The library index is out of date and the library is read-only.
         /// </summary>
         internal static string Library_State_ReadOnlyCorruptIndex => ResourceManager.GetString("Library_State_ReadOnlyCorruptIndex", Culture);
+    
+        /// <summary>
+        /// Looks up a localized string similar to Select one table and the shapes to place into its cells.
+        /// </summary>
+        public static string Message_Geometry_Error_TableFit => ResourceManager.GetString("Message_Geometry_Error_TableFit", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Fit shapes into table.
+        /// </summary>
+        public static string Message_Geometry_Error_TableFit_Title => ResourceManager.GetString("Message_Geometry_Error_TableFit_Title", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Merge shapes.
+        /// </summary>
+        public static string Analytics_Action_Shape_Merge => ResourceManager.GetString("Analytics_Action_Shape_Merge", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Paste in place.
+        /// </summary>
+        public static string Analytics_Action_Shape_PasteInPlace => ResourceManager.GetString("Analytics_Action_Shape_PasteInPlace", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Split shape.
+        /// </summary>
+        public static string Analytics_Action_Shape_Split => ResourceManager.GetString("Analytics_Action_Shape_Split", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Fit shapes into table.
+        /// </summary>
+        public static string Analytics_Action_Table_FitText => ResourceManager.GetString("Analytics_Action_Table_FitText", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Split table.
+        /// </summary>
+        public static string Analytics_Action_Table_Split => ResourceManager.GetString("Analytics_Action_Table_Split", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Geometry.
+        /// </summary>
+        public static string Analytics_Category_Geometry => ResourceManager.GetString("Analytics_Category_Geometry", Culture);
     }
 }

@@ -19,5 +19,15 @@ namespace Pridania.Miriro.Common.Utils
 
             PridaniaFactory.TryGetInstance<ILogger>()?.LogInfo($"{exceptions.Count} error(s) in {source}.{method}: {exceptions[0].Message}");
         }
+
+        /// <summary>
+        /// Logs an exception the user is not told about, with what failed.
+        /// </summary>
+        public static void HandleExceptionSilent(Exception exception, string category, string message)
+        {
+            ILogger logger = PridaniaFactory.TryGetInstance<ILogger>();
+            logger?.LogInfo($"{category}: {message}");
+            logger?.LogWarning(exception);
+        }
     }
 }

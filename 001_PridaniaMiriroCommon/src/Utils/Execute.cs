@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
@@ -131,6 +132,29 @@ namespace Pridania.Miriro.Common.Utils
                     }
                 }
                 Thread.Sleep(delayMilliseconds);
+            }
+        }
+
+        /// <summary>
+        /// Runs the steps one after the other: each step's action, then waits, checking every <paramref name="delayMilliseconds"/>,
+        /// until its condition holds (e.g. until the host has taken what the action handed it).
+        /// </summary>
+        public static async Task CallWithWaitAsync(IEnumerable<Tuple<Action, Func<bool>>> steps, int delayMilliseconds, CatchMode catchMode = CatchMode.CatchAndLogError)
+        {
+            try
+            {
+                foreach (var step in steps)
+                {
+                    step.Item1();
+                    while (!step.Item2())
+                    {
+                        await Task.Delay(delayMilliseconds);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Handle(ex, catchMode);
             }
         }
 

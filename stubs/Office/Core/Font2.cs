@@ -8,6 +8,8 @@ namespace Microsoft.Office.Core
         public MsoTriState Bold { get; set; } = MsoTriState.msoFalse;
         public MsoTriState Italic { get; set; } = MsoTriState.msoFalse;
         public float BaselineOffset { get; set; }
+        public MsoTriState Subscript { get; set; } = MsoTriState.msoFalse;
+        public MsoTriState Superscript { get; set; } = MsoTriState.msoFalse;
         public MsoTextUnderlineType UnderlineStyle { get; set; } = MsoTextUnderlineType.msoNoUnderline;
         public ColorFormat UnderlineColor { get; } = new ColorFormat();
         public FillFormat Fill { get; } = new FillFormat();

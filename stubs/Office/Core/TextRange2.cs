@@ -58,6 +58,20 @@ namespace Microsoft.Office.Core
 
         public ParagraphFormat2 ParagraphFormat => _store.Format<ParagraphFormat2>(_start, Length);
 
+        public void Delete()
+        {
+            Text = string.Empty;
+        }
+
+        // The inserted text as a range of its own.
+        public TextRange2 InsertAfter(string NewText = "")
+        {
+            int end = Math.Min(_start - 1 + Length, _store.Text.Length);
+            NewText = NewText ?? string.Empty;
+            _store.Text = _store.Text.Substring(0, end) + NewText + _store.Text.Substring(end);
+            return new TextRange2(_store, end + 1, NewText.Length, 1, Parent);
+        }
+
         public TextRange2 get_Characters(int Start = -1, int Length = -1)
         {
             TextStore.Resolve(_start, this.Length, Start, Length, out int s, out int l);

@@ -1,5 +1,6 @@
 // Stand-in for the PowerPoint object model (Microsoft.Office.Interop.PowerPoint): holds in memory what the add-in sets and reads back.
 using System;
+using System.Linq;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
@@ -18,6 +19,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
 
         public Presentation Presentation { get; }
+
+        public int HWND => Application.HWND;
 
         public Application Application => Presentation.Application;
 
@@ -63,6 +66,15 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             Presentation.Windows.Remove(this);
             Application.WindowClosed(this);
+        }
+
+        // The top-most shape of the shown slide under the screen pixel, else null.
+        public object RangeFromPoint(int X, int Y)
+        {
+            float x = (X - Left) * 72f / 96f * 100f / View.Zoom;
+            float y = (Y - Top) * 72f / 96f * 100f / View.Zoom;
+            var slide = View.Slide as Slide;
+            return slide?.Shapes.Cast<Shape>().LastOrDefault(a => x >= a.Left && x <= a.Left + a.Width && y >= a.Top && y <= a.Top + a.Height);
         }
 
         // Points on the slide to screen pixels at 96 dpi and the view's zoom, from the window's left/top.

@@ -127,6 +127,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal bool IsDeleted { get; set; }
 
+        public void ZOrder(MsoZOrderCmd ZOrderCmd)
+        {
+            _root.MoveTo(TopLevelShape, ZOrderCmd == MsoZOrderCmd.msoSendToBack);
+        }
+
         public void Delete()
         {
             if (ParentGroupShape != null)

@@ -34,6 +34,39 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public string Name => _items[0].Name;
 
+        public TextFrame2 TextFrame2 => _items[0].TextFrame2;
+
+        // Reading gives the first shape's value, setting sets it on every shape of the range.
+        public float Left { get => _items[0].Left; set => _items.ForEach(a => a.Left = value); }
+
+        public float Top { get => _items[0].Top; set => _items.ForEach(a => a.Top = value); }
+
+        public float Width { get => _items[0].Width; set => _items.ForEach(a => a.Width = value); }
+
+        public float Height { get => _items[0].Height; set => _items.ForEach(a => a.Height = value); }
+
+        // Lines the shapes up with the edge or centre of their common bounds (or of the slide).
+        public void Align(MsoAlignCmd AlignCmd, MsoTriState RelativeTo)
+        {
+            var slide = RelativeTo == MsoTriState.msoTrue ? (_items[0].Parent as Slide)?.Parent as Presentation : null;
+            float left = slide != null ? 0f : _items.Min(a => a.Left);
+            float top = slide != null ? 0f : _items.Min(a => a.Top);
+            float right = slide != null ? slide.PageSetup.SlideWidth : _items.Max(a => a.Left + a.Width);
+            float bottom = slide != null ? slide.PageSetup.SlideHeight : _items.Max(a => a.Top + a.Height);
+            foreach (Shape shape in _items)
+            {
+                switch (AlignCmd)
+                {
+                    case MsoAlignCmd.msoAlignLefts: shape.Left = left; break;
+                    case MsoAlignCmd.msoAlignCenters: shape.Left = (left + right - shape.Width) / 2f; break;
+                    case MsoAlignCmd.msoAlignRights: shape.Left = right - shape.Width; break;
+                    case MsoAlignCmd.msoAlignTops: shape.Top = top; break;
+                    case MsoAlignCmd.msoAlignMiddles: shape.Top = (top + bottom - shape.Height) / 2f; break;
+                    case MsoAlignCmd.msoAlignBottoms: shape.Top = bottom - shape.Height; break;
+                }
+            }
+        }
+
         public Shape Item(object Index)
         {
             return ShapeLookup.Find(_items, Index);
@@ -89,7 +122,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             return root.Insert(group);
         }
 
-        public void Export(string PathName, PpShapeFormat Filter, int ScaleWidth = 0, int ScaleHeight = 0)
+        public void Export(string PathName, PpShapeFormat Filter, int ScaleWidth = 0, int ScaleHeight = 0, PpExportMode ExportMode = PpExportMode.ppRelativeToSlide)
         {
             float width = _items.Max(a => a.Left + a.Width) - _items.Min(a => a.Left);
             float height = _items.Max(a => a.Top + a.Height) - _items.Min(a => a.Top);

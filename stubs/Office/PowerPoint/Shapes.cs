@@ -48,6 +48,13 @@ namespace Microsoft.Office.Interop.PowerPoint
             return Insert(shape);
         }
 
+        public Shape AddLine(float BeginX, float BeginY, float EndX, float EndY)
+        {
+            var shape = new Shape(this, MsoShapeType.msoLine) { Left = Math.Min(BeginX, EndX), Top = Math.Min(BeginY, EndY), Width = Math.Abs(EndX - BeginX), Height = Math.Abs(EndY - BeginY) };
+            shape.Fill.Visible = MsoTriState.msoFalse;
+            return Insert(shape);
+        }
+
         public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height)
         {
             var shape = new Shape(this, MsoShapeType.msoTextBox) { AutoShapeType = MsoAutoShapeType.msoShapeRectangle, Left = Left, Top = Top, Width = Width, Height = Height };
@@ -131,6 +138,20 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal void Remove(Shape shape)
         {
             _items.Remove(shape);
+        }
+
+        // Moves the shape to the back (first) or the front (last) of the drawing order.
+        internal void MoveTo(Shape shape, bool back)
+        {
+            _items.Remove(shape);
+            if (back)
+            {
+                _items.Insert(0, shape);
+            }
+            else
+            {
+                _items.Add(shape);
+            }
         }
 
         internal int ZOrderOf(Shape shape)

@@ -3,7 +3,7 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    public class Slide
+    public class Slide : _Slide
     {
         private readonly Presentation _presentation;
 

@@ -11,6 +11,9 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public int Count => _items.Count;
 
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
+        public string this[string Name] => Item(Name);
+
         // PowerPoint keeps tag names in upper case; an existing name gets its value replaced.
         public void Add(string Name, string Value)
         {

@@ -20,6 +20,12 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public TextRange TextRange { get; }
 
+        public PpAutoSize AutoSize { get; set; } = PpAutoSize.ppAutoSizeNone;
+
+        public MsoHorizontalAnchor HorizontalAnchor { get; set; } = MsoHorizontalAnchor.msoAnchorNone;
+
+        public MsoVerticalAnchor VerticalAnchor { get; set; } = MsoVerticalAnchor.msoAnchorTop;
+
         public void DeleteText()
         {
             _store.Text = string.Empty;

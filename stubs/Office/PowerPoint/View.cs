@@ -16,7 +16,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int Zoom { get; set; } = 100;
 
         // The slide, layout or master shown; the first slide when none was chosen.
-        public object Slide
+        // The interop surfaces this property as dynamic (embedded interop types).
+        public dynamic Slide
         {
             get
             {

@@ -34,7 +34,7 @@ namespace Pridania.Miriro.Common.Contribution.Models
         /// <param name="value"></param>
         /// <param name="row"></param>
         /// <param name="column"></param>
-        public DataItem(object value2, object value, int row, int column)
+        public DataItem(object value2, object value, int row = 1, int column = 1)
         {
             this.SetValue(value);
             this.SetValue2(value2);

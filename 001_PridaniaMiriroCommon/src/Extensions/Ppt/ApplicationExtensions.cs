@@ -86,7 +86,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
             application.StartNewUndoEntry();
         }
 
-        public static void ForceActivateApplication(this Application application, [CallerMemberName] string caller = "")
+        public static void ForceActivateApplication(this Application application, [CallerMemberName] string message = "")
         {
             application.Activate();
 
@@ -107,7 +107,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
             }
         }
 
-        public static void ActivateApplication(this Application application, [CallerMemberName] string caller = "")
+        public static void ActivateApplication(this Application application, [CallerMemberName] string message = "")
         {
             application.Activate();
         }
@@ -125,7 +125,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
             }
             return result;
         }
-        public static DocumentWindow ActiveWindow(this Application application, bool throwException = true)
+        public static DocumentWindow ActiveWindow(this Application application, bool throwOnError = true)
         {
             DocumentWindow result = null;
             if (application.Presentations.Count > 0)
@@ -136,7 +136,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
                 },
                 (e) =>
                 {
-                    if (throwException)
+                    if (throwOnError)
                         return false;
                     else
                         return true;

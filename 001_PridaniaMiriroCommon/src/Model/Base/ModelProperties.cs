@@ -17,6 +17,7 @@ namespace Pridania.Miriro.Common.Model.Base
         private ModelProperties _parent;
         private string _instancePropertyName;
         private Dictionary<string, object> _properties;
+        public const string xy = nameof(xy);
 
         #region Constructors
 

@@ -236,6 +236,14 @@ namespace Pridania.Miriro.Common.Model.Base
             return passed;
         }
 
+        public void FromSource(T1 source) => FromSource(source, new List<Exception>(), string.Empty);
+
+        public void ToTarget(T1 target) => ToTarget(target, new List<Exception>(), string.Empty);
+
+        public void DoFromSource(T1 source) => DoFromSource(source, string.Empty);
+
+        public SameResult DoHasSamePropertyValues(T1 other) => DoHasSamePropertyValues(other, string.Empty);
+
         public abstract void FromSource(T1 source, List<Exception> errorLog, string type, FromSourceCustom customPassed = null);
         public abstract void ToTarget(T1 target, List<Exception> errorLog, string type, ToTargetCustom customPassed = null);
         public abstract SameResult HasSamePropertyValues(T1 other, List<Exception> errorLog, string type, IsEqualCustomMethod isEqualMethod = null);

@@ -28,6 +28,14 @@ namespace Pridania.Miriro.Common.Model.Ppt
         public FillFormat(ModelProperties parent, string instancePropertyName) : base(parent, instancePropertyName)
         {
         }
+
+        /// <summary>
+        /// constructor with parent info, filled from the source
+        /// </summary>
+        public FillFormat(ModelProperties parent, string instancePropertyName, PowerPoint.FillFormat source) : base(parent, instancePropertyName)
+        {
+            DoFromSource(source);
+        }
         #endregion Constructors
 
         #region Properties

@@ -14,6 +14,15 @@ namespace Microsoft.Office.Core
         msoShapeRightTriangle = 8,
         msoShapeOval = 9,
         msoShapeHexagon = 10,
-        msoShapeNotPrimitive = 138
+        msoShapeCube = 14,
+        msoShapeBevel = 15,
+        msoShapePlaque = 28,
+        msoShapeRightArrow = 33,
+        msoShapeLeftRightArrow = 37,
+        msoShapeChevron = 52,
+        msoShapeFlowchartProcess = 61,
+        msoShapeFlowchartAlternateProcess = 62,
+        msoShapeNotPrimitive = 138,
+        msoShapePie = 142
     }
 }

@@ -60,7 +60,7 @@ namespace Pridania.Miriro.Ppt
         [System.Diagnostics.DebuggerNonUserCode()]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public ThisAddIn(Microsoft.Office.Tools.Factory factory, IServiceProvider serviceProvider)
-            : base(factory, serviceProvider, "AddIn", Constants.AppName)
+            : base(factory, serviceProvider, "AddIn", IdConstants.AddInAppName)
         {
             AddInContext.SetFactory(factory);
         }
@@ -159,7 +159,7 @@ namespace Pridania.Miriro.Ppt
 
         private void OnShowFirstRun(Ribbon ribbon)
         {
-            PridaniaFactory.GetInstance<AnalyticsService>().Log(Constants.AppName, "ShowFirstRun");
+            PridaniaFactory.GetInstance<AnalyticsService>().Log(IdConstants.AddInAppName, "ShowFirstRun");
 
             // ensure tab visible when has no active license and is in demo mode only
             bool forceShowTab = PridaniaFactory.GetInstance<LicenceIntegrity>().IsAquiredAndValidated() == false;
@@ -184,11 +184,11 @@ namespace Pridania.Miriro.Ppt
             var licenceState = licenceIntegrity;
             if (licenceState.Type != LicenceIntegrity.LicenceType.Trial)
             {
-                PridaniaFactory.GetInstance<AnalyticsService>().Log(Constants.AppName, "ShowGuideOnTrialLicense");
+                PridaniaFactory.GetInstance<AnalyticsService>().Log(IdConstants.AddInAppName, "ShowGuideOnTrialLicense");
                 Execute.Call(() =>
                 {
                     StylePackage s = new StylePackage();
-                    var featureSet = s.GetAndPlaceStylePackage(Pridania.Miriro.Common.Security.Security.GetHashString(licenceState.LicenseKey), false);
+                    s.GetAndPlaceStylePackage(Pridania.Miriro.Common.Security.Security.GetHashString(licenceState.LicenseKey), false);
                 }, Execute.CatchMode.LogActualCaller);
                 Pridania.Miriro.Common.UserGuide.UserGuide.OpenUserGuide();
                 PridaniaFactory.TryGetInstance<Ribbon>()?.DoInvalidate();
@@ -253,7 +253,7 @@ namespace Pridania.Miriro.Ppt
 
         private void RefreshContextMenus(Microsoft.Office.Interop.PowerPoint.Selection selection)
         {
-            PridaniaFactory.GetInstance<AnalyticsService>().Log(Constants.AppName, "RefreshContextMenus");
+            PridaniaFactory.GetInstance<AnalyticsService>().Log(IdConstants.AddInAppName, "RefreshContextMenus");
             if (selection.Type == PpSelectionType.ppSelectionShapes)
                 SelectedShapesCache.UpdateCache(powerPointApp);
             else

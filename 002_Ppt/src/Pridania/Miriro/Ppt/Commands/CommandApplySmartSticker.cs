@@ -1,6 +1,7 @@
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common.Forms.Library;
+using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Data;
 using Pridania.Miriro.Common.Model.Library;
 using Pridania.Miriro.Common.Model.Library.Commands;

@@ -18,6 +18,7 @@ using Pridania.Miriro.Ppt.Components.TableDesigner.Panes;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Service;
 using Pridania.Miriro.Ppt.Model;
 using Microsoft.Office.Interop.PowerPoint;
+using Column = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Column;
 using Selection = Microsoft.Office.Interop.PowerPoint.Selection;
 
 namespace Pridania.Miriro.Ppt.Commands

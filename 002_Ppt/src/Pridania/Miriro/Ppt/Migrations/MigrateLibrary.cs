@@ -1,10 +1,8 @@
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Analytics;
-using Pridania.Miriro.Common.PridaniaMessageBox;
 using Pridania.Miriro.Common.Contracts;
 using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Infrastructure;
-using Pridania.Miriro.Common.Localize;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Library;
 using Pridania.Miriro.Common.Utils;
@@ -12,12 +10,8 @@ using Microsoft.Office.Interop.PowerPoint;
 using Ppt = Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.IO;
-using Pridania.Miriro.Common.Addin;
-using Pridania.Miriro.Common.Units;
 using Pridania.Miriro.Common.Model.Ppt;
 using Pridania.Miriro.Common;
-using Pridania.Miriro.Common.Shortcuts;
-using Pridania.Miriro.Common.Units;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Converter;
 using System.IO;
 using Pridania.Miriro.Common.Extensions;
@@ -25,8 +19,6 @@ using Pridania.Miriro.Common.Model.Data;
 using Pridania.Miriro.Ppt.Migrations.Legacy.Library;
 using Pridania.Miriro.Ppt.Model;
 using Pridania.Miriro.Common.Infrastructure;
-using Pridania.Miriro.Common.PridaniaMessageBox;
-using Pridania.Miriro.Common.Localize;
 using Pridania.Miriro.Common.Utils;
 
 namespace Pridania.Miriro.Ppt.Migrations
@@ -42,7 +34,7 @@ namespace Pridania.Miriro.Ppt.Migrations
             using (var presentation = PresentationWrapper.Create())
             {
                 var libraryHost = PridaniaFactory.GetInstance<PridaniaPptServiceHost>().LibraryHost;
-                this.MigrateLegacy(new LibraryProvider(string.Empty, PridaniaFolderConstants.SmartStickerPath, LibraryItemType.SmartSticker, libraryHost.LocalInstance), presentation);
+                this.MigrateLegacy(new LibraryProvider(string.Empty, PridaniaFolderConstants.SmartStickerPath, LibraryItemType.PridaniaPptSmartSticker, libraryHost.LocalInstance), presentation);
                 this.MigrateLegacy(new LibraryProvider(string.Empty, PridaniaFolderConstants.QuickStylesPath, LibraryItemType.QuickStyle, libraryHost.LocalInstance), presentation);
                 this.MigrateLegacy(new LibraryProvider(string.Empty, PridaniaFolderConstants.SlideLibraryPath, LibraryItemType.SlideDeck, libraryHost.LocalInstance), presentation);
                 this.MigrateLegacy(new LibraryProvider(string.Empty, PridaniaFolderConstants.GridDesignsPath, LibraryItemType.TableDesign, libraryHost.LocalInstance), presentation);
@@ -59,7 +51,7 @@ namespace Pridania.Miriro.Ppt.Migrations
                 Execute.Call(this.MigrateAllSingleThread);
 
                 new LibraryLoader().Reload(PridaniaFactory.GetInstance<PridaniaPptServiceHost>().LibraryHost.LocalProvider(LibraryItemType.QuickStyle));
-                new LibraryLoader().Reload(PridaniaFactory.GetInstance<PridaniaPptServiceHost>().LibraryHost.LocalProvider(LibraryItemType.SmartSticker));
+                new LibraryLoader().Reload(PridaniaFactory.GetInstance<PridaniaPptServiceHost>().LibraryHost.LocalProvider(LibraryItemType.PridaniaPptSmartSticker));
                 PridaniaFactory.GetInstance<IRibbonInvalidate>().DoInvalidateControl("QuickStylesBox", "QuickStylesList", "SmartStickerList", "AdvancedTableGridGallery");
             });
 
@@ -81,12 +73,12 @@ namespace Pridania.Miriro.Ppt.Migrations
                     LibraryItem item = null;
                     switch (folder.LibraryItemType)
                     {
-                        case LibraryItemType.SmartSticker:
+                        case LibraryItemType.PridaniaPptSmartSticker:
                             {
                                 using (var deserializer = new LegacyDeserializer())
                                 {
                                     var ssi = deserializer.Deserialize(file);
-                                    item = new LibraryItemSmartSticker(ssi.Name, ssi.Thumbnail, isReadonly: true);
+                                    item = new LibraryItemSmartSticker(ssi.Name, ssi.Thumbnail, isLegacy: true);
                                 }
                             }
                             break;
@@ -95,7 +87,7 @@ namespace Pridania.Miriro.Ppt.Migrations
                                 using (var deserializer = new LegacyDeserializer())
                                 {
                                     var qsr = deserializer.Deserialize(file);
-                                    item = new LibraryItemQuickStyle(qsr.Name, qsr.Thumbnail, isReadonly: true);
+                                    item = new LibraryItemQuickStyle(qsr.Name, qsr.Thumbnail, isLegacy: true);
                                 }
                             }
                             break;
@@ -104,7 +96,7 @@ namespace Pridania.Miriro.Ppt.Migrations
                                 using (var deserializer = new LegacyDeserializer())
                                 {
                                     var qsr = deserializer.Deserialize(file);
-                                    item = new LibraryItemSlideDeck(qsr.Name, qsr.Thumbnail, isReadonly: true, slideCount: qsr.SlideCount);
+                                    item = new LibraryItemSlideDeck(qsr.Name, qsr.Thumbnail, isLegacy: true, slideCount: qsr.SlideCount);
                                 }
                             }
                             break;
@@ -115,7 +107,7 @@ namespace Pridania.Miriro.Ppt.Migrations
                                 {
                                     var lyt = deserializer.Deserialize(file);
 
-                                    var design = new LibraryItemTableDesign(lyt.Name, lyt.ThumbnailStr, isReadonly: true, libraryItemType: folder.LibraryItemType);
+                                    var design = new LibraryItemTableDesign(lyt.Name, lyt.ThumbnailStr, isLegacy: true, detailedType: folder.LibraryItemType);
                                     design.UpdateFromLegacyLayout(lyt);
 
                                     folder.AddNode(design);

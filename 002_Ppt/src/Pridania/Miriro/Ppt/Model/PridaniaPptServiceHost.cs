@@ -1,11 +1,9 @@
 using System;
 using Pridania.Miriro.Common;
-using Pridania.Miriro.Common.Addin;
 using Pridania.Miriro.Common.Contracts;
 using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Library;
-using Pridania.Miriro.Common.Localize;
 using Microsoft.Office.Interop.PowerPoint;
 using Ppt = Microsoft.Office.Interop.PowerPoint;
 using System.Linq;
@@ -14,19 +12,10 @@ using System.IO;
 using Pridania.Miriro.Common.Infrastructure;
 using Pridania.Miriro.Common.Analytics;
 using System.Runtime.CompilerServices;
-using Pridania.Miriro.Common.ComInterop;
 using Pridania.Miriro.Ppt.Model;
-using Pridania.Miriro.Common.PropertyHandle;
 using Pridania.Miriro.Common.Events;
-using Pridania.Miriro.Common.Units;
-using Pridania.Miriro.Common.Validations;
 using Pridania.Miriro.Common.Utils;
-using Pridania.Miriro.Common.Events.Specialized;
-using Pridania.Miriro.Common.Events.Specialized;
-using Pridania.Miriro.Common.Monitoring;
 using Microsoft.Office.Core;
-using Pridania.Miriro.Common.PridaniaMessageBox;
-using Pridania.Miriro.Common.Localize;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Converter;
 using Pridania.Miriro.Ppt.Properties;
 
@@ -135,9 +124,14 @@ namespace Pridania.Miriro.Ppt.Model
         }
 
 
-        public PridaniaLogProxy Logger(String modul, [CallerMemberName] String caller = "")
+        public PridaniaLogProxy Logger(String modul = "", [CallerMemberName] String caller = "")
         {
             return new PridaniaLogProxy(PridaniaFactory.GetInstance<IPridaniaLog>(), modul, caller);
+        }
+
+        public PridaniaLogProxy Logger(Type modul, String caller)
+        {
+            return Logger(modul.Name, caller);
         }
 
         public PridaniaLogProxy LoggerCreateLocal(String modul, [CallerMemberName] String caller = "")
@@ -145,7 +139,7 @@ namespace Pridania.Miriro.Ppt.Model
             return new PridaniaLogProxy(PridaniaFactory.GetInstance<IPridaniaLog>(), modul, caller, true);
         }
 
-        public PridaniaLogProxy LoggerWithComment(String modul, object comment, [CallerMemberName] String caller = "")
+        public PridaniaLogProxy LoggerWithComment(String modul, object comment = null, [CallerMemberName] String caller = "")
         {
             return new PridaniaLogProxy(PridaniaFactory.GetInstance<IPridaniaLog>(), modul, comment != null ? comment.ToString() : String.Empty, caller);
         }

@@ -1,4 +1,3 @@
-using Pridania.Miriro.Common.Validations;
 using Office = Microsoft.Office.Core;
 using Ppt = Microsoft.Office.Interop.PowerPoint;
 using System;
@@ -27,7 +26,7 @@ namespace Pridania.Miriro.Ppt.Model
             this.PreviouslySelectedShapesIdsAndTypes = Enumerable.Empty<int>().ToLookup(k => 0, k => default(Office.MsoShapeType));
         }
 
-        public void UpdateCache(Ppt.Application application)
+        public void UpdateCache(Application application)
         {
             Execute.Call(
                 () => _selectedSlideShapes = (application.ActiveWindow.View.Slide == null ? 0 : application.ActiveWindow.View.Slide.Shapes.Count),

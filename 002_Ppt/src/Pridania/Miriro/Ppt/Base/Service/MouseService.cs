@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Forms;
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Logging;
-using Pridania.Miriro.Common.Onkeydown;
 using Pridania.Miriro.Common.Service;
 using Pridania.Miriro.Common.Utils;
 using Pridania.Miriro.Common.Win32;

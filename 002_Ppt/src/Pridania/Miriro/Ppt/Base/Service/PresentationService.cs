@@ -6,7 +6,6 @@ using Pridania.Miriro.Common.Logging;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Tools.Ribbon;
 
-using Pridania.Miriro.Ppt.ModificationReport.Model;
 using Pridania.Miriro.Common.Service;
 
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
@@ -71,7 +70,7 @@ namespace Pridania.Miriro.Ppt.Base.Service
 
         public int TryGetActiveSlideId(Microsoft.Office.Interop.PowerPoint.Application application, bool activatePane = false)
         {
-            var slide = application.ActiveSlide(activatePane: activatePane);
+            var slide = application.ActiveSlide(false, activatePane);
             if (slide == null)
             {
                 return 0;

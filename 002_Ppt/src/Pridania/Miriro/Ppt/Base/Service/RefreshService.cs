@@ -7,10 +7,8 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Tools.Ribbon;
 using System.Windows.Forms;
-using Pridania.Miriro.Common.Extensions.System;
 
 using Application = System.Windows.Application;
-using Pridania.Miriro.Ppt.ModificationReport.Model;
 using Pridania.Miriro.Common.Service;
 
 namespace Pridania.Miriro.Ppt.Base.Service

@@ -4,7 +4,6 @@ using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Analytics;
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common.Logging;
-using Pridania.Miriro.Ppt.ModificationReport.Model;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Tools.Ribbon;
 using Pridania.Miriro.Common.Service;

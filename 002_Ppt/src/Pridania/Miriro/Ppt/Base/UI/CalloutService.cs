@@ -53,6 +53,19 @@ namespace Pridania.Miriro.Ppt.Base.UI
             set { _calloutTypes = value; }
         }
 
+        public CalloutService()
+        {
+            _forms = new ThreadSafeList<OpenCalloutForm>();
+            CalloutTypes = typeof(CalloutService).Assembly.GetTypes()
+                .Where(t => t.IsSubclassOf(typeof(CalloutDefinition)) && !t.IsAbstract && t.HasAttribute<CalloutAttribute>())
+                .ToDictionary(t => (CalloutDefinition)Activator.CreateInstance(t, true), t => t.Attribute<CalloutAttribute>());
+            Application app = PridaniaFactory.GetInstance<Application>();
+            app.PresentationClose += Application_PresentationClose;
+            app.WindowDeactivate += Application_WindowDeactivate;
+            PridaniaFactory.GetInstance<SelectionService>().SelectionChanged += CalloutService_MessageOfSelectionChanged;
+            PridaniaFactory.GetInstance<TickService>().Add(Update_Async);
+        }
+
        
 
 

@@ -174,9 +174,9 @@ namespace Pridania.Miriro.Ppt.Base.UI
         public readonly string[] ControlIds;
         public readonly RibbonItemAvailable Available = RibbonItemAvailable.Always;
 
-        public HandlerIdAttribute(params string[] controlIds)
+        public HandlerIdAttribute(params string[] handlerIds)
         {
-            this.ControlIds = controlIds;
+            this.ControlIds = handlerIds;
         }
 
         public HandlerIdAttribute(RibbonItemAvailable available, params string[] controlIds)

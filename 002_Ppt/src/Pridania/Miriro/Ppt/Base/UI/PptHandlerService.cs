@@ -21,7 +21,7 @@ namespace Pridania.Miriro.Ppt.Base.UI
             {
                 foreach (var item in Instances)
                 {
-                    if (e == SelectionChangedType.Window)
+                    if (e == SelectionChangedType.WindowSelection)
                     {
                         if (item.Key is INotifyWindowSelectionChanged handler)
                         {

@@ -2,7 +2,6 @@ namespace Pridania.Miriro.Ppt.Base.UI
 {
     using Pridania.Miriro.Common;
     using Pridania.Miriro.Common.Analytics;
-    using Pridania.Miriro.Common.Attributes;
     using Pridania.Miriro.Common.Configuration;
     using Pridania.Miriro.Common.Contracts;
     using Pridania.Miriro.Common.Exceptions;
@@ -11,7 +10,6 @@ namespace Pridania.Miriro.Ppt.Base.UI
     using Pridania.Miriro.Common.License;
     using Pridania.Miriro.Common.Updater;
     using Pridania.Miriro.Common.Utils;
-    using Pridania.Miriro.Ppt.Connect;
     using Microsoft.Office.Core;
     using System;
     using System.Drawing;

@@ -1,6 +1,7 @@
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.UI;
+using Pridania.Miriro.Ppt.Base.Panes;
 
 namespace Pridania.Miriro.Ppt.Base.UI
 {

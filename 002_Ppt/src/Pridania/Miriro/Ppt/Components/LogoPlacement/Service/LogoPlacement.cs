@@ -3,6 +3,7 @@ using Pridania.Miriro.Common.Model.Data;
 using Pridania.Miriro.Common.Model.MsOffice;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using System;
 using System.Linq;
 using Pridania.Miriro.Common.Extensions;

@@ -122,7 +122,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Controls
                     if (tableService.Tables.Count > 0 && !PridaniaFactory.GetInstance<ThisAddIn>().IsClosing.Value)
                     {
                         var presentation = tableService.Tables[0].Presentation;
-                        if (!presentation.Slides.Cast<Slide>().Any(slide => slide.SlideID == tableService.Tables[0].LayoutInstance.SlideId))
+                        if (!presentation.Slides.Cast<Slide>().Any(slide => slide.SlideID == tableService.Tables[0].SlideId))
                         {
                             BtnCloseClick(this, null);
                         }
@@ -132,7 +132,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Controls
                             var slide1 = presentationService.ActiveSlideId;
                             var window = tableService.Tables[0].Presentation.Windows[1];
                             window.Activate();
-                            ((Slide)tableService.Tables[0].Presentation.Slides.FindBySlideID(tableService.Tables[0].LayoutInstance.SlideId)).Select();
+                            ((Slide)tableService.Tables[0].Presentation.Slides.FindBySlideID(tableService.Tables[0].SlideId)).Select();
 
                             if (PridaniaConfirmationForm.ShowFormModal(Pridania.Miriro.Ppt.Resources.ResourcesTable.DLG_APPLY_CHANGES_PANE_CLOSED))
                             {

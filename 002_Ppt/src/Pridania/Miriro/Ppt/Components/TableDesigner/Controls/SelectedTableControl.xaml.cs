@@ -1178,7 +1178,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Controls
                     }
                 }
 
-                tableService.Tables[0].Columns.dct(tableService.SelectedColumns.First());
+                tableService.Tables[0].Columns.RaiseShowSummaryChanged(tableService.SelectedColumns.First());
             }
         }
 
@@ -1192,7 +1192,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Controls
                     column.Configuration.ShowSeperator = separatorCheck.IsChecked.GetValueOrDefault();
                 }
 
-                tableService.Tables[0].Columns.dcs(tableService.SelectedColumns.First());
+                tableService.Tables[0].Columns.RaiseShowSeperatorChanged(tableService.SelectedColumns.First());
             }
         }
 
@@ -1209,7 +1209,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Controls
                     }
                 }
 
-                tableService.Tables[0].Columns.dcu(tableService.SelectedColumns.First(),
+                tableService.Tables[0].Columns.RaiseCustomConfigurationPropertyChanged(tableService.SelectedColumns.First(),
                     StringsDesigner.Current.PrivateLabel08ShowCharacter);
             }
         }
@@ -1227,7 +1227,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Controls
                     }
                 }
 
-                tableService.Tables[0].Columns.dct(tableService.SelectedColumns.First());
+                tableService.Tables[0].Columns.RaiseShowSummaryChanged(tableService.SelectedColumns.First());
             }
         }
 

@@ -11,7 +11,6 @@ using Pridania.Miriro.Common.Model.Library;
 using Pridania.Miriro.Common.Model.Tags;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Model;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal;
-using Pridania.Miriro.Ppt.Components.TableDesigner.Model.Model;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Service;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
@@ -197,7 +196,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Converter
       table.GetTable().SetDataProvider(tableGenerationDataProvider, 0);
 
       var converter = new TemplateDataProviderColumnConverter();
-      List<TemplateDataProviderColumnConverter.TemplateDataHeader> columns = converter.ConvertColumns(tableGenerationDataProvider.Columns2());
+      List<TemplateDataProviderColumnConverter.TemplateDataHeader> columns = converter.ConvertColumns(tableGenerationDataProvider.Columns2()).ToList();
       
       foreach (var column in columns)
       {
@@ -217,7 +216,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Converter
       TablePainting2.TryPaintTable(table.GetTable(), null);
       table.GetTable().Adorner.BoundingShape.Delete();
 
-      presentationWrapper.Presentation.SaveAs(FullFileName: fullFileName, FileFormat: PpSaveAsFileType.ppSaveAsDefault);
+      presentationWrapper.Presentation.SaveAs(FileName: fullFileName, FileFormat: PpSaveAsFileType.ppSaveAsDefault);
 
       PridaniaFactory.GetInstance<TableService>().TemplateEditMode = false;
       PridaniaFactory.GetInstance<TableService>().Tables.RemoveSilentDispose(table.GetTable());

@@ -8,8 +8,6 @@ using Microsoft.Office.Interop.PowerPoint;
 using System.Reflection;
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Contribution.Models;
-using Pridania.Miriro.Common.Controls;
-using Pridania.Miriro.Common.Diagnostics;
 using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common.Model;
@@ -17,14 +15,10 @@ using Pridania.Miriro.Common.Model.Base;
 using Pridania.Miriro.Common.Model.Data;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Service;
-using Pridania.Miriro.Ppt.Extensions;
 using Pridania.Miriro.Ppt.Model;
-using Pridania.Miriro.Ppt.Service;
 using Res = Pridania.Miriro.Ppt.Properties.Resources;
 using System.ComponentModel.Design;
 using System.Xml.Linq;
-using Pridania.Miriro.Common.Factories;
-using Pridania.Miriro.Common.PersistModel;
 using SysColumn = System.Data.DataColumn;
 
 
@@ -220,6 +214,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
                 if (this._groupingMode != value)
                 {
                     this._groupingMode = value;
+                    if (this.NotifyGroupingModeChangedEnabled()) this.Table.Columns.RaiseGroupingChanged(this);
                 }
             }
         }
@@ -302,7 +297,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         {
             if (this.IsFormatNotificationEnabled())
             {
-                this.Table.Columns.ColumnFormatChanged(this);
+                this.Table.Columns.RaiseFormatChanged(this);
             }
         }
 
@@ -519,15 +514,44 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
 
         public void MoveToLast()
         {
-            this.Table.Columns.MoveColumnAtEnd(this);
+            this.Table.Columns.MoveToEnd(this);
         }
 
         public void MoveBefore(Column target)
         {
-            this.Table.Columns.MoveColumnBefore(this, target);
+            this.Table.Columns.MoveBefore(this, target);
         }
 
         internal virtual string GetTooltip2Label(TablePaintMode mode) => String.Empty;
+
+        internal virtual string GetSumaryText(TablePaintMode tablePaintMode) => String.Empty;
+
+        internal virtual void FormatFromSource(Column source)
+        {
+            if (source.GetType() == this.GetType())
+            {
+                this._format = source.Format;
+            }
+        }
+
+        internal virtual void CopyPropertiesFrom(Column e)
+        {
+            this.IsLockedForResize = e.IsLockedForResize;
+            this.Caption = e.Caption;
+        }
+
+        public void ApplyProperties(Column source)
+        {
+            this.CopyPropertiesFrom(source);
+            this.LateInitializationAfterAssignmentToTable(source);
+            this.FormatFromSource(source);
+        }
+
+        public void MigrateColumn(Column source)
+        {
+            this.IsLockedForResize = source.IsLockedForResize;
+            this.LateInitializationAfterAssignmentToTable(source);
+        }
 
         internal virtual void LateInitializationAfterAssignmentToTable(Column source)
         {

@@ -335,6 +335,11 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
             _formatChangedHandler?.Invoke(column.Table, column);
         }
 
+        internal void RefreshSummaryCells(Column column)
+        {
+            SummaryLayout.RebuildSummary(column.Table, Service.TablePaintMode.PreviewRender, true);
+        }
+
         internal void RaiseShowSeperatorChanged(Column column)
         {
             _showSeperatorChangedHandler?.Invoke(column.Table, column);
@@ -621,7 +626,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
                 try
                 {
                     var index = oldColumn.Index;
-                    newColumn = TableColumnFactory.CreateColumnFromShape(oldColumn.Table, oldColumn.Table.NextColumnLeft(), oldColumn.DataSourceIndex, oldColumn.Caption, columnType, oldColumn.Adorner.BoundingShape);
+                    newColumn = TableColumnFactory.CreateColumnFromShape(oldColumn.Table, oldColumn.Table.SlideId, oldColumn.DataSourceIndex, oldColumn.Caption, columnType, oldColumn.Adorner.BoundingShape);
                         
                     newColumn.MigrateColumn(oldColumn);
 

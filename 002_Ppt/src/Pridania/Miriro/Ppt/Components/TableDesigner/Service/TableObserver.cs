@@ -1,6 +1,5 @@
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Analytics;
-using Pridania.Miriro.Common.Extensions.Model;
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Ppt.Base.Panes;
@@ -9,6 +8,7 @@ using Pridania.Miriro.Ppt.Components.TableDesigner.Model;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Panes;
 using Pridania.Miriro.Ppt.Model;
 using Microsoft.Office.Interop.PowerPoint;
+using Column = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Column;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -468,7 +468,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
 
         private void OnTableStateChanged(Model.Table modelTable)
         {
-            bool visible = PridaniaFactory.GetInstance<TableService>().Tables.Any(t => t.PaintState != TablePaintState.None);
+            bool visible = PridaniaFactory.GetInstance<TableService>().Tables.Any(t => t.PaintState != TablePaintState.Normal);
 
             var pane = (TablePaintErrorPane)PridaniaFactory.GetInstance<TaskPaneService>().Pane<TablePaintErrorPane>(true);
             if(visible)

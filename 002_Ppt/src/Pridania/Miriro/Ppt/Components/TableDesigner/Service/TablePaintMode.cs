@@ -3,6 +3,8 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
     public enum TablePaintMode
     {
         Edit,
-        Render
+        Render,
+        PreviewRender,
+        PrimaryDataSourceType
     }
 }

@@ -7,8 +7,6 @@ using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Utils;
 using Pridania.Miriro.Ppt.Base.Service;
-using Pridania.Miriro.Ppt.Components.TableDesigner.Editing;
-using Pridania.Miriro.Ppt.Components.TableDesigner.Extensions;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Forms;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Model;
 
@@ -61,7 +59,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
                         var activeSlideId = presentationService.ActiveSlideId;
 
                         if (PridaniaFactory.GetInstance<TableService>().Tables
-                                .Where(t => t.SlideId() == activeSlideId)
+                                .Where(t => t.SlideId == activeSlideId)
                                 .Any(t => t.Presentation == presentationService.ActivePresentation))
                         {
                             // check boundaries

@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
 using Column = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Column;
+using Utils = Pridania.Miriro.Common.Utils;
 
 namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
 {

@@ -62,7 +62,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.UIHandler
                         PridaniaFactory.GetInstance<TaskPaneService>().Pane<SelectedDefaultLayoutPane2>().Pane.Visible = true;
                         PridaniaMessageBox.ShowFormModal(Commands.ChangeStylesTitle, Commands.ChangeStylesError);
                         break;
-                    case TableType.Edit:
+                    case TableType.DynamicGrid:
                         service.Tables[0].Presentation.Windows[1].Activate();
                         service.Tables[0].Presentation.Slides.FindBySlideID(service.Tables[0].SlideId).Select();
                         PridaniaFactory.GetInstance<TaskPaneService>().Pane<SelectedTablePane2>().Pane.Visible = true;

@@ -7,6 +7,8 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
     using Pridania.Miriro.Common.Model.Base;
     using Pridania.Miriro.Ppt.Model;
     using Microsoft.Office.Interop.PowerPoint;
+    using Column = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Column;
+    using Table = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Table;
     using System;
     using System.ComponentModel;
     using System.Drawing;

@@ -2,6 +2,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
 {
     using Pridania.Miriro.Common.Extensions;
     using Microsoft.Office.Interop.PowerPoint;
+    using Cell = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Cell;
 
     public class CheckBoxColumnCellAdorner : CellAdorner
     {

@@ -4,6 +4,9 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
     using Pridania.Miriro.Common.Contribution.Interfaces;
     using Pridania.Miriro.Common.Contribution.Models;
     using Microsoft.Office.Interop.PowerPoint;
+    using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
+    using Column = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Column;
+    using Table = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Table;
     using System;
     using Pridania.Miriro.Ppt.Components.TableDesigner.View;
     using System.Xml.Linq;
@@ -28,7 +31,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
         {
             if (Configuration?.HasDeserialized == false)
             {
-                _format = Format.DefaultDate;
+                _format = TableDesigner.View.Format.DefaultDate;
                 Configuration = new DateColumnConfiguration(this);
 
                 this._groupingMode = GroupingMode.NoGrouping;
@@ -40,7 +43,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
         {
             if (Configuration?.HasDeserialized == false)
             {
-                _format = Format.DefaultDate;
+                _format = TableDesigner.View.Format.DefaultDate;
                 Configuration = new DateColumnConfiguration(this);
 
                 this._groupingMode = GroupingMode.NoGrouping;

@@ -7,12 +7,15 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
     using Pridania.Miriro.Ppt.Components.TableDesigner.View;
     using Pridania.Miriro.Common;
     using Microsoft.Office.Interop.PowerPoint;
+    using Column = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Column;
     using System.ComponentModel;
     using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Model.Formating;
 
     public class DateColumnConfiguration : ColumnConfiguration
     {
+        public const string DefaultFormat = TableDesigner.View.Format.DefaultDate;
+
         #region Constructor
 
         public DateColumnConfiguration(Column column)

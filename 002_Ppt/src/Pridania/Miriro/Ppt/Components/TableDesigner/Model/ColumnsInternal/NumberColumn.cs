@@ -524,6 +524,8 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
     /// </summary>
     public class NumberColumnConfiguration : ColumnConfiguration
     {
+        public const string DefaultFormat = "#,0.00";
+
         #region Fields
 
         private List<NumberFormatRule> formatRules = new List<NumberFormatRule>();

@@ -4,11 +4,13 @@ using System.Xml.Linq;
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Contribution.Models;
 using Pridania.Miriro.Common.Extensions;
+using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Base;
 using Pridania.Miriro.Ppt.Model;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal {
     [System.ComponentModel.DisplayName("RAG")]

@@ -12,10 +12,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
     using Pridania.Miriro.Common.Contribution.Models;
     using Pridania.Miriro.Common.Extensions;
     using Pridania.Miriro.Common.Model.Base;
-    using Pridania.Miriro.ExcelInterop;
-    using Pridania.Miriro.Ppt.Extensions;
     using Pridania.Miriro.Ppt.Model;
-    using Pridania.Miriro.Ppt.Support.TypeConverter;
     using Pridania.Miriro.Common.Model;
     using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
     using MsoTriState = Microsoft.Office.Core.MsoTriState;
@@ -129,7 +126,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
 
                 var value = adorner.Parent.DataBoundValue()?.DisplayValue;
                 ShapeFormatRule rule = null;
-                if (UseConditionalFormating && ShapeConfiguration().FormatRules.TryGetFormatRule(value, out rule))
+                if (UseConditionalFormating && ShapeConfiguration().FormatRules.TryGetFormatRule(value, ref rule))
                 {
                     var custom = new FromSourceCustom((model, property, propertyValue) => this.FilterFromSource(rule, model, property, propertyValue));
                     Layout.BoundingStyle.DoFromSource(adorner.BoundingShape.UnderlyingShape, ModelProperties.xy, custom);
@@ -152,7 +149,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
 
                 var value = adorner.Parent.DataBoundValue()?.DisplayValue;
                 ShapeFormatRule rule = null;
-                if (UseConditionalFormating && ShapeConfiguration().FormatRules.TryGetFormatRule(value, out rule))
+                if (UseConditionalFormating && ShapeConfiguration().FormatRules.TryGetFormatRule(value, ref rule))
                 {
                     // override values from rule if exists
                     var custom = new ToTargetCustom((model, property, propertyValue) => this.FilterToTarget(rule, model, property, propertyValue));
@@ -177,7 +174,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
                 // Get corespondent format rule
                 var value = adorner.Parent.DataBoundValue()?.DisplayValue;
                 ShapeFormatRule rule = null;
-                if (UseConditionalFormating && ShapeConfiguration().FormatRules.TryGetFormatRule(value, out rule))
+                if (UseConditionalFormating && ShapeConfiguration().FormatRules.TryGetFormatRule(value, ref rule))
                 {
                     // override values from rule if exists
                     var custom = new IsEqualCustomMethod((model, property, uiValue, modelValue) => this.CompareRuleValues(rule, model, property, uiValue, modelValue));

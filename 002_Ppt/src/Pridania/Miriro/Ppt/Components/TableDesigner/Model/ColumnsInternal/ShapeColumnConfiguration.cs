@@ -5,11 +5,9 @@ using System.Linq;
 namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
 {
     using System.ComponentModel;
-    using Pridania.Miriro.ExcelInterop;
     using Pridania.Miriro.Common.Extensions;
     using System.Xml.Linq;
     using Pridania.Miriro.Ppt.Model;
-    using Pridania.Miriro.Ppt.Support.TypeConverter;
     using Common.Contribution;
 
     /// <summary>

@@ -12,6 +12,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
     using Microsoft.Office.Core;
     using System.Linq;
     using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
+    using Table = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Table;
 
 
     [ColumnImage("Components.TableDesigner.Model.ColumnsInternal.Images.textbox.png")]
@@ -155,7 +156,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
 
                 // If there is at least one format rule matching, choose the first, otherwise null
                 TextFormatRule rule = null;
-                if (this.UseConditionalFormating && this.TextboxConfiguration().FormatRules.TryGetFormatRule(displayValue, out rule))
+                if (this.UseConditionalFormating && this.TextboxConfiguration().FormatRules.TryGetFormatRule(displayValue, ref rule))
                 {
                     FromSourceCustom custom = (ModelProperties properties, string name, object value) =>
                     {
@@ -186,7 +187,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
 
                 // If there is at least one format rule matching, choose the first, otherwise null
                 TextFormatRule rule = null;
-                if (this.UseConditionalFormating && this.TextboxConfiguration().FormatRules.TryGetFormatRule(displayValue, out rule))
+                if (this.UseConditionalFormating && this.TextboxConfiguration().FormatRules.TryGetFormatRule(displayValue, ref rule))
                 {
                     ToTargetCustom custom = (ModelProperties properties, string name, object value) => {
                         return this.FilterToTarget(rule, properties, name, value);
@@ -216,7 +217,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
 
                 // If there is at least one format rule matching, choose the first, otherwise null
                 TextFormatRule rule = null;
-                if (this.UseConditionalFormating && this.TextboxConfiguration().FormatRules.TryGetFormatRule(displayValue, out rule))
+                if (this.UseConditionalFormating && this.TextboxConfiguration().FormatRules.TryGetFormatRule(displayValue, ref rule))
                 {
                     IsEqualCustomMethod custom = (ModelProperties properties, string name, object value, object otherValue) => {
                         return this.CompareWithRule(rule, properties, name, value, otherValue);

@@ -10,6 +10,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
     using Pridania.Miriro.Common.Model.Ppt;
     using Microsoft.Office.Core;
     using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
+    using Table = Pridania.Miriro.Ppt.Components.TableDesigner.Model.Table;
 
     [ColumnImage("Components.TableDesigner.Model.ColumnsInternal.Images.trend.png")]
     [GroupingAllowed(false)]

@@ -1,14 +1,14 @@
 using Pridania.Miriro.Common.Contribution.Models;
 
-namespace Pridania.Miriro.Common.Data
+namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
 {
     /// <summary>
-    /// Data read from Excel.
+    /// The data the Excel add-in sends.
     /// </summary>
     public class TableDataProvider : DataProvider
     {
         public TableDataProvider(DataResult2 dataResult, string origin)
-            : base(dataResult, origin)
+            : base(origin, origin, dataResult.Headers, dataResult.Items)
         {
         }
     }

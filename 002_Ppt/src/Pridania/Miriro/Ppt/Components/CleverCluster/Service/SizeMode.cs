@@ -1,0 +1,8 @@
+namespace Pridania.Miriro.Ppt.Components.CleverCluster.Service
+{
+    public enum SizeMode
+    {
+        Fixed,
+        Stretch
+    }
+}

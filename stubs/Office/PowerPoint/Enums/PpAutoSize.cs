@@ -1,0 +1,10 @@
+// Stand-in for the PowerPoint object model (Microsoft.Office.Interop.PowerPoint): enum values as PowerPoint gives them.
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public enum PpAutoSize
+    {
+        ppAutoSizeMixed = -2,
+        ppAutoSizeNone = 0,
+        ppAutoSizeShapeToFitText = 1
+    }
+}
