@@ -177,6 +177,7 @@ internal sealed class ClusterSpacingHandler : SelectionChangedHandler
                     PridaniaFactory.GetInstance<Ribbon>().DoInvalidateControl("verticalSpace");
                     PridaniaFactory.GetInstance<Application>().StartNewUndoEntry();
                     break;
+                case "cleverCluster":
                 case "PridaniaMiriroCleverClusterContextMenu":
 
                     PridaniaFactory.GetInstance<Ribbon>().horizontalSpace = null;

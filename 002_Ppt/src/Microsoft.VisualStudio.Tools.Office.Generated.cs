@@ -49,10 +49,10 @@ internal sealed class SpellCheckDropDownHandler : SelectionChangedHandler {
 		return true;
 	}
 	public override OnActionResult DDOnAction(Microsoft.Office.Core.IRibbonControl control, string selectedId, int selectedIndex) {
-		if (control.Id == "cmbProofingLanguageDD") {
+		if (control.Id == "spellCheckDropDown") {
 			PridaniaFactory.GetInstance<Ribbon>().proofingLanguage = ProofingLanguageApplier.LanguageIdMap.ElementAt(selectedIndex).Value;
 			PridaniaFactory.GetInstance<Ribbon>().DoInvalidateControl("lblFormattingLanguageValue");
-			PridaniaFactory.GetInstance<Ribbon>().DoInvalidateControl("cmdChangeProofingLanguage");
+			PridaniaFactory.GetInstance<Ribbon>().DoInvalidateControl(new[] { "masterSpellCheckPresentation", "masterSpellCheckSlide" });
 		}
 		return OnActionResult.EmptyPassed;
 	}

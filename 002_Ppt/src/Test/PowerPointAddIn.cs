@@ -115,7 +115,8 @@ namespace Pridania.Miriro.Ppt.Test
                 if (!_handlers.TryGetValue(control.Id, out Handler handler))
                 {
                     Type type = HandlerTypes().FirstOrDefault(t => t.Attribute<HandlerIdAttribute>().ControlIds.Contains(control.Id));
-                    handler = type == null ? null : PridaniaFactory.CreateInstance<Handler>(type);
+                    // one instance a handler type, as PptHandlerService keeps them
+                    handler = type == null ? null : _handlers.Values.FirstOrDefault(h => h?.GetType() == type) ?? PridaniaFactory.CreateInstance<Handler>(type);
                     _handlers[control.Id] = handler;
                 }
                 return handler;

@@ -6,16 +6,18 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class Cell
     {
         private readonly Shape _tableShape;
+        private readonly Shape _shape;
 
         internal Cell(Shape tableShape)
         {
             _tableShape = tableShape;
-            Shape = new Shape(tableShape.Root, MsoShapeType.msoAutoShape) { AutoShapeType = MsoAutoShapeType.msoShapeRectangle };
+            _shape = new Shape(tableShape.Root, MsoShapeType.msoAutoShape) { AutoShapeType = MsoAutoShapeType.msoShapeRectangle };
         }
 
         public object Parent => _tableShape.Table;
 
-        public Shape Shape { get; }
+        // The cell's shape lies where its row and column are in the table.
+        public Shape Shape => _tableShape.HasTable == MsoTriState.msoTrue ? _tableShape.Table.Place(this, _shape) : _shape;
 
         public Borders Borders { get; } = new Borders();
 

@@ -13,6 +13,9 @@ namespace Microsoft.Office.Interop.PowerPoint
             Design = design;
             Name = design.Name;
             Shapes = new Shapes(presentation, this);
+            float w = presentation.PageSetup.SlideWidth, h = presentation.PageSetup.SlideHeight;
+            Shapes.AddPlaceholder(PpPlaceholderType.ppPlaceholderTitle, "Title Placeholder 1", w * 0.069f, h * 0.053f, w * 0.862f, h * 0.194f);
+            Shapes.AddPlaceholder(PpPlaceholderType.ppPlaceholderBody, "Text Placeholder 2", w * 0.069f, h * 0.266f, w * 0.862f, h * 0.635f);
             ColorScheme = new ColorScheme(Theme.ThemeColorScheme);
             CustomLayouts = new CustomLayouts(presentation, this);
         }

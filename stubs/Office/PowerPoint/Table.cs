@@ -47,6 +47,20 @@ namespace Microsoft.Office.Interop.PowerPoint
             return _cells[Row - 1][Column - 1];
         }
 
+        internal Shape Place(Cell cell, Shape shape)
+        {
+            int row = _cells.FindIndex(a => a.Contains(cell));
+            if (row >= 0)
+            {
+                int column = _cells[row].IndexOf(cell);
+                shape.Left = _shape.Left + Enumerable.Range(1, column).Sum(c => Columns[c].Width);
+                shape.Top = _shape.Top + Enumerable.Range(1, row).Sum(r => Rows[r].Height);
+                shape.Width = Columns[column + 1].Width;
+                shape.Height = Rows[row + 1].Height;
+            }
+            return shape;
+        }
+
         internal IEnumerable<Cell> RowCells(int row)
         {
             return _cells[row - 1];

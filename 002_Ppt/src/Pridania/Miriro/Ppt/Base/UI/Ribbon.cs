@@ -269,13 +269,13 @@ namespace Pridania.Miriro.Ppt.Base.UI
             {
                 switch (control.Id)
                 {
-                    case "BtWidthField":
+                    case "horizontalSpace":
                         if (this.horizontalSpace.HasValue)
                         {
                             result = string.Format("{0:0.##}", (Math.Round(this.horizontalSpace.Value.PointsToCentimeter(), 2)));
                         }
                         break;
-                    case "BtHeightField":
+                    case "verticalSpace":
                         if (this.verticalSpace.HasValue)
                         {
                             result = string.Format("{0:0.##}", (Math.Round(this.verticalSpace.Value.PointsToCentimeter(), 2)));
