@@ -6,7 +6,7 @@ namespace Pridania.Miriro.Common
     public static class IdConstants
     {
         /// <summary>
-        ///     Der Name des Add-ins; Knoten der Konfiguration mit den vorgegebenen Team- und Firmenbibliotheken.
+        ///     Der Name des Add-ins.
         /// </summary>
         public static readonly string AddInAppName = "PridaniaMiriro";
 

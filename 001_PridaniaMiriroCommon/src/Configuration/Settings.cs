@@ -277,7 +277,7 @@ namespace Pridania.Miriro.Common.Configuration
             var configFiles = PridaniaFactory.GetInstance<ConfigurationFile>();
 
             var customLibraryElem = configFiles.Configuration
-                    .Descendants(IdConstants.AddInAppName).FirstOrDefault();
+                    .Descendants(LibraryInstancePath.ConfigurationFileSection).FirstOrDefault();
 
             if(customLibraryElem != null)
             {
@@ -289,7 +289,7 @@ namespace Pridania.Miriro.Common.Configuration
             }
 
             var companyElement = configFiles.Configuration
-                .Descendants(IdConstants.AddInAppName).FirstOrDefault();
+                .Descendants(LibraryInstancePath.ConfigurationFileSection).FirstOrDefault();
             if (companyElement != null)
             {
                 var localElement = companyElement.Descendants()

@@ -18,7 +18,7 @@ namespace Pridania.Miriro.Common.ReportIssues
 
         public void SendEmailWithLogFiles()
         {
-            using (var archiveFile = new TempFile(() => CreateFolderArchive(PridaniaFolderConstants.LogsFolderPath, $"Logs_{DateTime.UtcNow}"))) {
+            using (var archiveFile = new TempFile(() => CreateFolderArchive(PridaniaFolderConstants.LogsFolderPath, $"Logs_{DateTimeExtensions.GetISO8601Timestamp()}"))) {
                 var message = new MailClientService.MailMessage()
                 {
                     To = EmailAddressSupport,

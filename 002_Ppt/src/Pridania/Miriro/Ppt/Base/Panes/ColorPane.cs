@@ -33,10 +33,6 @@ namespace Pridania.Miriro.Ppt.Base.Panes
         public void ShowColors()
         {
             ColorsDocument document = PridaniaFactory.GetInstance<ColorsDocument>();
-            if (document.PaletteGroup == null)
-            {
-                document.PaletteGroup = new PaletteGroup();
-            }
             document.ShowColors();
             SafeInvoke(() => ShowPalettes(document.PaletteGroup));
         }

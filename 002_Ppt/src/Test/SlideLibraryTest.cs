@@ -1,0 +1,188 @@
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Input;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using NUnit.Framework;
+using Pridania.Miriro.Common;
+using Pridania.Miriro.Common.Configuration;
+using Pridania.Miriro.Common.Infrastructure;
+using Pridania.Miriro.Common.Model;
+using Pridania.Miriro.Common.Model.Library;
+using Pridania.Miriro.Common.Model.Settings.Commands;
+using Pridania.Miriro.Ppt.Commands;
+using Pridania.Miriro.Ppt.Model;
+using static Pridania.Miriro.Ppt.Test.PowerPointAddIn;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
+
+namespace Pridania.Miriro.Ppt.Test
+{
+    /// <summary>
+    /// The library jobs open WPF forms (PridaniaLibrarySaveFormNew, PridaniaLibraryFormNew) that Mono can't show:
+    /// these tests run what the forms' commands run, on the local library of the test profile.
+    /// </summary>
+    public class SlideLibraryTest
+    {
+        private static LibraryHost Host => PridaniaFactory.GetInstance<PridaniaPptServiceHost>().LibraryHost;
+
+        private static LibraryProvider Decks => Host.LocalInstance.SlideLibraryItems;
+
+        [Test]
+        public void ASavedSlideDeckIsFoundAgainByALibraryReload()
+        {
+            SelectTwoNewSlides();
+            var deck = new LibraryItemSlideDeck("Two slides", new Bitmap(8, 8));
+            Decks.AddNode(deck);
+
+            deck.UpdateFromShapeRange(PowerPoint.ActiveWindow.Selection);
+            new LibraryLoader().Reload(Decks);
+
+            LibraryItemSlideDeck found = Decks.ChildrenOfType<LibraryItemSlideDeck>().Single(d => d.Name == "Two slides");
+            Assert.That(found.SlideCount, Is.EqualTo(2));
+            Assert.That(File.Exists(Path.Combine(PridaniaFolderConstants.SlideLibraryPath, "Two slides.mlib")), Is.True);
+            Presentation saved = PowerPoint.Presentations.Open(found.BackPptFile(), MsoTriState.msoTrue, MsoTriState.msoFalse, MsoTriState.msoFalse);
+            Assert.That(saved.Slides.Count, Is.EqualTo(2));
+            saved.Close();
+        }
+
+        [Test]
+        public void ADeckSavedUnderANameTakenInItsFolderReplacesTheOther()
+        {
+            SelectTwoNewSlides();
+            var first = new LibraryItemSlideDeck("Taken", new Bitmap(8, 8));
+            Decks.AddNode(first);
+            first.UpdateFromShapeRange(PowerPoint.ActiveWindow.Selection);
+            NewSlide();
+            var second = new LibraryItemSlideDeck("Taken", new Bitmap(8, 8));
+            Decks.AddNode(second);
+
+            second.UpdateFromShapeRange(PowerPoint.ActiveWindow.Selection);
+            new LibraryLoader().Reload(Decks);
+
+            Assert.That(Decks.ChildrenOfType<LibraryItemSlideDeck>().Where(d => d.Name == "Taken").Select(d => d.SlideCount), Is.EqualTo(new[] { 1 }));
+        }
+
+        [Test]
+        public void SavingAsAFolderWritesADeckForEachSelectedSlide()
+        {
+            SelectTwoNewSlides();
+
+            LibraryItemSlideDeck.UpdateFromShapeRangeBundle("Bundle", Decks);
+            new LibraryLoader().Reload(Decks);
+
+            LibraryFolder bundle = Decks.ChildrenOfType<LibraryFolder>().Single(f => f.Name == "Bundle");
+            Assert.That(bundle.ChildrenOfType<LibraryItemSlideDeck>().Select(d => d.Name + ":" + d.SlideCount), Is.EquivalentTo(new[] { "Bundle - 1:1", "Bundle - 2:1" }));
+        }
+
+        [Test]
+        public void ALibraryDeckIsInsertedAfterTheSelectedSlide()
+        {
+            Slide source = NewSlide();
+            source.Tags.Add("N", "from the library");
+            var deck = new LibraryItemSlideDeck("One slide", new Bitmap(8, 8));
+            Decks.AddNode(deck);
+            deck.UpdateFromShapeRange(PowerPoint.ActiveWindow.Selection);
+            Slide target = PowerPoint.ActivePresentation.Slides[1];
+            target.Select();
+
+            deck.AddAfterSlide(target);
+
+            Assert.That(PowerPoint.ActivePresentation.Slides[2].Tags["N"], Is.EqualTo("from the library"));
+        }
+
+        [Test]
+        public void LibraryItemsGetTheAddInsCommandsFromTheFactory()
+        {
+            Assert.That(new LibraryItemSlideDeck("deck", new Bitmap(8, 8)).CommandDoubleClick, Is.InstanceOf<CommandApplySlideDeck>());
+            Assert.That(new LibraryItemSmartSticker("sticker", new Bitmap(8, 8)).CommandDoubleClick, Is.InstanceOf<CommandApplySmartSticker>());
+            Assert.That(new LibraryItemQuickStyle("style", new Bitmap(8, 8)).CommandDoubleClick, Is.InstanceOf<CommandApplyQuickStyle>());
+            using (var document = new LibraryDocumentSlideDecks(new[] { Decks }))
+            {
+                Assert.That(document.Commands.OfType<CommandApplySlideDeckBulk>().Count(), Is.EqualTo(1));
+            }
+        }
+
+        [Test]
+        public void AQuickStyleSetsFillAndLineOfTheSelectedShape()
+        {
+            Slide slide = NewSlide();
+            Shape styled = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 10, 10, 50, 50);
+            styled.Fill.ForeColor.RGB = 0x0000FF;
+            styled.Line.Weight = 4;
+            styled.Select();
+            var style = new LibraryItemQuickStyle("Red", new Bitmap(8, 8));
+            Host.LocalInstance.QuickStyles.AddNode(style);
+            style.UpdateFromShapeRange(PowerPoint.ActiveWindow.Selection);
+            Shape shape = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeOval, 100, 10, 50, 50);
+            shape.Select();
+
+            // last the command hides the library form, a WPF window Mono can't load
+            Assert.Catch(() => ((ICommand)style.CommandDoubleClick).Execute(null));
+
+            Assert.That(shape.Fill.ForeColor.RGB, Is.EqualTo(0x0000FF));
+            Assert.That(shape.Line.Weight, Is.EqualTo(4));
+        }
+
+        [Test]
+        public void ASmartStickerIsPastedTaggedOntoTheSlide()
+        {
+            Slide slide = NewSlide();
+            slide.Shapes.AddShape(MsoAutoShapeType.msoShapeOval, 10, 10, 40, 40).Select();
+            var sticker = new LibraryItemSmartSticker("Star", new Bitmap(8, 8));
+            Host.LocalInstance.SmartStickers.AddNode(sticker);
+            sticker.UpdateFromShapeRange(PowerPoint.ActiveWindow.Selection);
+            Slide target = NewSlide();
+
+            Shape pasted = sticker.ApplyToSlide(target);
+
+            Assert.That(target.Shapes.Cast<Shape>(), Does.Contain(pasted));
+            Assert.That(pasted.Tags[PridaniaPptElementTags.Element], Is.EqualTo(PridaniaPptElementTags.SmartSticker));
+            Assert.That(pasted.Tags[PridaniaPptElementTags.ID], Is.EqualTo(sticker.ID));
+        }
+
+        [Test]
+        public void MigrateAllDataTurnsLegacyFilesIntoLibraryItems()
+        {
+            string legacy = Path.Combine(PridaniaFolderConstants.QuickStylesPath, "Legacy.lib");
+            File.WriteAllText(legacy, "<LegacyLibraryItem><Thumbnail>iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==</Thumbnail></LegacyLibraryItem>");
+
+            AddInRibbon.OnAction(new Control("MigrateAllData"));
+
+            // the migration runs in a thread of its own
+            Assert.That(() => Host.LocalInstance.QuickStyles.ChildrenOfType<LibraryItemQuickStyle>().Any(s => s.Name == "Legacy.lib"), Is.True.After(5000, 100));
+            Assert.That(File.Exists(legacy), Is.False);
+            Assert.That(File.Exists(legacy + PridaniaFolderConstants.LibraryFileExtension), Is.True);
+        }
+
+        [Test]
+        public void ATeamLibraryAddedInTheSettingsIsLoadedAndKept()
+        {
+            Settings settings = PridaniaFactory.GetInstance<Settings>();
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            ((ICommand)new CommandAddTeamLibraryPath()).Execute(null);
+            LibraryInstancePath team = settings.LibraryPaths.Last();
+            try
+            {
+                team.SetPath(folder);
+
+                Assert.That(team.Key, Is.EqualTo("Team_1"));
+                Assert.That(Host.Instances.Select(i => i.LibraryPath.LibraryInstanceType), Is.EqualTo(new[] { LibraryInstanceType.Local, LibraryInstanceType.Team }));
+                Assert.That(Host.LocalInstance.LibraryPath.LocalPath, Is.EqualTo(PridaniaFolderConstants.CommonFolderPath));
+                Assert.That(Directory.Exists(Path.Combine(folder, "SlideDecks")), Is.True);
+                // read again at the next start
+                Assert.That(new Settings().LibraryPaths.Select(p => p.Key + "=" + p.LocalPath), Does.Contain("Team_1=" + folder));
+            }
+            finally
+            {
+                settings.LibraryPaths.Remove(team);
+            }
+        }
+
+        private static void SelectTwoNewSlides()
+        {
+            int first = NewSlide().SlideIndex;
+            PowerPoint.ActivePresentation.Slides.Range(new[] { first, NewSlide().SlideIndex }).Select();
+        }
+    }
+}
