@@ -47,6 +47,10 @@ internal static class TablePainting
 
         table.Cells().UpdateAdornerCoordinates();
         table.Adorner.UpdateCoordinates();
+        if (PridaniaFactory.GetInstance<TableService>().LegacyRenderingMode)
+        {
+            table.SaveLayoutTags();
+        }
         table.RaisePainted(paintMode);
         PridaniaFactory.GetInstance<TablePainterWatcher>().Painted(table, releaseSlideId);
     }

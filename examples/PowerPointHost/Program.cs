@@ -22,6 +22,8 @@ namespace PowerPointHost
             presentation.Slides.Add(1, PpSlideLayout.ppLayoutTitleOnly).Select();
 
             IEntryPoint addIn = new ThisAddIn(new Factory(), new HostServices(application));
+            // VSTO lists the add-in in the host's COM add-ins, handing out its automation object (what the Excel add-in calls)
+            application.COMAddIns.Add(new COMAddIn("Pridania.Miriro.Ppt", addIn.RequestComAddInAutomationService));
             addIn.Initialize();
             addIn.InitializeDataBindings();
             addIn.FinishInitialization();

@@ -9,6 +9,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class Shape
     {
         private readonly Shapes _root;
+        private readonly int _id;
         private PlaceholderFormat _placeholderFormat;
         private Table _table;
         private TextFrame _textFrame;
@@ -17,7 +18,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal Shape(Shapes root, MsoShapeType type)
         {
             _root = root;
-            Id = root.NextId();
+            _id = root.NextId();
             Type = type;
             HasTextFrame = type == MsoShapeType.msoAutoShape || type == MsoShapeType.msoTextBox || type == MsoShapeType.msoPlaceholder
                 ? MsoTriState.msoTrue : MsoTriState.msoFalse;
@@ -30,7 +31,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         // The slide, layout or master the shape is on.
         public object Parent => _root.Parent;
 
-        public int Id { get; }
+        // A deleted shape fails as PowerPoint's does; the add-in tells deleted shapes by it.
+        public int Id => IsDeleted ? throw new COMException("Object does not exist.") : _id;
 
         public string Name { get; set; }
 

@@ -49,7 +49,7 @@ namespace Pridania.Miriro.Ppt.Model
 
         public PridaniaPptTableLayout LoadDefaultLayout()
         {
-            var localInstance = this.LibraryHost.Instances.First(li => li.LibraryPath.LibraryInstanceType == LibraryInstanceType.LocalPlusUser);
+            var localInstance = this.LibraryHost.Instances.First(li => li.LibraryPath.LibraryInstanceType == LibraryInstanceType.Local);
 
             // Fetch default layout
             var design = localInstance.TableDesigns.AllChildrenOfType<LibraryItemTableDesign>().FirstOrDefault(n => n.Name == "Default.design");
@@ -72,8 +72,8 @@ namespace Pridania.Miriro.Ppt.Model
         public void RestoreDefaultDesign()
         {
             // Copy resource for Templates and Layout
-            ResourceExtensions.ExportResourceFile(typeof(ThisAddIn).Assembly, "Pridania.Miriro.Ppt.Components.TableDesigner.Templates.IxraTra Classic.xml", Path.Combine(PridaniaFolderConstants.GridDesignsPath, "Default.design"), false);
-            ResourceExtensions.ExportResourceFile(typeof(ThisAddIn).Assembly, "Pridania.Miriro.Ppt.Components.TableDesigner.Templates.IxraTra Classic (Default).pptx", Path.Combine(PridaniaFolderConstants.GridDesignsPath, "Default.pptx"), false);
+            ResourceExtensions.ExportResourceFile(typeof(ThisAddIn).Assembly, "Pridania.Miriro.Ppt.Components.TableDesigner.Templates.IxraTra Classic.xml", Path.Combine(PridaniaFolderConstants.GridDesignsPath, "Default.design.mlib"), false);
+            ResourceExtensions.ExportResourceFile(typeof(ThisAddIn).Assembly, "Pridania.Miriro.Ppt.Components.TableDesigner.Templates.IxraTra Classic (Default).pptx", Path.Combine(PridaniaFolderConstants.GridDesignsPath, "Default.design.pptx"), false);
         }
 
         public bool DetectChangesEnabled

@@ -1,5 +1,7 @@
 using Pridania.Miriro.Common.Model.ProductTour;
+using Pridania.Miriro.Ppt.Components.TableDesigner;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Pridania.Miriro.Ppt.Components.ProductGuide
 {
@@ -242,7 +244,7 @@ namespace Pridania.Miriro.Ppt.Components.ProductGuide
                     }
                 }
                     
-            };
+            }.Concat(TableDesignerProductGuideId.Tours);
         }
     }
 }

@@ -95,6 +95,14 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
             return changed;
         }
 
+        /// <summary>
+        /// Deletes the header shape, when the column leaves the table.
+        /// </summary>
+        public void Remove()
+        {
+            BoundingShape.SafeDelete();
+        }
+
         public void Dispose()
         {
             BoundingShape = null;

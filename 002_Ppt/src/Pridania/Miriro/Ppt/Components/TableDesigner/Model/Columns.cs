@@ -47,6 +47,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
             var success = base.RemoveItem(column);
             if (success)
             {
+                column.Adorner?.Remove();
                 if (raiseRemove)
                 {
                     RaiseRemoved(column);
@@ -692,6 +693,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
             {
                 if (RemoveItem(column))
                 {
+                    column.Adorner?.Remove();
                     column.SafeDispose();
                 }
             }

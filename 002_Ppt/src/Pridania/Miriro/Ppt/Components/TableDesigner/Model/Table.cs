@@ -10,6 +10,7 @@ using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Base;
+using Pridania.Miriro.Common.Model.Tags;
 using Pridania.Miriro.Common.Utils;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Service;
 using Pridania.Miriro.Ppt.Model;
@@ -310,6 +311,50 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
             shapes.AddRange(Summary.Adorner?.Seperator?.Shapes.Select(s => s.UnderlyingShape) ?? Enumerable.Empty<Shape>());
             shapes.AddRange(Final.Shapes?.Select(s => s.UnderlyingShape) ?? Enumerable.Empty<Shape>());
             return shapes.Where(s => s != null).Distinct();
+        }
+
+        /// <summary>
+        /// Tags the table's shapes as the presentation of a design keeps them, for <see cref="Converter.LibraryItemTableDesignConverter"/> to read the layout back.
+        /// </summary>
+        internal void SaveLayoutTags()
+        {
+            var columns = Columns.AllItems();
+            for (int i = 0; i < columns.Count; i++)
+            {
+                var type = columns[i].GetType().FullName;
+                var configuration = columns[i].Configuration.Serialize().ToString();
+                new TableLayoutShapeTag { IsColumnHeader = true, ColumnIndex = i, ModelColumnTypeName = type }.Save(columns[i].Adorner.BoundingShape);
+                foreach (var adorner in columns[i].Cells().AllItems().Select(c => c.Adorner))
+                {
+                    if (adorner.IsBoundingShapeOwner && adorner.BoundingShape.UnderlyingShape != null)
+                    {
+                        new TableLayoutShapeTag { ColumnIndex = i, ModelColumnTypeName = type, ColumnConfiguration = configuration }.Save(adorner.BoundingShape.UnderlyingShape);
+                    }
+                    if (adorner.HasContent)
+                    {
+                        var grouped = adorner.ContentShapeGroup.Type == Microsoft.Office.Core.MsoShapeType.msoGroup;
+                        new TableLayoutShapeTag { ColumnIndex = i, ModelColumnTypeName = type, IsGrouped = grouped, ColumnConfiguration = configuration }.Save(adorner.ContentShapeGroup);
+                        if (grouped)
+                        {
+                            new TableLayoutShapeTag { ColumnIndex = i, Part = "Content", ColumnConfiguration = configuration }.Save(adorner.CloneContenShapeChild(0));
+                            new TableLayoutShapeTag { ColumnIndex = i, Part = "Group" }.Save(adorner.CloneContenShapeChild(1));
+                        }
+                    }
+                }
+            }
+            var lines = Cells().AllItems().Select(c => c.Adorner.Seperator?.Shape).Concat(Final.Shapes?.Select(s => s.UnderlyingShape) ?? Enumerable.Empty<Shape>());
+            foreach (var line in lines.Where(s => s != null))
+            {
+                new TableLayoutShapeTag { ColumnIndex = -1, ModelColumnTypeName = PridaniaPptElementTags.GridSeperator }.Save(line);
+            }
+            if (Summary.Adorner.BoundingShape != null)
+            {
+                new TableLayoutShapeTag { ColumnIndex = -1, ModelColumnTypeName = PridaniaPptElementTags.GridSummary }.Save(Summary.Adorner.BoundingShape);
+            }
+            foreach (var cell in Summary.Cells.AllItems().Where(c => c.Adorner?.BoundingShape != null))
+            {
+                new TableLayoutShapeTag { ColumnIndex = cell.Column.Index, ModelColumnTypeName = PridaniaPptElementTags.GridSummaryBoundingCell }.Save(cell.Adorner.BoundingShape);
+            }
         }
 
         public void Dispose()

@@ -117,7 +117,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal {
                         }
                     }
                     // rag font color (office)
-                    else if (mp is Common.Model.Mso.ColorFormat && mp.GetType().Name == "ForeColor" && mp.Parent is Common.Model.Mso.FillFormat && mpName == "RGB") {
+                    else if (mp is Common.Model.Mso.ColorFormat && mp.InstancePropertyName == "ForeColor" && mp.Parent is Common.Model.Mso.FillFormat && mpName == "RGB") {
                         switch (ragState) {
                             case RagStatus.Red:
                                 result = m1.SafeToInt32() == ColumnConfiguration.RedFontColor ? SamePropertyValues.Equal : SamePropertyValues.NotEqual;

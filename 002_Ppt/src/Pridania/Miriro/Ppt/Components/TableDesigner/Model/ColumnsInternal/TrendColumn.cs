@@ -136,9 +136,9 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
 
                     // Fill
                     if (properties is Pridania.Miriro.Common.Model.Ppt.ColorFormat &&
-                        properties.InstancePropertyName == ObjectExtensions.StringRgb &&
+                        properties.InstancePropertyName == "ForeColor" &&
                         properties.Parent is Pridania.Miriro.Common.Model.Ppt.FillFormat &&
-                        name == "ForeColor.RGB")
+                        name == ObjectExtensions.StringRgb)
                     {
                         switch (direction)
                         {
@@ -167,9 +167,9 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
 
                     // Line
                     if (properties is Pridania.Miriro.Common.Model.Ppt.ColorFormat &&
-                        properties.InstancePropertyName == ObjectExtensions.StringRgb &&
+                        properties.InstancePropertyName == "ForeColor" &&
                         properties.Parent is Pridania.Miriro.Common.Model.Ppt.LineFormat &&
-                        name == "ForeColor.RGB")
+                        name == ObjectExtensions.StringRgb)
                     {
                         switch (direction)
                         {
