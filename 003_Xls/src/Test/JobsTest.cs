@@ -23,6 +23,26 @@ namespace Pridania.Miriro.Xls.Test
         }
 
         [Test]
+        public void CreateNamesNamesEachHeaderColumnOnceTheUserSaysYes()
+        {
+            var sheet = ExcelAddIn.Sheet(new object[] { "Region", "Unit Sales" }, new object[] { "North", 1 });
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, args) =>
+            {
+                // the user answers each message box with its first button: Yes, then OK
+                var dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Modal);
+                dialog?.Controls.OfType<System.Windows.Forms.Button>().OrderBy(b => b.Left).FirstOrDefault()?.PerformClick();
+            };
+            timer.Start();
+
+            ExcelAddIn.Handler("createNames").OnAction(new ExcelAddIn.Control("createNames"));
+            timer.Dispose();
+
+            var names = sheet.Application.ActiveWorkbook.Names.Cast<Name>().Select(n => n.Name).ToList();
+            Assert.That(names, Is.SupersetOf(new[] { "Region_Dynamic_Range_List", "Region_Dynamic_Range_Extended", "UnitSales_Dynamic_Range_List", "UnitSales_Dynamic_Range_Extended" }));
+        }
+
+        [Test]
         public void CopyToClipboardSavesACopyOfTheWorkbook()
         {
             var workbook = ExcelAddIn.Excel.ActiveWorkbook;
