@@ -43,6 +43,30 @@ namespace Pridania.Miriro.Xls.Test
         }
 
         [Test]
+        public void RenderingHandsTheSheetsRowsToThePowerPointAddIn()
+        {
+            ExcelAddIn.Sheet(new object[] { "Region", "Sales" }, new object[] { "North", 120 }, new object[] { "South", 80 });
+            var tableDesigner = new TableDesignerService();
+            new Microsoft.Office.Interop.PowerPoint.Application().COMAddIns.Add(new Microsoft.Office.Core.COMAddIn("Pridania.Miriro.Ppt", () => tableDesigner));
+            var data = new ExcelDataReader().ReadActiveSheet(Components.TemplateTooling.Model.IndicesType.ByFilter, 100);
+
+            new PowerPointAddInLauncher().RunDataAction(data.DataResult2, data.Origin, null);
+
+            Assert.That(tableDesigner.Data.Headers.Select(h => h.DisplayValue), Is.EqualTo(new[] { "Region", "Sales" }));
+            Assert.That(tableDesigner.Data.Items.Select(i => i.DisplayValue), Is.SupersetOf(new[] { "North", "South", "120", "80" }));
+        }
+
+        /// <summary>
+        /// What the PowerPoint add-in's automation object receives (the Excel add-in calls it late bound).
+        /// </summary>
+        public sealed class TableDesignerService
+        {
+            public Common.Contribution.Models.DataResult2 Data { get; private set; }
+
+            public void CreateNewGrid(Common.Contribution.Models.DataResult2 data, object status, string name) => Data = data;
+        }
+
+        [Test]
         public void CopyToClipboardSavesACopyOfTheWorkbook()
         {
             var workbook = ExcelAddIn.Excel.ActiveWorkbook;

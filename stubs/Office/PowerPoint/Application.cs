@@ -37,7 +37,10 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public CommandBars CommandBars { get; }
 
-        public COMAddIns COMAddIns { get; } = new COMAddIns();
+        // The add-ins registered on this machine: every PowerPoint started here loads the same ones.
+        private static readonly COMAddIns RegisteredAddIns = new COMAddIns();
+
+        public COMAddIns COMAddIns => RegisteredAddIns;
 
         public Presentations Presentations { get; }
 
