@@ -21,13 +21,7 @@ internal static class PresentationSharer
         string copyPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pptx");
         app.ActivePresentation.SaveCopyAs(copyPath);
         Presentation copy = app.Presentations.Open(copyPath, MsoTriState.msoFalse, MsoTriState.msoFalse, keepOpen ? MsoTriState.msoTrue : MsoTriState.msoFalse);
-        for (int index = copy.Slides.Count; index >= 1; index--)
-        {
-            if (!selected.Contains(index))
-            {
-                copy.Slides[index].Delete();
-            }
-        }
+        copy.ReducePresentationToSlideIndices(selected);
         copy.SaveAs(filePath, format == OutputFormat.Pdf ? PpSaveAsFileType.ppSaveAsPDF : PpSaveAsFileType.ppSaveAsDefault);
         if (!keepOpen)
         {
