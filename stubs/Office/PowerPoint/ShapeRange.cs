@@ -48,11 +48,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         // Lines the shapes up with the edge or centre of their common bounds (or of the slide).
         public void Align(MsoAlignCmd AlignCmd, MsoTriState RelativeTo)
         {
-            var slide = RelativeTo == MsoTriState.msoTrue ? (_items[0].Parent as Slide)?.Parent as Presentation : null;
-            float left = slide != null ? 0f : _items.Min(a => a.Left);
-            float top = slide != null ? 0f : _items.Min(a => a.Top);
-            float right = slide != null ? slide.PageSetup.SlideWidth : _items.Max(a => a.Left + a.Width);
-            float bottom = slide != null ? slide.PageSetup.SlideHeight : _items.Max(a => a.Top + a.Height);
+            var presentation = RelativeTo == MsoTriState.msoTrue ? (_items[0].Parent as Slide)?.Parent as Presentation : null;
+            float left = presentation != null ? 0f : _items.Min(a => a.Left);
+            float top = presentation != null ? 0f : _items.Min(a => a.Top);
+            float right = presentation != null ? presentation.PageSetup.SlideWidth : _items.Max(a => a.Left + a.Width);
+            float bottom = presentation != null ? presentation.PageSetup.SlideHeight : _items.Max(a => a.Top + a.Height);
             foreach (Shape shape in _items)
             {
                 switch (AlignCmd)
