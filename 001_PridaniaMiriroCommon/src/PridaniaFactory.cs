@@ -138,7 +138,7 @@ namespace Pridania.Miriro.Common
             }
         }
 
-        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        public static IEnumerable<Type> LoadableTypes(Assembly assembly)
         {
             try
             {

@@ -70,7 +70,7 @@ internal sealed class ExcelHelpers
                         {
                             if (!char.IsLetterOrDigit(rangeName, position))
                             {
-                                rangeName = rangeName.Remove(position, 1);
+                                rangeName = rangeName.Remove(position--, 1);
                             }
                         }
                         rangeName += StringTable.mm(-1869454957);

@@ -72,7 +72,7 @@ internal sealed class RibbonHandlerRegistry : IDisposable
     /// <returns>The current instance.</returns>
     internal RibbonHandlerRegistry InitializeHandlerTypes()
     {
-        _mHandlerTypes = GetType().Assembly.GetTypes().Where(e => e.HasAttribute<HandlerIdAttribute>(false)).ToList();
+        _mHandlerTypes = PridaniaFactory.LoadableTypes(GetType().Assembly).Where(e => e.HasAttribute<HandlerIdAttribute>(false)).ToList();
         _mHandlers = new Dictionary<RibbonHandlerBase, HandlerIdAttribute>();
         return this;
     }

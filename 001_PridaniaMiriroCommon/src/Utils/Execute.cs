@@ -167,8 +167,32 @@ namespace Pridania.Miriro.Common.Utils
                 logger?.LogExceptionUI(ex);
             else if (catchMode.HasFlag(CatchMode.CatchAndLogError) || catchMode.HasFlag(CatchMode.ThrowAndLog))
                 logger?.LogException(ex);
+            if ((catchMode & (CatchMode.CatchAndLogWarn | CatchMode.CatchAndLogError | CatchMode.ThrowAndLog | CatchMode.ShowUser)) != 0)
+            {
+                Record(ex);
+            }
             if (catchMode == CatchMode.Throw || catchMode.HasFlag(CatchMode.ThrowAndLog))
                 ExceptionDispatchInfo.Capture(ex).Throw();
+        }
+
+        /// <summary>
+        /// Adds a logged exception to the add-in's exceptions by source (ThisAddIn.Errors), where the add-in keeps them.
+        /// </summary>
+        private static void Record(Exception ex)
+        {
+            var errors = PridaniaFactory.TryGetInstance<Dictionary<string, List<Exception>>>();
+            if (errors != null)
+            {
+                lock (errors)
+                {
+                    string source = ex.Source ?? string.Empty;
+                    if (!errors.TryGetValue(source, out List<Exception> exceptions))
+                    {
+                        errors[source] = exceptions = new List<Exception>();
+                    }
+                    exceptions.Add(ex);
+                }
+            }
         }
     }
 }

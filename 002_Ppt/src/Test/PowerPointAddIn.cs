@@ -1,14 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Tools;
 using NUnit.Framework;
 using Pridania.Miriro.Common;
-using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Ppt.Base.Panes;
 using Pridania.Miriro.Ppt.Base.UI;
 using Pridania.Miriro.Ppt.Model;
@@ -24,10 +20,6 @@ namespace Pridania.Miriro.Ppt.Test
     {
         public static Application PowerPoint { get; private set; }
 
-        public static Exception StartStopped { get; private set; }
-
-        public static List<string> Calls { get; } = new List<string>();
-
         [OneTimeSetUp]
         public void Start()
         {
@@ -36,26 +28,17 @@ namespace Pridania.Miriro.Ppt.Test
             PowerPoint.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutTitleOnly);
             PridaniaFactory.SetInstance(PowerPoint);
 
-            // What can't run under Mono: the handler service lists the add-in's types, the callout service too,
-            // and the task panes live in ThisAddIn's collection.
-            PridaniaFactory.SetInstance<PptHandlerService>(new HandlerService());
+            // What can't run under Mono: the callout service lists the add-in's types, and the task panes live in ThisAddIn's collection.
             PridaniaFactory.SetInstance<CalloutService>(null);
             PridaniaFactory.SetInstance(new TaskPaneService(new CustomTaskPaneCollection()));
             try
             {
                 AddInStartup.Initialize(PowerPoint, new AddIn(), "paneClassDC");
             }
-            catch (TypeLoadException ex)
+            catch (TypeLoadException)
             {
                 // the product guide's steps have a WPF field: the start's last step
-                StartStopped = ex;
             }
-            AddInStartup.Subscribe(
-                ribbon => Calls.Add("ShowFirstRun"),
-                licence => Calls.Add("Authorized"),
-                (Presentation presentation, ref bool cancel) => Calls.Add("PresentationBeforeClose"),
-                (sender, e) => Calls.Add("ColorsPaneSetting"),
-                activate => Calls.Add("RefreshContextMenus"));
         }
 
         public static Slide NewSlide()
@@ -67,21 +50,6 @@ namespace Pridania.Miriro.Ppt.Test
         }
 
         public static Ribbon AddInRibbon => PridaniaFactory.GetInstance<Ribbon>();
-
-        /// <summary>
-        /// The add-in's handler types that load under Mono.
-        /// </summary>
-        public static IEnumerable<Type> HandlerTypes()
-        {
-            try
-            {
-                return typeof(Ribbon).Assembly.GetTypes().Where(t => t.HasAttribute<HandlerIdAttribute>());
-            }
-            catch (ReflectionTypeLoadException ex)
-            {
-                return ex.Types.Where(t => t != null && t.HasAttribute<HandlerIdAttribute>());
-            }
-        }
 
         public sealed class Control : IRibbonControl
         {
@@ -100,27 +68,6 @@ namespace Pridania.Miriro.Ppt.Test
         private sealed class AddIn : IPridaniaAddin<Application>
         {
             public TimeSpan LoadingTimeElapsed => TimeSpan.Zero;
-        }
-
-        /// <summary>
-        /// The handler service with the handler types of the add-in that load under Mono:
-        /// PptHandlerService's own Initialize calls Assembly.GetTypes(), which fails there.
-        /// </summary>
-        private sealed class HandlerService : PptHandlerService
-        {
-            private readonly Dictionary<string, Handler> _handlers = new Dictionary<string, Handler>();
-
-            public override Handler RequestUIHandler(IRibbonControl control)
-            {
-                if (!_handlers.TryGetValue(control.Id, out Handler handler))
-                {
-                    Type type = HandlerTypes().FirstOrDefault(t => t.Attribute<HandlerIdAttribute>().ControlIds.Contains(control.Id));
-                    // one instance a handler type, as PptHandlerService keeps them
-                    handler = type == null ? null : _handlers.Values.FirstOrDefault(h => h?.GetType() == type) ?? PridaniaFactory.CreateInstance<Handler>(type);
-                    _handlers[control.Id] = handler;
-                }
-                return handler;
-            }
         }
     }
 }

@@ -1,13 +1,9 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using NUnit.Framework;
-using Pridania.Miriro.Common;
-using Pridania.Miriro.Common.License;
 using Pridania.Miriro.Xls.Base.UI;
 
 namespace Pridania.Miriro.Xls.Test
@@ -51,21 +47,6 @@ namespace Pridania.Miriro.Xls.Test
                 sheet.Range[sheet.Cells[1, 1], sheet.Cells[rows.Length, rows[0].Length]].AutoFilter();
             sheet.Activate();
             return sheet;
-        }
-
-        /// <summary>
-        /// Behind the licence check as the Ribbon's OnAction, the handler for the id, found by its [HandlerId] and
-        /// created as RibbonHandlerRegistry creates it (the registry itself can't list the add-in's types under Mono).
-        /// </summary>
-        internal static RibbonHandlerBase Handler(string id)
-        {
-            Assert.That(PridaniaFactory.GetInstance<LicenceIntegrity>().IsAquired(), "licence");
-            Type[] types;
-            try { types = typeof(ThisAddIn).Assembly.GetTypes(); }
-            catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-            string start = id.StartsWith(BqTags.OptixButtonIdTag) ? BqTags.OptixButtonIdTag + id.Split(new[] { BqTags.OptixButtonIdTag }, StringSplitOptions.RemoveEmptyEntries)[0] : null;
-            var type = types.First(t => t.GetCustomAttribute<HandlerIdAttribute>(false)?.ControlIds.Any(c => start == null ? c == id : c.StartsWith(start)) == true);
-            return PridaniaFactory.CreateInstance<RibbonHandlerBase>(type);
         }
 
         internal sealed class Control : IRibbonControl

@@ -15,7 +15,7 @@ namespace Pridania.Miriro.Xls.Test
             sheet.Range["A2:A4"].Select();
             var control = new ExcelAddIn.Control("_ApplyDataValidation_Region_Dynamic_Range_List");
 
-            ExcelAddIn.Handler(control.Id).OnAction(control);
+            ExcelAddIn.Ribbon.OnAction(control);
 
             var validation = sheet.Range["A3"].Validation;
             Assert.That(validation.Type, Is.EqualTo(XlDVType.xlValidateList));
@@ -25,7 +25,7 @@ namespace Pridania.Miriro.Xls.Test
         [Test]
         public void CreateNamesNamesEachHeaderColumnOnceTheUserSaysYes()
         {
-            var sheet = ExcelAddIn.Sheet(new object[] { "Region", "Unit Sales" }, new object[] { "North", 1 });
+            var sheet = ExcelAddIn.Sheet(new object[] { "Region", "Net (EUR)" }, new object[] { "North", 1 });
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (sender, args) =>
             {
@@ -35,11 +35,11 @@ namespace Pridania.Miriro.Xls.Test
             };
             timer.Start();
 
-            ExcelAddIn.Handler("createNames").OnAction(new ExcelAddIn.Control("createNames"));
+            ExcelAddIn.Ribbon.OnAction(new ExcelAddIn.Control("createNames"));
             timer.Dispose();
 
             var names = sheet.Application.ActiveWorkbook.Names.Cast<Name>().Select(n => n.Name).ToList();
-            Assert.That(names, Is.SupersetOf(new[] { "Region_Dynamic_Range_List", "Region_Dynamic_Range_Extended", "UnitSales_Dynamic_Range_List", "UnitSales_Dynamic_Range_Extended" }));
+            Assert.That(names, Is.SupersetOf(new[] { "Region_Dynamic_Range_List", "Region_Dynamic_Range_Extended", "NetEUR_Dynamic_Range_List", "NetEUR_Dynamic_Range_Extended" }));
         }
 
         [Test]
@@ -73,7 +73,7 @@ namespace Pridania.Miriro.Xls.Test
             string copy = Path.GetTempPath() + workbook.Name + ".xlsx";
             File.Delete(copy);
 
-            ExcelAddIn.Handler("copyToClipboard").OnAction(new ExcelAddIn.Control("copyToClipboard"));
+            ExcelAddIn.Ribbon.OnAction(new ExcelAddIn.Control("copyToClipboard"));
 
             Assert.That(File.Exists(copy));
         }
@@ -93,6 +93,16 @@ namespace Pridania.Miriro.Xls.Test
             var mail = (Outlook.MailItem)new Outlook.Application().CreatedItems.Last();
             Assert.That(mail.To, Does.EndWith("boss@example.com").And.Not.Contains("nobody"));
             Assert.That(mail.Subject, Is.EqualTo("Monthly report"));
+        }
+
+        [Test]
+        public void ErrorReportMailsTheLogFolder()
+        {
+            ExcelAddIn.Ribbon.OnSendErrorReport(new ExcelAddIn.Control("SendErrorReport"));
+
+            var mail = (Outlook.MailItem)new Outlook.Application().CreatedItems.Last();
+            Assert.That(mail.Subject, Does.StartWith("Logs"));
+            Assert.That(mail.Attachments.Count, Is.EqualTo(1));
         }
     }
 }

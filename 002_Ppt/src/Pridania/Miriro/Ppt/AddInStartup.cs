@@ -34,6 +34,7 @@ namespace Pridania.Miriro.Ppt
             PridaniaFactory.SetInstance<ILogger>(NLogLogger.Init(typeof(AddInStartup).Assembly));
             PridaniaFactory.SetInstance(new AddinVersionService(typeof(AddInStartup).Assembly));
             PridaniaFactory.GetInstance<InvokerService>();
+            PridaniaFactory.GetInstance<ShutdownService>();
             PridaniaFactory.GetInstance<Settings>();
             PridaniaFactory.GetInstance<LicenceIntegrity>().TryAquireFromFilesystem();
 

@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Configuration;
+using Pridania.Miriro.Common.Contracts;
+using Pridania.Miriro.Common.Forms.Controls.ProductTour;
 using Pridania.Miriro.Common.License;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Ppt.Base.Panes;
 using Pridania.Miriro.Ppt.Components.SelectionHighlight.Callouts;
 using Pridania.Miriro.Ppt.Components.SmartSticker.Callouts;
+using Pridania.Miriro.Ppt.Components.TableDesigner.Panes;
 using Pridania.Miriro.Ppt.Model;
 using Microsoft.Office.Interop.PowerPoint;
 
@@ -18,10 +21,13 @@ namespace Pridania.Miriro.Ppt
         private void InitializeAddin()
         {
             Stopwatch watch = Stopwatch.StartNew();
-            Errors = new Dictionary<string, List<Exception>>();
+            // the exceptions that Execute catches and logs are recorded here
+            Errors = PridaniaFactory.GetInstance<Dictionary<string, List<Exception>>>();
             SelectedShapesCache = new SelectedShapesCache();
             PridaniaFactory.SetInstance(this);
             Service = AddInStartup.Initialize(powerPointApp, this, FrameClass);
+            // the selected-table pane holds the balloon tip of the tours shown at the ribbon
+            PridaniaFactory.SetInstance<IProductGuideContainers>(new ProductGuideContainers(typeof(SelectedTablePane2)));
             AddInStartup.Subscribe(OnShowFirstRun, OnAuthorized, HostApplication_PresentationBeforeClose, SelectionSettingsPropertyHandler_PropertyChanged, RefreshContextMenus);
 
             LicenceIntegrity licence = PridaniaFactory.GetInstance<LicenceIntegrity>();

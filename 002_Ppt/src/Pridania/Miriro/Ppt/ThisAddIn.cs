@@ -233,6 +233,7 @@ namespace Pridania.Miriro.Ppt
 
         private void ThisAddIn_Shutdown(object sender, EventArgs e)
         {
+            PridaniaFactory.GetInstance<ShutdownService>().IsShutdown = true;
             foreach (var item in openForms)
             {
                 Execute.Call(() => item?.Close(),    Execute.CatchMode.IgnoreException | Execute.CatchMode.LogActualCaller);

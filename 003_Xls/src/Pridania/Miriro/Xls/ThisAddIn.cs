@@ -10,6 +10,7 @@ using Pridania.Miriro.Common.ReportIssues;
 using Pridania.Miriro.Common.Service;
 using Pridania.Miriro.Xls.Base.Panes;
 using Pridania.Miriro.Xls.Base.UI;
+using Pridania.Miriro.Xls.Components.Analytics.Panes;
 using Pridania.Miriro.Xls.Components.ProductGuide;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools;
@@ -55,6 +56,7 @@ namespace Pridania.Miriro.Xls
             PridaniaFactory.SetInstance(new ConfigurationFile().TryAquireFromFilesystem());
             PridaniaFactory.SetInstance<ILogger>(NLogLogger.Init(typeof(ThisAddIn).Assembly));
             PridaniaFactory.GetInstance<InvokerService>();
+            PridaniaFactory.GetInstance<ShutdownService>();
             PridaniaFactory.GetInstance<LicenceIntegrity>().TryAquireFromFilesystem();
             PridaniaFactory.SetInstance(new PridaniaXlsServiceHost(Application));
             PridaniaFactory.SetInstance<ActiveWindowService>(new ExcelActiveWindowService());
@@ -62,8 +64,10 @@ namespace Pridania.Miriro.Xls
             PridaniaFactory.SetInstance<ITaskPaneService>(PridaniaFactory.GetInstance<TaskPaneService>());
             PridaniaFactory.SetInstance<IReportIssueService>(new ReportIssueService());
             PridaniaFactory.GetInstance<WorkbookWatcher>();
-            PridaniaFactory.SetInstance<IProductGuideService>(new ProductGuideService(Application.Hwnd, "XLMAIN", ProductGuideLoader.LoadProductTours()));
             PridaniaFactory.GetInstance<RibbonHandlerRegistry>();
+            PridaniaFactory.SetInstance<IProductGuideContainers>(new ProductGuideContainers(typeof(WorkBookServicePane)));
+            // last: the product tour's steps name WPF types
+            PridaniaFactory.SetInstance<IProductGuideService>(new ProductGuideService(Application.Hwnd, "XLMAIN", ProductGuideLoader.LoadProductTours()));
         }
 
         private void InternalStartup()
@@ -86,6 +90,7 @@ namespace Pridania.Miriro.Xls
 
         private void ThisAddIn_Shutdown(object sender, EventArgs e)
         {
+            PridaniaFactory.GetInstance<ShutdownService>().IsShutdown = true;
             PridaniaFactory.TryGetInstance<RibbonHandlerRegistry>()?.Dispose();
             PridaniaFactory.TryGetInstance<WorkbookWatcher>()?.Dispose();
             PridaniaFactory.TryGetInstance<DeferredInvoker>()?.Dispose();

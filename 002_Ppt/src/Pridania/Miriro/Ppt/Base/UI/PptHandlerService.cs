@@ -47,7 +47,7 @@ namespace Pridania.Miriro.Ppt.Base.UI
 
         public virtual PptHandlerService Initialize()
         {
-            this.Types = GetType().Assembly.GetTypes().Where(e => e.HasAttribute<HandlerIdAttribute>()).ToList();
+            this.Types = PridaniaFactory.LoadableTypes(GetType().Assembly).Where(e => e.HasAttribute<HandlerIdAttribute>()).ToList();
             this.Instances = new Dictionary<Handler, HandlerIdAttribute>();
             return this;
         }
