@@ -92,7 +92,9 @@ namespace Pridania.Miriro.Common
         {
             Type implementation = Implementation(type);
             if (implementation == null)
+            {
                 throw new InvalidOperationException($"No class implements {type.FullName}.");
+            }
 
             return Activator.CreateInstance(implementation, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args ?? new object[0], null);
         }
@@ -108,7 +110,9 @@ namespace Pridania.Miriro.Common
         private static Type Implementation(Type type)
         {
             if (!type.IsAbstract && !type.IsInterface)
+            {
                 return type;
+            }
 
             lock (_lock)
             {
@@ -119,7 +123,9 @@ namespace Pridania.Miriro.Common
                         .SelectMany(LoadableTypes)
                         .FirstOrDefault(t => Implements(type, t));
                     if (implementation != null)
+                    {
                         _implementations[type] = implementation;
+                    }
                 }
                 return implementation;
             }

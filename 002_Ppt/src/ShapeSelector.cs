@@ -42,7 +42,7 @@ internal sealed class ShapeSelector
                 oldWidth = application.ActiveWindow.Selection.ShapeRange[1].Width;
             }
 
-            var slide = application.ActiveSlide(true);
+            var slide = application.ActiveSlide();
             foreach (Microsoft.Office.Interop.PowerPoint.Shape shape in slide.Shapes)
             {
                 hasSameFormat = true;

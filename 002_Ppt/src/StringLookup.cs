@@ -173,7 +173,8 @@ internal static class StringLookup
         { -21777372, "Bitmap79" },
         { -21777378, "Bitmap80" },
         { -21777293, "Bitmap81" },
-        { -21777239, "Bitmap82" },    };
+        { -21777239, "Bitmap82" },
+    };
 
     internal static string Get(int key)
     {

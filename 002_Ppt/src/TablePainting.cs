@@ -51,7 +51,6 @@ internal static class TablePainting
         {
             table.SaveLayoutTags();
         }
-        table.RaisePainted(paintMode);
-        PridaniaFactory.GetInstance<TablePainterWatcher>().Painted(table, releaseSlideId);
+        table.RaisePainted();
     }
 }

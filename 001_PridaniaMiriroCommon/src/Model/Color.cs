@@ -68,7 +68,9 @@ namespace Pridania.Miriro.Common.Model
         /// </summary>
         public static uint PptRgbToArgb(int rgb)
         {
-            uint r = (uint)rgb & 0xFF, g = ((uint)rgb >> 8) & 0xFF, b = ((uint)rgb >> 16) & 0xFF;
+            uint r = (uint)rgb & 0xFF;
+            uint g = ((uint)rgb >> 8) & 0xFF;
+            uint b = ((uint)rgb >> 16) & 0xFF;
             return 0xFF000000 | (r << 16) | (g << 8) | b;
         }
 
@@ -145,7 +147,9 @@ namespace Pridania.Miriro.Common.Model
 
         protected static uint HslToArgb(double h, double s, double l)
         {
-            double r = l, g = l, b = l;
+            double r = l;
+            double g = l;
+            double b = l;
             if (s > 0)
             {
                 double q = l < 0.5 ? l * (1 + s) : l + s - l * s;
@@ -159,26 +163,55 @@ namespace Pridania.Miriro.Common.Model
 
         private static double HueToRgb(double p, double q, double t)
         {
-            if (t < 0) t += 1;
-            if (t > 1) t -= 1;
-            if (t < 1d / 6) return p + (q - p) * 6 * t;
-            if (t < 1d / 2) return q;
-            if (t < 2d / 3) return p + (q - p) * (2d / 3 - t) * 6;
+            if (t < 0)
+            {
+                t += 1;
+            }
+            if (t > 1)
+            {
+                t -= 1;
+            }
+            if (t < 1d / 6)
+            {
+                return p + (q - p) * 6 * t;
+            }
+            if (t < 1d / 2)
+            {
+                return q;
+            }
+            if (t < 2d / 3)
+            {
+                return p + (q - p) * (2d / 3 - t) * 6;
+            }
             return p;
         }
 
         private Tuple<double, double, double> ToHsl()
         {
-            double r = R / 255d, g = G / 255d, b = B / 255d;
-            double max = Math.Max(r, Math.Max(g, b)), min = Math.Min(r, Math.Min(g, b));
-            double h = 0, s = 0, l = (max + min) / 2;
+            double r = R / 255d;
+            double g = G / 255d;
+            double b = B / 255d;
+            double max = Math.Max(r, Math.Max(g, b));
+            double min = Math.Min(r, Math.Min(g, b));
+            double h = 0;
+            double s = 0;
+            double l = (max + min) / 2;
             if (max != min)
             {
                 double d = max - min;
                 s = l > 0.5 ? d / (2 - max - min) : d / (max + min);
-                if (max == r) h = (g - b) / d + (g < b ? 6 : 0);
-                else if (max == g) h = (b - r) / d + 2;
-                else h = (r - g) / d + 4;
+                if (max == r)
+                {
+                    h = (g - b) / d + (g < b ? 6 : 0);
+                }
+                else if (max == g)
+                {
+                    h = (b - r) / d + 2;
+                }
+                else
+                {
+                    h = (r - g) / d + 4;
+                }
                 h /= 6;
             }
             return Tuple.Create(h, s, l);

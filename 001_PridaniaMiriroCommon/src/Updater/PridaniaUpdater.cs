@@ -16,11 +16,6 @@ namespace Pridania.Miriro.Common.Updater
         private const string SetupFileName = "PridaniaMiriroSetup.exe";
         private const string SetupArguments = "/quiet";
         private const int TimeoutMilliseconds = 10000;
-        private static readonly TimeSpan CheckInterval = TimeSpan.FromHours(1);
-
-        private static readonly object _lock = new object();
-        private static Version _latestVersion;
-        private static DateTime _lastCheck = DateTime.MinValue;
 
         /// <summary>
         /// True when the user allows automatic updates
@@ -57,24 +52,15 @@ namespace Pridania.Miriro.Common.Updater
 
         /// <summary>
         /// The newest version on the download server, or null when the server can't be reached.
-        /// The answer is kept for an hour.
         /// </summary>
         public static Version GetLatestVersionFromURL()
         {
-            lock (_lock)
+            return Execute.Call(() =>
             {
-                if (DateTime.UtcNow - _lastCheck > CheckInterval)
-                {
-                    _lastCheck = DateTime.UtcNow;
-                    _latestVersion = Execute.Call(() =>
-                    {
-                        var text = DownloadClient.DownloadString(ServerFileUrl(VersionFileName), TimeoutMilliseconds);
-                        Version version;
-                        return Version.TryParse(text?.Trim(), out version) ? version : null;
-                    }, null, Execute.CatchMode.CatchAndLogWarn);
-                }
-                return _latestVersion;
-            }
+                var text = DownloadClient.DownloadString(ServerFileUrl(VersionFileName), TimeoutMilliseconds);
+                Version version;
+                return Version.TryParse(text?.Trim(), out version) ? version : null;
+            }, null, Execute.CatchMode.CatchAndLogWarn);
         }
 
         /// <summary>

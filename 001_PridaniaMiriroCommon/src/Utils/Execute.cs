@@ -75,7 +75,9 @@ namespace Pridania.Miriro.Common.Utils
             catch (Exception ex)
             {
                 if (!onError(ex))
+                {
                     Handle(ex, catchMode);
+                }
             }
         }
 
@@ -93,7 +95,9 @@ namespace Pridania.Miriro.Common.Utils
                 bool failed = false;
                 Call(action, ex => { failed = true; onError?.Invoke(ex); }, catchMode);
                 if (!failed)
+                {
                     onSuccess?.Invoke();
+                }
             });
         }
 
@@ -162,13 +166,21 @@ namespace Pridania.Miriro.Common.Utils
         {
             ILogger logger = PridaniaFactory.TryGetInstance<ILogger>();
             if (catchMode.HasFlag(CatchMode.CatchAndLogWarn))
+            {
                 logger?.LogWarning(ex);
+            }
             if (catchMode.HasFlag(CatchMode.ShowUser))
+            {
                 logger?.LogExceptionUI(ex);
+            }
             else if (catchMode.HasFlag(CatchMode.CatchAndLogError) || catchMode.HasFlag(CatchMode.ThrowAndLog))
+            {
                 logger?.LogException(ex);
+            }
             if (catchMode == CatchMode.Throw || catchMode.HasFlag(CatchMode.ThrowAndLog))
+            {
                 ExceptionDispatchInfo.Capture(ex).Throw();
+            }
         }
     }
 }

@@ -35,7 +35,9 @@ namespace Pridania.Miriro.Common.Utils
                 Enabled = enabled;
                 IntervallMS = intervallMS;
                 if (!IsDisposed)
+                {
                     _timer.Change(enabled ? intervallMS : Timeout.Infinite, Timeout.Infinite);
+                }
             }
         }
 
@@ -47,7 +49,9 @@ namespace Pridania.Miriro.Common.Utils
             lock (_lock)
             {
                 if (Enabled && !IsDisposed)
+                {
                     _timer.Change(Math.Min(delayMilliseconds, IntervallMS), Timeout.Infinite);
+                }
             }
         }
 
@@ -56,14 +60,18 @@ namespace Pridania.Miriro.Common.Utils
             try
             {
                 if (Enabled && !IsDisposed)
+                {
                     _action();
+                }
             }
             finally
             {
                 lock (_lock)
                 {
                     if (Enabled && !IsDisposed)
+                    {
                         _timer.Change(IntervallMS, Timeout.Infinite);
+                    }
                 }
             }
         }
@@ -73,7 +81,9 @@ namespace Pridania.Miriro.Common.Utils
             lock (_lock)
             {
                 if (IsDisposed)
+                {
                     return;
+                }
                 IsDisposed = true;
                 _timer.Dispose();
             }

@@ -31,6 +31,12 @@ namespace Pridania.Miriro.Common.Model.Ppt
         {
         }
 
+        public LineFormat(ModelProperties parent, String instancePropertyName, Microsoft.Office.Interop.PowerPoint.LineFormat source)
+            : base(parent, instancePropertyName)
+        {
+            DoFromSource(source);
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="LineFormat"/> class.
         /// </summary>
@@ -40,12 +46,6 @@ namespace Pridania.Miriro.Common.Model.Ppt
         /// <param name="errorLog">The error log.</param>
         /// <param name="type">The type.</param>
         /// <param name="customPassed">The custom passed.</param>
-        public LineFormat(ModelProperties parent, String instancePropertyName, Microsoft.Office.Interop.PowerPoint.LineFormat source)
-            : base(parent, instancePropertyName)
-        {
-            DoFromSource(source);
-        }
-
         public LineFormat(ModelProperties parent, String instancePropertyName,
             Microsoft.Office.Interop.PowerPoint.LineFormat source,
             List<Exception> errorLog, String type, FromSourceCustom customPassed = null)

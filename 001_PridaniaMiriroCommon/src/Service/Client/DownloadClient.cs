@@ -50,13 +50,6 @@ namespace Pridania.Miriro.Common.Service.Client
                 throw new ArgumentNullException(nameof(url));
             }
 
-            ServicePointManager.Expect100Continue = true;
-            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-            if (WebRequest.DefaultWebProxy != null)
-            {
-                WebRequest.DefaultWebProxy.Credentials = CredentialCache.DefaultCredentials;
-            }
-
             var request = WebRequest.Create(url);
             request.Method = "GET";
             request.Timeout = timeoutMilliseconds;

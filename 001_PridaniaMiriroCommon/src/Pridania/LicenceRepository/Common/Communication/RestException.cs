@@ -21,18 +21,6 @@ namespace Pridania.LicenceRepository.Common.Communication
         public RestException(string errorCode, string errorMessage, string errorDetails, string errorSource)
             : base(string.IsNullOrWhiteSpace(errorMessage) ? errorCode : errorCode + ": " + errorMessage)
         {
-            ErrorCode = errorCode;
-            ErrorMessage = errorMessage;
-            ErrorDetails = errorDetails;
-            ErrorSource = errorSource;
         }
-
-        public string ErrorCode { get; private set; }
-
-        public string ErrorMessage { get; private set; }
-
-        public string ErrorDetails { get; private set; }
-
-        public string ErrorSource { get; private set; }
     }
 }

@@ -33,14 +33,6 @@ namespace Pridania.LicenceRepository.Common.Data
         public bool IsMissing { get; private set; }
 
         /// <summary>
-        /// True when the licence server answered with a response object
-        /// </summary>
-        public bool HasData
-        {
-            get { return _data != null; }
-        }
-
-        /// <summary>
         /// The response object. Throws a <see cref="RestException"/> when the server sent none.
         /// </summary>
         public T Data

@@ -13,7 +13,7 @@ namespace Pridania.Miriro.Ppt.Base.Panes
     /// <summary>
     /// Creates the add-in's task panes, one of a type for each PowerPoint window, and finds them again
     /// </summary>
-    public class TaskPaneService : ITaskPaneService, IDisposable
+    public class TaskPaneService : ITaskPaneService
     {
         private readonly object _lock = new object();
         private readonly List<Tuple<IntPtr, IPridaniaTaskPane>> _panes = new List<Tuple<IntPtr, IPridaniaTaskPane>>();
@@ -126,20 +126,6 @@ namespace Pridania.Miriro.Ppt.Base.Panes
         private static CustomTaskPaneCollection AddInTaskPanes()
         {
             return AddInContext.GetThisAddIn().customTaskPanes;
-        }
-
-        public void Dispose()
-        {
-            IPridaniaTaskPane[] panes;
-            lock (_lock)
-            {
-                panes = _panes.Select(p => p.Item2).ToArray();
-            }
-
-            foreach (IPridaniaTaskPane pane in panes)
-            {
-                ((Control)pane).Dispose();
-            }
         }
     }
 }

@@ -28,63 +28,63 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
 
         public CellAdorner(Cell parent)
         {
-            Parent = parent ?? throw new ArgumentNullException(nameof(parent));
+            this.Parent = parent ?? throw new ArgumentNullException(nameof(parent));
             var column = parent.Column;
-            IsBoundingShapeOwner = !(IsGroupedColumnAndPreviousValueIsEqual() && IsNotFirstVisualRow());
+            this.IsBoundingShapeOwner = !(this.IsGroupedColumnAndPreviousValueIsEqual() && this.IsNotFirstVisualRow());
 
-            if (!IsBoundingShapeOwner)
+            if (!this.IsBoundingShapeOwner)
             {
-                owner = Table.Rows.PreviousRow(parent.Row).Cells[parent.Index].Adorner;
-                owner = owner.owner ?? owner;
-                BoundingShape = owner.BoundingShape.UnderlyingShape != null
-                    ? new CellAdornerPptBoundingShape(this, owner.BoundingShape.UnderlyingShape)
-                    : owner.BoundingShape;
-                StoreCoordinates();
+                this.owner = this.Table.Rows.PreviousRow(parent.Row).Cells[parent.Index].Adorner;
+                this.owner = this.owner.owner ?? this.owner;
+                this.BoundingShape = this.owner.BoundingShape.UnderlyingShape != null
+                    ? new CellAdornerPptBoundingShape(this, this.owner.BoundingShape.UnderlyingShape)
+                    : this.owner.BoundingShape;
+                this.StoreCoordinates();
                 return;
             }
 
-            left = column.Adorner.Left;
-            width = column.Adorner.Width;
-            top = InitialTop();
-            height = column.IsContentColumn ? Math.Max(column.DefaultHeight, column.ContentHeight) : column.DefaultHeight;
-            var slide = Table.Presentation.FindSlide(Table.SlideId);
+            this.left = column.Adorner.Left;
+            this.width = column.Adorner.Width;
+            this.top = this.InitialTop();
+            this.height = column.IsContentColumn ? Math.Max(column.DefaultHeight, column.ContentHeight) : column.DefaultHeight;
+            var slide = this.Table.Presentation.FindSlide(this.Table.SlideId);
 
-            if (SupportsCaptionInCellBounding)
+            if (this.SupportsCaptionInCellBounding)
             {
-                var shape = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, left, top, width, height);
+                var shape = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, this.left, this.top, this.width, this.height);
                 column.DoBoundingShapeLayout(shape);
-                shape.Left = left;
-                shape.Top = top;
-                shape.Width = width;
-                shape.Height = height;
-                Tag(shape, PridaniaPptElementTags.GridCell);
-                shape.TextFrame.TextRange.Text = column.BuildSummaryText(shape, Parent.DataBoundValue());
-                BoundingShape = new CellAdornerPptBoundingShape(this, shape);
+                shape.Left = this.left;
+                shape.Top = this.top;
+                shape.Width = this.width;
+                shape.Height = this.height;
+                this.Tag(shape, PridaniaPptElementTags.GridCell);
+                shape.TextFrame.TextRange.Text = column.BuildSummaryText(shape, this.Parent.DataBoundValue());
+                this.BoundingShape = new CellAdornerPptBoundingShape(this, shape);
             }
             else
             {
-                BoundingShape = new CellAdornerVirtualBoundingShape(left, top, width, height);
-                ContentShapeGroup = CreateContentShapes(slide, Parent.DataBoundValue());
-                if (ContentShapeGroup != null)
+                this.BoundingShape = new CellAdornerVirtualBoundingShape(this.left, this.top, this.width, this.height);
+                this.ContentShapeGroup = this.CreateContentShapes(slide, this.Parent.DataBoundValue());
+                if (this.ContentShapeGroup != null)
                 {
-                    Tag(ContentShapeGroup, PridaniaPptElementTags.GridCellContentGroup);
-                    AdjustContentShapes();
+                    this.Tag(this.ContentShapeGroup, PridaniaPptElementTags.GridCellContentGroup);
+                    this.AdjustContentShapes();
                 }
             }
 
             if (column.Configuration?.ShowSeperator == true)
             {
-                Seperator = new Seperator(this);
+                this.Seperator = new Seperator(this);
             }
         }
 
         public Cell Parent { get; private set; }
 
-        public Table Table => Parent.Table;
+        public Table Table => this.Parent.Table;
 
         public CellAdornerBoundingShape BoundingShape { get; private set; }
 
-        public int BoundingShapeId => BoundingShape?.UnderlyingShape.IsValid() == true ? BoundingShape.Id : -1;
+        public int BoundingShapeId => this.BoundingShape?.UnderlyingShape.IsValid() == true ? this.BoundingShape.Id : -1;
 
         /// <summary>
         /// False for a cell that shares the bounding shape of the grouped cell above.
@@ -96,14 +96,14 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public Shape ContentShapeGroup { get; private set; }
 
-        public bool HasContent => ContentShapeGroup != null;
+        public bool HasContent => this.ContentShapeGroup != null;
 
         public Seperator Seperator { get; private set; }
 
         /// <summary>
         /// True when the cell's text is written into its bounding shape (all but content columns).
         /// </summary>
-        public virtual bool SupportsCaptionInCellBounding => !Parent.Column.IsContentColumn;
+        public virtual bool SupportsCaptionInCellBounding => !this.Parent.Column.IsContentColumn;
 
         /// <summary>
         /// Draws the content shapes of a content column's cell for the value; the base draws none.
@@ -119,7 +119,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         protected void Tag(Shape shape, string element)
         {
             shape.Tags.Add(PridaniaPptElementTags.Element, element);
-            shape.Tags.Add(PridaniaPptElementTags.GridID, Table.Id);
+            shape.Tags.Add(PridaniaPptElementTags.GridID, this.Table.Id);
         }
 
         /// <summary>
@@ -127,8 +127,8 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         protected Shape GroupContent(Slide slide, Shape content1, Shape content2)
         {
-            Tag(content1, PridaniaPptElementTags.GridCellContent1);
-            Tag(content2, PridaniaPptElementTags.GridCellContent2);
+            this.Tag(content1, PridaniaPptElementTags.GridCellContent1);
+            this.Tag(content2, PridaniaPptElementTags.GridCellContent2);
             return slide.Shapes.Range(new[] { content1.Name, content2.Name }).Group();
         }
 
@@ -137,38 +137,38 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         protected void ContentSize(float cellWidth, out float w, out float h)
         {
-            var column = Parent.Column;
+            var column = this.Parent.Column;
             w = column.ContentWidthFlexible ? cellWidth : Math.Min(column.ContentWidth, cellWidth);
             h = column.ContentHeight;
         }
 
         private float InitialTop()
         {
-            if (IsFirstVisualRow())
+            if (this.IsFirstVisualRow())
             {
-                return Table.Columns.AllItems().Max(c => c.Adorner.Top + c.Adorner.Height) + Table.RowsMargin;
+                return this.Table.Columns.AllItems().Max(c => c.Adorner.Top + c.Adorner.Height) + this.Table.RowsMargin;
             }
 
-            var previousRow = Table.Rows.PreviousRow(Parent.Row);
+            var previousRow = this.Table.Rows.PreviousRow(this.Parent.Row);
             var cell = previousRow.Cells.MaxBoundingShapeBottomCell(c => c.Column.GroupingMode == GroupingMode.NoGrouping)
                        ?? previousRow.Cells.MaxBoundingShapeBottomCell();
-            return cell.Adorner.BoundingShape.Coordinates.Bottom() + Table.RowsMargin;
+            return cell.Adorner.BoundingShape.Coordinates.Bottom() + this.Table.RowsMargin;
         }
 
         public void SetCoordinates(float left, float top, float width, float height)
         {
-            BoundingShape.UpdateCoordinates(left, top, width, height);
-            StoreCoordinates();
-            AdjustContentShapes();
-            (owner ?? this).AdjustSeperator();
+            this.BoundingShape.UpdateCoordinates(left, top, width, height);
+            this.StoreCoordinates();
+            this.AdjustContentShapes();
+            (this.owner ?? this).AdjustSeperator();
         }
 
         public void SetContentWidth(float width)
         {
-            if (HasContent)
+            if (this.HasContent)
             {
-                ContentShapeGroup.Width = width;
-                AdjustContentShapes();
+                this.ContentShapeGroup.Width = width;
+                this.AdjustContentShapes();
             }
         }
 
@@ -177,20 +177,20 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public void AdjustContentShapes()
         {
-            if (!HasContent)
+            if (!this.HasContent)
             {
                 return;
             }
 
-            var bounds = BoundingShape.Coordinates;
-            ContentShapeGroup.Left = bounds.Left() + (bounds.Width() - ContentShapeGroup.Width) / 2;
-            ContentShapeGroup.Top = bounds.Top() + (bounds.Height() - ContentShapeGroup.Height) / 2;
-            StoreContentCoordinates();
+            var bounds = this.BoundingShape.Coordinates;
+            this.ContentShapeGroup.Left = bounds.Left() + (bounds.Width() - this.ContentShapeGroup.Width) / 2;
+            this.ContentShapeGroup.Top = bounds.Top() + (bounds.Height() - this.ContentShapeGroup.Height) / 2;
+            this.StoreContentCoordinates();
         }
 
         public void AdjustSeperator()
         {
-            Seperator?.Adjust();
+            this.Seperator?.Adjust();
         }
 
         /// <summary>
@@ -198,27 +198,27 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public void UpdateCoordinates()
         {
-            StoreCoordinates();
-            if (HasContent)
+            this.StoreCoordinates();
+            if (this.HasContent)
             {
-                StoreContentCoordinates();
+                this.StoreContentCoordinates();
             }
         }
 
         private void StoreCoordinates()
         {
-            left = BoundingShape.Left;
-            top = BoundingShape.Top;
-            width = BoundingShape.Width;
-            height = BoundingShape.Height;
+            this.left = this.BoundingShape.Left;
+            this.top = this.BoundingShape.Top;
+            this.width = this.BoundingShape.Width;
+            this.height = this.BoundingShape.Height;
         }
 
         private void StoreContentCoordinates()
         {
-            contentLeft = ContentShapeGroup.Left;
-            contentTop = ContentShapeGroup.Top;
-            contentWidth = ContentShapeGroup.Width;
-            contentHeight = ContentShapeGroup.Height;
+            this.contentLeft = this.ContentShapeGroup.Left;
+            this.contentTop = this.ContentShapeGroup.Top;
+            this.contentWidth = this.ContentShapeGroup.Width;
+            this.contentHeight = this.ContentShapeGroup.Height;
         }
 
         /// <summary>
@@ -226,34 +226,34 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public bool HasInvalidCoordinates()
         {
-            if (IsBoundingShapeOwner && BoundingShape.UnderlyingShape.IsValid()
-                && Differs(BoundingShape.Left, BoundingShape.Top, BoundingShape.Width, BoundingShape.Height, left, top, width, height))
+            if (this.IsBoundingShapeOwner && this.BoundingShape.UnderlyingShape.IsValid()
+                && Differs(this.BoundingShape.Left, this.BoundingShape.Top, this.BoundingShape.Width, this.BoundingShape.Height, this.left, this.top, this.width, this.height))
             {
                 return true;
             }
 
-            return HasContent && ContentShapeGroup.IsValid()
-                && Differs(ContentShapeGroup.Left, ContentShapeGroup.Top, ContentShapeGroup.Width, ContentShapeGroup.Height, contentLeft, contentTop, contentWidth, contentHeight);
+            return this.HasContent && this.ContentShapeGroup.IsValid()
+                && Differs(this.ContentShapeGroup.Left, this.ContentShapeGroup.Top, this.ContentShapeGroup.Width, this.ContentShapeGroup.Height, this.contentLeft, this.contentTop, this.contentWidth, this.contentHeight);
         }
 
-        private static bool Differs(float l1, float t1, float w1, float h1, float l2, float t2, float w2, float h2)
+        internal static bool Differs(float l1, float t1, float w1, float h1, float l2, float t2, float w2, float h2)
         {
             return Math.Abs(l1 - l2) > 0.01f || Math.Abs(t1 - t2) > 0.01f || Math.Abs(w1 - w2) > 0.01f || Math.Abs(h1 - h2) > 0.01f;
         }
 
         public bool IsBoundingShapeEqual(Shape shape)
         {
-            return shape != null && BoundingShape?.IsEqualShape(shape) == true;
+            return shape != null && this.BoundingShape?.IsEqualShape(shape) == true;
         }
 
         public bool IsContentShapeGroupEqual(Shape shape)
         {
-            return shape != null && ContentShapeGroup == shape;
+            return shape != null && this.ContentShapeGroup == shape;
         }
 
         public bool IsContentShapeGroupEqual(int shapeId)
         {
-            return HasContent && ContentShapeGroup.IsValid() && ContentShapeGroup.Id == shapeId;
+            return this.HasContent && this.ContentShapeGroup.IsValid() && this.ContentShapeGroup.Id == shapeId;
         }
 
         /// <summary>
@@ -261,18 +261,18 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public bool IsContentShapeChildEqual(int index, Shape shape)
         {
-            return shape != null && CloneContenShapeChild(index) == shape;
+            return shape != null && this.CloneContenShapeChild(index) == shape;
         }
 
         public bool IsContentShapeChildEqual(int index, int shapeId)
         {
-            var child = CloneContenShapeChild(index);
+            var child = this.CloneContenShapeChild(index);
             return child != null && child.Id == shapeId;
         }
 
         public bool IsContentShapeGroupOrContentChildEqual(Shape shape)
         {
-            return IsContentShapeGroupEqual(shape) || IsContentShapeChildEqual(0, shape) || IsContentShapeChildEqual(1, shape);
+            return this.IsContentShapeGroupEqual(shape) || this.IsContentShapeChildEqual(0, shape) || this.IsContentShapeChildEqual(1, shape);
         }
 
         /// <summary>
@@ -280,47 +280,47 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public Shape CloneContenShapeChild(int index)
         {
-            if (!HasContent || !ContentShapeGroup.IsValid())
+            if (!this.HasContent || !this.ContentShapeGroup.IsValid())
             {
                 return null;
             }
 
-            if (ContentShapeGroup.Type == MsoShapeType.msoGroup)
+            if (this.ContentShapeGroup.Type == MsoShapeType.msoGroup)
             {
-                return index < ContentShapeGroup.GroupItems.Count ? ContentShapeGroup.GroupItems[index + 1] : null;
+                return index < this.ContentShapeGroup.GroupItems.Count ? this.ContentShapeGroup.GroupItems[index + 1] : null;
             }
 
-            return index == 0 ? ContentShapeGroup : null;
+            return index == 0 ? this.ContentShapeGroup : null;
         }
 
         public bool IsFirstVisualRow()
         {
-            return Parent.Row.Index == 0;
+            return this.Parent.Row.Index == 0;
         }
 
         public bool IsNotFirstVisualRow()
         {
-            return !IsFirstVisualRow();
+            return !this.IsFirstVisualRow();
         }
 
         public bool PreviousValueIsEqual()
         {
-            return ValueIsEqual(Parent.Row.DataSourceIndex - 1);
+            return this.ValueIsEqual(this.Parent.Row.DataSourceIndex - 1);
         }
 
         public bool NextValueIsEqual()
         {
-            return ValueIsEqual(Parent.Row.DataSourceIndex + 1);
+            return this.ValueIsEqual(this.Parent.Row.DataSourceIndex + 1);
         }
 
         public bool IsGroupedColumnAndPreviousValueIsEqual()
         {
-            return Parent.Column.GroupingMode != GroupingMode.NoGrouping && PreviousValueIsEqual();
+            return this.Parent.Column.GroupingMode != GroupingMode.NoGrouping && this.PreviousValueIsEqual();
         }
 
         public bool IsGroupedColumnAndNextValueIsEqual()
         {
-            return Parent.Column.GroupingMode != GroupingMode.NoGrouping && NextValueIsEqual();
+            return this.Parent.Column.GroupingMode != GroupingMode.NoGrouping && this.NextValueIsEqual();
         }
 
         /// <summary>
@@ -328,15 +328,15 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         private bool ValueIsEqual(int dataRowIndex)
         {
-            var rows = Table.DataProvider.Rows();
+            var rows = this.Table.DataProvider.Rows();
             if (dataRowIndex < 0 || dataRowIndex >= rows.Length)
             {
                 return false;
             }
 
-            var value = Parent.DataBoundValue();
-            var other = rows[dataRowIndex][Parent.Column.DataSourceIndex];
-            if (Parent.Column.GroupingMode == GroupingMode.ExcelGrouping)
+            var value = this.Parent.DataBoundValue();
+            var other = rows[dataRowIndex][this.Parent.Column.DataSourceIndex];
+            if (this.Parent.Column.GroupingMode == GroupingMode.ExcelGrouping)
             {
                 return value.IsMerged && other.IsMerged && value.MergeSource == other.MergeSource;
             }
@@ -357,20 +357,20 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public void Remove()
         {
-            if (IsBoundingShapeOwner)
+            if (this.IsBoundingShapeOwner)
             {
-                BoundingShape?.Delete();
+                this.BoundingShape?.Delete();
             }
-            ContentShapeGroup.SafeDelete();
-            ContentShapeGroup = null;
-            Seperator?.Remove();
+            this.ContentShapeGroup.SafeDelete();
+            this.ContentShapeGroup = null;
+            this.Seperator?.Remove();
         }
 
         public virtual void Dispose()
         {
-            BoundingShape?.Dispose();
-            Seperator?.Dispose();
-            ContentShapeGroup = null;
+            this.BoundingShape?.Dispose();
+            this.Seperator?.Dispose();
+            this.ContentShapeGroup = null;
         }
     }
 }

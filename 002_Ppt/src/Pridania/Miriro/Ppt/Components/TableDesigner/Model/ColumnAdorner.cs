@@ -53,8 +53,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         public bool HasInvalidCoordinates()
         {
             return BoundingShape.IsValid()
-                && (Math.Abs(BoundingShape.Left - Left) > 0.01f || Math.Abs(BoundingShape.Top - Top) > 0.01f
-                    || Math.Abs(BoundingShape.Width - Width) > 0.01f || Math.Abs(BoundingShape.Height - Height) > 0.01f);
+                && CellAdorner.Differs(BoundingShape.Left, BoundingShape.Top, BoundingShape.Width, BoundingShape.Height, Left, Top, Width, Height);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System;
 using Microsoft.Office.Core;
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Pridania.Miriro.Common.Model;
@@ -38,8 +37,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         public bool HasInvalidCoordinates()
         {
             return BoundingShape.IsValid()
-                && (Math.Abs(BoundingShape.Left - left) > 0.01f || Math.Abs(BoundingShape.Top - top) > 0.01f
-                    || Math.Abs(BoundingShape.Width - width) > 0.01f || Math.Abs(BoundingShape.Height - height) > 0.01f);
+                && CellAdorner.Differs(BoundingShape.Left, BoundingShape.Top, BoundingShape.Width, BoundingShape.Height, left, top, width, height);
         }
 
         /// <summary>

@@ -45,8 +45,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         public bool HasInvalidCoordinates()
         {
             return BoundingShape.IsValid()
-                && (Math.Abs(BoundingShape.Left - left) > 0.01f || Math.Abs(BoundingShape.Top - top) > 0.01f
-                    || Math.Abs(BoundingShape.Width - width) > 0.01f || Math.Abs(BoundingShape.Height - height) > 0.01f);
+                && CellAdorner.Differs(BoundingShape.Left, BoundingShape.Top, BoundingShape.Width, BoundingShape.Height, left, top, width, height);
         }
 
         /// <summary>

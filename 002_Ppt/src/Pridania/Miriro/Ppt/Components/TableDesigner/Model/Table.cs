@@ -34,17 +34,17 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
                 throw new ArgumentNullException(nameof(layout));
             }
 
-            Id = Guid.NewGuid().ToString();
-            SlideId = slideId;
-            Presentation = presentation;
-            Layout = layout;
-            rowsMargin = layout.RowsMargin;
-            columnsMargin = layout.ColumnsMargin;
-            Columns = new Columns(this);
-            Rows = new Rows(this);
-            Summary = new Summary(this) { Visible = layout.SummaryVisible };
-            Final = new FinalSeperator(this) { ShowFinalSeperator = layout.FinalSeperatorVisible };
-            Adorner = new TableAdorner(this, left, top, width, height);
+            this.Id = Guid.NewGuid().ToString();
+            this.SlideId = slideId;
+            this.Presentation = presentation;
+            this.Layout = layout;
+            this.rowsMargin = layout.RowsMargin;
+            this.columnsMargin = layout.ColumnsMargin;
+            this.Columns = new Columns(this);
+            this.Rows = new Rows(this);
+            this.Summary = new Summary(this) { Visible = layout.SummaryVisible };
+            this.Final = new FinalSeperator(this) { ShowFinalSeperator = layout.FinalSeperatorVisible };
+            this.Adorner = new TableAdorner(this, left, top, width, height);
         }
 
         public event EventHandler<TablePaintedEventArgs> Painted;
@@ -62,11 +62,11 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
 
         public int SlideId { get; private set; }
 
-        public int GetSlideId() => SlideId;
+        public int GetSlideId() => this.SlideId;
 
-        public int TableSlideId() => SlideId;
+        public int TableSlideId() => this.SlideId;
 
-        public int dvn() => SlideId;
+        public int dvn() => this.SlideId;
 
         public Presentation Presentation { get; private set; }
 
@@ -95,26 +95,26 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
 
         public float RowsMargin
         {
-            get { return rowsMargin; }
+            get { return this.rowsMargin; }
             set
             {
-                if (rowsMargin != value)
+                if (this.rowsMargin != value)
                 {
-                    rowsMargin = value;
-                    MarginChanged?.Invoke(this);
+                    this.rowsMargin = value;
+                    this.MarginChanged?.Invoke(this);
                 }
             }
         }
 
         public float ColumnsMargin
         {
-            get { return columnsMargin; }
+            get { return this.columnsMargin; }
             set
             {
-                if (columnsMargin != value)
+                if (this.columnsMargin != value)
                 {
-                    columnsMargin = value;
-                    MarginChanged?.Invoke(this);
+                    this.columnsMargin = value;
+                    this.MarginChanged?.Invoke(this);
                 }
             }
         }
@@ -127,7 +127,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// <summary>
         /// Index of the data row the table's last row shows; null without rows.
         /// </summary>
-        public int? LastRowDataSourceIndex => Rows.Count > 0 ? Rows[Rows.Count - 1].DataSourceIndex : (int?)null;
+        public int? LastRowDataSourceIndex => this.Rows.Count > 0 ? this.Rows[this.Rows.Count - 1].DataSourceIndex : (int?)null;
 
         /// <summary>
         /// Index of the last data row the summary adds up when the table shows no rows of its own.
@@ -137,21 +137,21 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// <summary>
         /// True when the table's rows reach the last data row.
         /// </summary>
-        public bool ShowsEndOfDataSource => DataProvider == null || LastRowDataSourceIndex >= DataProvider.Rows().Length - 1;
+        public bool ShowsEndOfDataSource => this.DataProvider == null || this.LastRowDataSourceIndex >= this.DataProvider.Rows().Length - 1;
 
-        public bool SummaryShouldVisible() => Summary.Visible && Columns.AllItems().Any(c => c.SummaryAvailable);
+        public bool SummaryShouldVisible() => this.Summary.Visible && this.Columns.AllItems().Any(c => c.SummaryAvailable);
 
         public Dictionary<DataItem, SizeF> RealImageSizes { get; } = new Dictionary<DataItem, SizeF>();
 
         public TablePaintState PaintState
         {
-            get { return paintState; }
+            get { return this.paintState; }
             set
             {
-                if (paintState != value)
+                if (this.paintState != value)
                 {
-                    paintState = value;
-                    StateChanged?.Invoke(this);
+                    this.paintState = value;
+                    this.StateChanged?.Invoke(this);
                 }
             }
         }
@@ -162,20 +162,20 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
 
         public void ClearStateTraceMessage()
         {
-            StateMessage = string.Empty;
-            PaintStateTrace = string.Empty;
+            this.StateMessage = string.Empty;
+            this.PaintStateTrace = string.Empty;
         }
 
         public void SetDataProvider(DataProvider dataProvider, int startRowDataSourceIndex = 0, bool keepColumns = false)
         {
             if (!keepColumns)
             {
-                Columns.DisposeClearWithoutNotification();
+                this.Columns.DisposeClearWithoutNotification();
             }
-            Rows.DisposeClear();
-            DataProvider = dataProvider;
-            StartRowDataSourceIndex = startRowDataSourceIndex;
-            DataProviderChanged?.Invoke(this);
+            this.Rows.DisposeClear();
+            this.DataProvider = dataProvider;
+            this.StartRowDataSourceIndex = startRowDataSourceIndex;
+            this.DataProviderChanged?.Invoke(this);
         }
 
         /// <summary>
@@ -183,21 +183,21 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public void LoadDefaultDesign()
         {
-            Design = PridaniaFactory.GetInstance<PridaniaPptServiceHost>().TableDefaultLayout;
-            RowsMargin = Design.RowsMargin;
-            ColumnsMargin = Design.ColumnsMargin;
-            Summary.Visible = Design.SummaryVisible;
-            Final.ShowFinalSeperator = Design.FinalSeperatorVisible;
+            this.Design = PridaniaFactory.GetInstance<PridaniaPptServiceHost>().TableDefaultLayout;
+            this.RowsMargin = this.Design.RowsMargin;
+            this.ColumnsMargin = this.Design.ColumnsMargin;
+            this.Summary.Visible = this.Design.SummaryVisible;
+            this.Final.ShowFinalSeperator = this.Design.FinalSeperatorVisible;
         }
 
         public void PropertiesFromTable(Table source)
         {
-            TableType = source.TableType;
-            Design = source.Design;
-            RowsMargin = source.RowsMargin;
-            ColumnsMargin = source.ColumnsMargin;
-            Summary.Visible = source.Summary.Visible;
-            Final.ShowFinalSeperator = source.Final.ShowFinalSeperator;
+            this.TableType = source.TableType;
+            this.Design = source.Design;
+            this.RowsMargin = source.RowsMargin;
+            this.ColumnsMargin = source.ColumnsMargin;
+            this.Summary.Visible = source.Summary.Visible;
+            this.Final.ShowFinalSeperator = source.Final.ShowFinalSeperator;
         }
 
         /// <summary>
@@ -205,49 +205,49 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public IEnumerable<RectangleF> CalculateResizedColumns(float delta)
         {
-            var columns = Columns.AllItems();
+            var columns = this.Columns.AllItems();
             var total = columns.Sum(c => c.Adorner.Width);
-            var left = Adorner.Left;
+            var left = this.Adorner.Left;
             foreach (var column in columns)
             {
                 var width = total > 0 ? Math.Max(column.Adorner.Width + delta * column.Adorner.Width / total, 1f) : column.Adorner.Width;
-                yield return new RectangleF(left, Adorner.Top, width, column.Adorner.Height);
-                left += width + ColumnsMargin;
+                yield return new RectangleF(left, this.Adorner.Top, width, column.Adorner.Height);
+                left += width + this.ColumnsMargin;
             }
         }
 
-        public SameResult HasValidColumnHeaderShapePropertyValues(Shape shape) => Layout.ColumnHeaderStyle.DoHasSamePropertyValues(shape);
+        public SameResult HasValidColumnHeaderShapePropertyValues(Shape shape) => this.Layout.ColumnHeaderStyle.DoHasSamePropertyValues(shape);
 
-        public void ColumnHeaderStyleFromSource(Shape shape) => Layout.ColumnHeaderStyle.DoFromSource(shape);
+        public void ColumnHeaderStyleFromSource(Shape shape) => this.Layout.ColumnHeaderStyle.DoFromSource(shape);
 
-        public void ColumnHeaderStyleToTarget(Shape shape) => Layout.ColumnHeaderStyle.DoToTarget(shape);
+        public void ColumnHeaderStyleToTarget(Shape shape) => this.Layout.ColumnHeaderStyle.DoToTarget(shape);
 
-        public SameResult HasValidSeperatorShapePropertyValues(Shape shape) => Layout.SeperatorStyle.DoHasSamePropertyValues(shape);
+        public SameResult HasValidSeperatorShapePropertyValues(Shape shape) => this.Layout.SeperatorStyle.DoHasSamePropertyValues(shape);
 
-        public SameResult HasValidSeperatorShapePropertyValues(Seperator seperator) => HasValidSeperatorShapePropertyValues(seperator.Shape);
+        public SameResult HasValidSeperatorShapePropertyValues(Seperator seperator) => this.HasValidSeperatorShapePropertyValues(seperator.Shape);
 
-        public SameResult HasValidSeperatorShapePropertyValues(SummarySeperatorShape seperator) => HasValidSeperatorShapePropertyValues(seperator.UnderlyingShape);
+        public SameResult HasValidSeperatorShapePropertyValues(SummarySeperatorShape seperator) => this.HasValidSeperatorShapePropertyValues(seperator.UnderlyingShape);
 
-        public SameResult HasValidSeperatorShapePropertyValues(FinalSeperatorShape seperator) => HasValidSeperatorShapePropertyValues(seperator.UnderlyingShape);
+        public SameResult HasValidSeperatorShapePropertyValues(FinalSeperatorShape seperator) => this.HasValidSeperatorShapePropertyValues(seperator.UnderlyingShape);
 
-        public void SeperatorStyleFromSource(Shape shape) => Layout.SeperatorStyle.DoFromSource(shape);
+        public void SeperatorStyleFromSource(Shape shape) => this.Layout.SeperatorStyle.DoFromSource(shape);
 
-        public void SeperatorStyleToTarget(Shape shape) => Layout.SeperatorStyle.DoToTarget(shape);
+        public void SeperatorStyleToTarget(Shape shape) => this.Layout.SeperatorStyle.DoToTarget(shape);
 
         /// <summary>
         /// Measures the pictures the data provider holds as bytes, in points.
         /// </summary>
         public void CreatePickupShapesToGetRealImageSize()
         {
-            RealImageSizes.Clear();
-            foreach (var item in DataProvider.Rows().SelectMany(r => r).Where(i => i?.Value2IncludeParent is byte[]))
+            this.RealImageSizes.Clear();
+            foreach (var item in this.DataProvider.Rows().SelectMany(r => r).Where(i => i?.Value2IncludeParent is byte[]))
             {
                 Execute.Call(() =>
                 {
                     using (var stream = new MemoryStream((byte[])item.Value2IncludeParent))
                     using (var image = Image.FromStream(stream))
                     {
-                        RealImageSizes[item] = new SizeF(image.Width * 72f / image.HorizontalResolution, image.Height * 72f / image.VerticalResolution);
+                        this.RealImageSizes[item] = new SizeF(image.Width * 72f / image.HorizontalResolution, image.Height * 72f / image.VerticalResolution);
                     }
                 }, Execute.CatchMode.Silent);
             }
@@ -255,12 +255,12 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
 
         public void DestroyPickupShapesToGetRealImageSize()
         {
-            RealImageSizes.Clear();
+            this.RealImageSizes.Clear();
         }
 
-        internal void RaisePainted(TablePaintMode paintMode)
+        internal void RaisePainted()
         {
-            Painted?.Invoke(this, new TablePaintedEventArgs(paintMode));
+            this.Painted?.Invoke(this, new TablePaintedEventArgs());
         }
 
         /// <summary>
@@ -268,11 +268,11 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public void Complete()
         {
-            foreach (var shape in ModelShapes().Where(s => s != Adorner.BoundingShape && s.IsValid()))
+            foreach (var shape in this.ModelShapes().Where(s => s != this.Adorner.BoundingShape && s.IsValid()))
             {
                 shape.Tags.DeleteAllTags();
             }
-            Adorner.BoundingShape.SafeDelete();
+            this.Adorner.BoundingShape.SafeDelete();
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         public void DeleteShapes()
         {
-            foreach (var shape in ModelShapes().ToArray())
+            foreach (var shape in this.ModelShapes().ToArray())
             {
                 shape.SafeDelete();
             }
@@ -291,9 +291,9 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         internal IEnumerable<Shape> ModelShapes()
         {
-            var shapes = new List<Shape> { Adorner.BoundingShape };
-            shapes.AddRange(Columns.AllItems().Select(c => c.Adorner.BoundingShape));
-            foreach (var cell in Cells().AllItems())
+            var shapes = new List<Shape> { this.Adorner.BoundingShape };
+            shapes.AddRange(this.Columns.AllItems().Select(c => c.Adorner.BoundingShape));
+            foreach (var cell in this.Cells().AllItems())
             {
                 shapes.Add(cell.Adorner.BoundingShape.UnderlyingShape);
                 if (cell.Adorner.HasContent)
@@ -306,10 +306,10 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
                 }
                 shapes.Add(cell.Adorner.Seperator?.Shape);
             }
-            shapes.Add(Summary.Adorner?.BoundingShape);
-            shapes.AddRange(Summary.Cells.AllItems().Select(c => c.Adorner.BoundingShape));
-            shapes.AddRange(Summary.Adorner?.Seperator?.Shapes.Select(s => s.UnderlyingShape) ?? Enumerable.Empty<Shape>());
-            shapes.AddRange(Final.Shapes?.Select(s => s.UnderlyingShape) ?? Enumerable.Empty<Shape>());
+            shapes.Add(this.Summary.Adorner?.BoundingShape);
+            shapes.AddRange(this.Summary.Cells.AllItems().Select(c => c.Adorner.BoundingShape));
+            shapes.AddRange(this.Summary.Adorner?.Seperator?.Shapes.Select(s => s.UnderlyingShape) ?? Enumerable.Empty<Shape>());
+            shapes.AddRange(this.Final.Shapes?.Select(s => s.UnderlyingShape) ?? Enumerable.Empty<Shape>());
             return shapes.Where(s => s != null).Distinct();
         }
 
@@ -318,7 +318,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
         /// </summary>
         internal void SaveLayoutTags()
         {
-            var columns = Columns.AllItems();
+            var columns = this.Columns.AllItems();
             for (int i = 0; i < columns.Count; i++)
             {
                 var type = columns[i].GetType().FullName;
@@ -342,16 +342,16 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
                     }
                 }
             }
-            var lines = Cells().AllItems().Select(c => c.Adorner.Seperator?.Shape).Concat(Final.Shapes?.Select(s => s.UnderlyingShape) ?? Enumerable.Empty<Shape>());
+            var lines = this.Cells().AllItems().Select(c => c.Adorner.Seperator?.Shape).Concat(this.Final.Shapes?.Select(s => s.UnderlyingShape) ?? Enumerable.Empty<Shape>());
             foreach (var line in lines.Where(s => s != null))
             {
                 new TableLayoutShapeTag { ColumnIndex = -1, ModelColumnTypeName = PridaniaPptElementTags.GridSeperator }.Save(line);
             }
-            if (Summary.Adorner.BoundingShape != null)
+            if (this.Summary.Adorner.BoundingShape != null)
             {
-                new TableLayoutShapeTag { ColumnIndex = -1, ModelColumnTypeName = PridaniaPptElementTags.GridSummary }.Save(Summary.Adorner.BoundingShape);
+                new TableLayoutShapeTag { ColumnIndex = -1, ModelColumnTypeName = PridaniaPptElementTags.GridSummary }.Save(this.Summary.Adorner.BoundingShape);
             }
-            foreach (var cell in Summary.Cells.AllItems().Where(c => c.Adorner?.BoundingShape != null))
+            foreach (var cell in this.Summary.Cells.AllItems().Where(c => c.Adorner?.BoundingShape != null))
             {
                 new TableLayoutShapeTag { ColumnIndex = cell.Column.Index, ModelColumnTypeName = PridaniaPptElementTags.GridSummaryBoundingCell }.Save(cell.Adorner.BoundingShape);
             }
@@ -359,15 +359,15 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
 
         public void Dispose()
         {
-            Columns.DisposeClear();
-            Rows.Dispose();
-            Summary.Dispose();
-            Final.Dispose();
+            this.Columns.DisposeClear();
+            this.Rows.Dispose();
+            this.Summary.Dispose();
+            this.Final.Dispose();
         }
 
         public override string ToString()
         {
-            return $"Table {Id} on slide {SlideId}";
+            return $"Table {this.Id} on slide {this.SlideId}";
         }
 
     }

@@ -54,11 +54,6 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
 
         public event Action<Table, Column> ColumnDimensionChanged;
 
-        internal void OnColumnDimensionChanged(Table table, Column column)
-        {
-            ColumnDimensionChanged?.Invoke(table, column);
-        }
-
         private void Attach(Table table)
         {
             if (table == null)
