@@ -44,11 +44,6 @@ namespace Pridania.Miriro.Common.Model.Data
         /// </summary>
         public NotifiableObject<string> TextBackup => _textBackup;
 
-        /// <summary>
-        /// True while something is dragged over the node.
-        /// </summary>
-        public NotifiableObject<bool> IsDraggingOver => _isDraggingOver;
-
         public CommandCollection Commands { get; protected set; }
 
         public CommandBase CommandEnterKey { get; protected set; }
@@ -77,7 +72,9 @@ namespace Pridania.Miriro.Common.Model.Data
                 if (SortingComparer != null)
                 {
                     while (index > 0 && SortingComparer.Compare(_children[index - 1], node) > 0)
+                    {
                         index--;
+                    }
                 }
                 _children.Insert(index, node);
             }
@@ -87,7 +84,9 @@ namespace Pridania.Miriro.Common.Model.Data
         public void RemoveNode(PridaniaTreeNode node)
         {
             if (_children.Remove(node))
+            {
                 node._parent = null;
+            }
         }
 
         /// <summary>
@@ -116,7 +115,9 @@ namespace Pridania.Miriro.Common.Model.Data
             {
                 yield return child;
                 foreach (var descendant in child.AllNodes())
+                {
                     yield return descendant;
+                }
             }
         }
 
@@ -156,13 +157,17 @@ namespace Pridania.Miriro.Common.Model.Data
         protected void SendMessage(PridaniaTreeNodeMessage message)
         {
             for (var node = this; node != null; node = node._parent)
+            {
                 node.MessageReceived?.Invoke(this, message);
+            }
         }
 
         public override void Dispose()
         {
             foreach (var child in _children.ToArray())
+            {
                 child.Dispose();
+            }
         }
     }
 }

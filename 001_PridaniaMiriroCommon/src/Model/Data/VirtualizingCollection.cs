@@ -25,7 +25,9 @@ namespace Pridania.Miriro.Common.Model.Data
             get
             {
                 if (_count < 0)
+                {
                     _count = _itemsProvider.FetchCount();
+                }
                 return _count;
             }
         }
@@ -35,7 +37,9 @@ namespace Pridania.Miriro.Common.Model.Data
             get
             {
                 if (index < 0 || index >= Count)
+                {
                     throw new ArgumentOutOfRangeException(nameof(index));
+                }
 
                 int pageIndex = index / _pageSize;
                 if (!_pages.TryGetValue(pageIndex, out IList<T> page))
@@ -65,7 +69,9 @@ namespace Pridania.Miriro.Common.Model.Data
         public IEnumerator<T> GetEnumerator()
         {
             for (int i = 0; i < Count; i++)
+            {
                 yield return this[i];
+            }
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -78,7 +84,9 @@ namespace Pridania.Miriro.Common.Model.Data
             for (int i = 0; i < Count; i++)
             {
                 if (EqualityComparer<T>.Default.Equals(this[i], item))
+                {
                     return i;
+                }
             }
             return -1;
         }
@@ -101,13 +109,17 @@ namespace Pridania.Miriro.Common.Model.Data
         public void CopyTo(T[] array, int arrayIndex)
         {
             for (int i = 0; i < Count; i++)
+            {
                 array[arrayIndex + i] = this[i];
+            }
         }
 
         void ICollection.CopyTo(Array array, int index)
         {
             for (int i = 0; i < Count; i++)
+            {
                 array.SetValue(this[i], index + i);
+            }
         }
 
         /// <summary>

@@ -4,14 +4,9 @@ namespace Pridania.Miriro.Common.Model.Settings
 
     public class SettingsNodeAddLibraryPath : PridaniaTreeNode
     {
-        private readonly CommandBase _commandAdd;
-
         public SettingsNodeAddLibraryPath()
             : base(Annotation.Empty)
         {
-            _commandAdd = new Commands.CommandAddTeamLibraryPath();
         }
-
-        public CommandBase CommandAdd => _commandAdd;
     }
 }

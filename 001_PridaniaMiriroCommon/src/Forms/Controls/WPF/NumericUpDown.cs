@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,7 +7,7 @@ using System.Windows.Input;
 namespace Pridania.Miriro.Common.Forms.Controls.WPF
 {
     /// <summary>
-    /// Number box with up and down buttons, kept between <see cref="Minimum"/> and <see cref="Maximum"/>
+    /// Number box with up and down buttons
     /// </summary>
     public class NumericUpDown : UserControl
     {
@@ -16,19 +15,7 @@ namespace Pridania.Miriro.Common.Forms.Controls.WPF
             nameof(Value),
             typeof(double),
             typeof(NumericUpDown),
-            new FrameworkPropertyMetadata(0d, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueChanged, CoerceValue));
-
-        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register(
-            nameof(Minimum),
-            typeof(double),
-            typeof(NumericUpDown),
-            new FrameworkPropertyMetadata(0d, OnRangeChanged));
-
-        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register(
-            nameof(Maximum),
-            typeof(double),
-            typeof(NumericUpDown),
-            new FrameworkPropertyMetadata(double.MaxValue, OnRangeChanged));
+            new FrameworkPropertyMetadata(0d, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueChanged));
 
         public static readonly DependencyProperty IncrementProperty = DependencyProperty.Register(
             nameof(Increment),
@@ -88,34 +75,10 @@ namespace Pridania.Miriro.Common.Forms.Controls.WPF
             set => this.SetValue(ValueProperty, value);
         }
 
-        public double Minimum
-        {
-            get => (double)this.GetValue(MinimumProperty);
-            set => this.SetValue(MinimumProperty, value);
-        }
-
-        public double Maximum
-        {
-            get => (double)this.GetValue(MaximumProperty);
-            set => this.SetValue(MaximumProperty, value);
-        }
-
         public double Increment
         {
             get => (double)this.GetValue(IncrementProperty);
             set => this.SetValue(IncrementProperty, value);
-        }
-
-        private static object CoerceValue(DependencyObject d, object baseValue)
-        {
-            var control = (NumericUpDown)d;
-            var value = (double)baseValue;
-            return Math.Max(control.Minimum, Math.Min(control.Maximum, value));
-        }
-
-        private static void OnRangeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            d.CoerceValue(ValueProperty);
         }
 
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

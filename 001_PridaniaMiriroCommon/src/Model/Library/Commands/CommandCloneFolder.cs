@@ -30,7 +30,9 @@ namespace Pridania.Miriro.Common.Model.Library.Commands
             var names = Node.Parent.ChildrenOfType<LibraryFolder>().Select(a => a.Name).ToList();
             string name = Node.Name + " - Copy";
             for (int i = 2; names.Contains(name); i++)
+            {
                 name = $"{Node.Name} - Copy ({i})";
+            }
 
             CopyDirectory(Node.FolderPath(), Node.FolderPath(name));
             new LibraryLoader().Reload(Node.ThisOrParentOfType<LibraryProvider>());
@@ -40,9 +42,13 @@ namespace Pridania.Miriro.Common.Model.Library.Commands
         {
             Directory.CreateDirectory(target);
             foreach (var file in Directory.GetFiles(source))
+            {
                 File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
+            }
             foreach (var directory in Directory.GetDirectories(source))
+            {
                 CopyDirectory(directory, Path.Combine(target, Path.GetFileName(directory)));
+            }
         }
     }
 }

@@ -22,11 +22,11 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Callouts
         {
             _column = column;
             Size = new System.Drawing.Size(180, 24);
+            Controls.Add(_typeCombo);
             List<KeyValuePair<Type, string>> types = ColumnsRegister.CompatibleTypes(column.DataColumn()).ToList();
             _typeCombo.DataSource = types;
             _typeCombo.SelectedIndex = types.FindIndex(t => t.Key == column.GetType());
             _typeCombo.SelectionChangeCommitted += OnTypeChosen;
-            Controls.Add(_typeCombo);
         }
 
         public bool SupsendUpdateCoordinates => false;

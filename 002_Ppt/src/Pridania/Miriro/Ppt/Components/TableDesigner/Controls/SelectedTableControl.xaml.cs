@@ -992,6 +992,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Controls
                     {
                         dateLayout.Format = string.Empty;
                         dateLayout.SetFormatAndLcid(dlg.Result, dlg.LCID);
+                        tableColumn.NotifyFormatChanged();
                     }
                 }
             }
