@@ -60,11 +60,6 @@ namespace Pridania.Miriro.Common
         public static readonly string GridLayoutsPath = Path.Combine( CommonFolderPath, "TableLayouts" );
 
         /// <summary>
-        ///     Der Ordner einer Bibliothek, dessen Bibliotheksdateien indexiert werden.
-        /// </summary>
-        public static readonly string LibraryFolderName = "Library";
-
-        /// <summary>
         ///     Der Ordner einer Bibliothek, der den Index der PowerPoint-Dateien hält.
         /// </summary>
         public static readonly string PptIndexFolderName = "Index";

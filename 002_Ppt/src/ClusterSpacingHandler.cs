@@ -32,6 +32,11 @@ internal sealed class ClusterSpacingHandler : SelectionChangedHandler
         using (LayoutEngine layout = new LayoutEngine())
         using (new ShapeVisibilityScope(shapes, new List<MsoShapeType>() { MsoShapeType.msoGraphic }))
         {
+            if (LayoutEngine.AnyEligibleUnconnected(shapes) == false)
+            {
+                layout.BuildLayout(shapes);
+                return OnActionResult.EmptyPassed;
+            }
             float offsetX = 0, offsetY = 0;
             switch (e.Id)
             {

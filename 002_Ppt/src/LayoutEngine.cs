@@ -83,7 +83,7 @@ internal sealed class LayoutEngine : IDisposable
         List<ShapeSnapshot> candidates = Shapes.Where(snapshot => EligibleShapeTypes.Any(item => item == snapshot.ShapeType)).Where(snapshot => snapshot.SourceShape.IsConnected() == false).ToList();
         if (candidates.Count == 0)
         {
-            System.Windows.MessageBox.Show($"Die ausgew√§hlten Formen oder Bilder sind bereits \r\nverbunden. Bitte w√§hlen Sie unverbundene Formen aus.");
+            System.Windows.MessageBox.Show($"Die ausgewählten Formen oder Bilder sind bereits \r\nverbunden. Bitte wählen Sie unverbundene Formen aus.");
             return;
         }
         List<ShapeSnapshot> outerShapes = new List<ShapeSnapshot>();

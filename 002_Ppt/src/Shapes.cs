@@ -283,7 +283,7 @@ sealed class ProofingLanguageApplier {
             { "Yiddish", MsoLanguageID.msoLanguageIDYiddish },
             { "Yoruba – Nigeria", MsoLanguageID.msoLanguageIDYoruba },
             { "Zulu/Isizulu – South Africa", MsoLanguageID.msoLanguageIDZulu },
-            { "None (Do Not Check Spelling)", MsoLanguageID.msoLanguageIDNone },
+            { "None (Do Not Check Spelling)", MsoLanguageID.msoLanguageIDNoProofing },
         };
     }
 

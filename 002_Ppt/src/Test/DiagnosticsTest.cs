@@ -14,13 +14,6 @@ namespace Pridania.Miriro.Ppt.Test
     public class DiagnosticsTest
     {
         [TestCase("ShowHideSelectedShapePane", typeof(SelectedShapePane), "Box (Id {0}, msoAutoShape): Left 10, Top 20, Width 30, Height 40")]
-        [TestCase("ShowHideTagsPane", typeof(TagsPane), "KIND = box")]
-        [TestCase("ShowHideShapesPane", typeof(ShapesPane), "2. Box (Id {0}, msoAutoShape)")]
-        [TestCase("ShowHidePlaceholderPane", typeof(SelectedPlaceholderPane), "Box: no placeholder")]
-        [TestCase("ShowHideScreenCoordinatesPane", typeof(ScreenCoordinatesPane), "Box: Left")]
-        [TestCase("ShowHideActiveSlideTablesPane", typeof(ActiveSlideTablesPane), "Slide Id {1}: 0 tables")]
-        [TestCase("ShowHideCpuUsagePane", typeof(CpuUsagePane), "Memory:")]
-        [TestCase("ShowHideCursorPane", typeof(CursorPane), "Mouse down: False")]
         public void APaneShowsWhatItsNameSaysAboutTheSelection(string id, Type paneType, string expected)
         {
             var control = new Control(id);

@@ -60,6 +60,12 @@ namespace Pridania.Miriro.Ppt.Test
             Choose("French");
             AddInRibbon.OnAction(new Control("masterSpellCheckPresentation"));
             Assert.That(Languages(texts.Concat(otherTexts)), Is.EqualTo(new[] { MsoLanguageID.msoLanguageIDFrench }));
+
+            // "do not check spelling" is a choice too
+            Choose("None (Do Not Check Spelling)");
+            Assert.That(AddInRibbon.OnGetEnabled(new Control("masterSpellCheckSlide")), Is.True);
+            AddInRibbon.OnAction(new Control("masterSpellCheckSlide"));
+            Assert.That(Languages(texts), Is.EqualTo(new[] { MsoLanguageID.msoLanguageIDNoProofing }));
         }
 
         private sealed class RibbonUI : IRibbonUI

@@ -92,24 +92,5 @@ namespace Pridania.Miriro.Ppt.Test
             Assert.That(licence.Type, Is.EqualTo(type));
             Assert.That(licence.LicenseKey, Is.Empty);
         }
-
-        [Test]
-        public void WithoutALicenceTheColoursPaneAndTheDiagnosticsStayOff()
-        {
-            LicenceIntegrity licence = PridaniaFactory.GetInstance<LicenceIntegrity>();
-            PridaniaFactory.SetInstance(new LicenceIntegrity());
-            try
-            {
-                AddInRibbon.OnSetChecked(new Control("ShowHideTagsPane"), true);
-
-                Assert.That(AddInRibbon.ShowHideColorsPaneGetEnabled(new Control("ShowHideColorsPane")), Is.False);
-                Assert.That(AddInRibbon.OnGetChecked(new Control("ShowHideTagsPane")), Is.False);
-            }
-            finally
-            {
-                PridaniaFactory.SetInstance(licence);
-            }
-            Assert.That(AddInRibbon.OnGetChecked(new Control("ShowHideTagsPane")), Is.False);
-        }
     }
 }

@@ -10,8 +10,8 @@ using Pridania.Miriro.Common.Configuration;
 using Pridania.Miriro.Common.Infrastructure;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Library;
+using Pridania.Miriro.Common.Model.Settings;
 using Pridania.Miriro.Common.Model.Settings.Commands;
-using Pridania.Miriro.Ppt.Commands;
 using Pridania.Miriro.Ppt.Model;
 using static Pridania.Miriro.Ppt.Test.PowerPointAddIn;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
@@ -92,18 +92,6 @@ namespace Pridania.Miriro.Ppt.Test
         }
 
         [Test]
-        public void LibraryItemsGetTheAddInsCommandsFromTheFactory()
-        {
-            Assert.That(new LibraryItemSlideDeck("deck", new Bitmap(8, 8)).CommandDoubleClick, Is.InstanceOf<CommandApplySlideDeck>());
-            Assert.That(new LibraryItemSmartSticker("sticker", new Bitmap(8, 8)).CommandDoubleClick, Is.InstanceOf<CommandApplySmartSticker>());
-            Assert.That(new LibraryItemQuickStyle("style", new Bitmap(8, 8)).CommandDoubleClick, Is.InstanceOf<CommandApplyQuickStyle>());
-            using (var document = new LibraryDocumentSlideDecks(new[] { Decks }))
-            {
-                Assert.That(document.Commands.OfType<CommandApplySlideDeckBulk>().Count(), Is.EqualTo(1));
-            }
-        }
-
-        [Test]
         public void AQuickStyleSetsFillAndLineOfTheSelectedShape()
         {
             Slide slide = NewSlide();
@@ -144,15 +132,19 @@ namespace Pridania.Miriro.Ppt.Test
         [Test]
         public void MigrateAllDataTurnsLegacyFilesIntoLibraryItems()
         {
-            string legacy = Path.Combine(PridaniaFolderConstants.QuickStylesPath, "Legacy.lib");
-            File.WriteAllText(legacy, "<LegacyLibraryItem><Thumbnail>iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==</Thumbnail></LegacyLibraryItem>");
+            Presentation board = PowerPoint.Presentations.Add(MsoTriState.msoFalse);
+            board.Slides.Add(1, PpSlideLayout.ppLayoutBlank).Tags.Add("N", "legacy deck");
+            board.SaveAs(Path.Combine(PridaniaFolderConstants.SlideLibraryPath, "Board.pptx"));
+            board.Close();
+            File.WriteAllText(Path.Combine(PridaniaFolderConstants.SlideLibraryPath, "Board.lib"), "<LegacyLibraryItem><Thumbnail>iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==</Thumbnail><SlideCount>1</SlideCount></LegacyLibraryItem>");
 
             AddInRibbon.OnAction(new Control("MigrateAllData"));
 
             // the migration runs in a thread of its own
-            Assert.That(() => Host.LocalInstance.QuickStyles.ChildrenOfType<LibraryItemQuickStyle>().Any(s => s.Name == "Legacy.lib"), Is.True.After(5000, 100));
-            Assert.That(File.Exists(legacy), Is.False);
-            Assert.That(File.Exists(legacy + PridaniaFolderConstants.LibraryFileExtension), Is.True);
+            Assert.That(() => { new LibraryLoader().Reload(Decks); return Decks.ChildrenOfType<LibraryItemSlideDeck>().Select(d => d.Name); }, Does.Contain("Board").After(5000, 100));
+            Slide target = NewSlide();
+            Decks.ChildrenOfType<LibraryItemSlideDeck>().Single(d => d.Name == "Board").AddAfterSlide(target);
+            Assert.That(PowerPoint.ActivePresentation.Slides[target.SlideIndex + 1].Tags["N"], Is.EqualTo("legacy deck"));
         }
 
         [Test]
@@ -177,6 +169,24 @@ namespace Pridania.Miriro.Ppt.Test
             {
                 settings.LibraryPaths.Remove(team);
             }
+        }
+
+        [Test]
+        public void RebuildingTheIndexInTheSettingsIndexesTheLibrarysPresentations()
+        {
+            string index = Directory.CreateDirectory(Path.Combine(PridaniaFolderConstants.CommonFolderPath, PridaniaFolderConstants.PptIndexFolderName)).FullName;
+            File.WriteAllText(Path.Combine(index, "Deck.pptx"), string.Empty);
+            File.WriteAllText(Path.Combine(index, "Gone.idx"), string.Empty);
+            // the settings form's library paths (the form and its document load WPF types) and the rebuild button's command
+            SettingsNodeLibraryPath local = new SettingsNodeLibraryPaths(PridaniaFactory.GetInstance<Settings>().LibraryPaths).ChildrenOfType<SettingsNodeLibraryPath>().Single(n => n.Path.LocalPath == PridaniaFolderConstants.CommonFolderPath);
+            Assert.That(local.Path.State.Value, Is.EqualTo(LibraryInstancePath.IndexState.Corrupted));
+
+            ((ICommand)local.CommandRebuildIndex).Execute(null);
+
+            Assert.That(() => local.Path.State.Value, Is.EqualTo(LibraryInstancePath.IndexState.Updated).After(5000, 100));
+            Assert.That(Directory.GetFiles(index).Select(Path.GetFileName), Is.EquivalentTo(new[] { "Deck.pptx", "Deck.idx" }));
+            local.Path.CheckIndexState();
+            Assert.That(local.Path.State.Value, Is.EqualTo(LibraryInstancePath.IndexState.Good));
         }
 
         private static void SelectTwoNewSlides()

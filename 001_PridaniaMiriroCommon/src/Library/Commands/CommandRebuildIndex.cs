@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Pridania.Miriro.Common.Configuration;
 using Pridania.Miriro.Common.Extensions;
+using Pridania.Miriro.Common.Helper;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Data;
 using Pridania.Miriro.Common.UI;
@@ -53,9 +54,9 @@ namespace Pridania.Miriro.Common.Library.Commands
             LibraryInstancePath.State.Value = LibraryInstancePath.IndexState.Indexing;
 
             // Load all files
-            var indexFile = Path.Combine(LibraryInstancePath.LocalPath, PridaniaFolderConstants.LibraryFolderName);
-            var libraryFiles = indexFile.GetFilesWithoutExtensions(PridaniaFolderConstants.LibraryFileExtension, PridaniaFolderConstants.LegacyLibraryFileExtension);
-            var indexedFiles = indexFile.GetFilesWithoutExtensions(PridaniaFolderConstants.LibraryIndexFileExtension);
+            var indexFile = Path.Combine(LibraryInstancePath.LocalPath, PridaniaFolderConstants.PptIndexFolderName);
+            var libraryFiles = indexFile.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptFilePattern);
+            var indexedFiles = indexFile.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptIndexFilePattern, PridaniaFilePatternConstants.PptIndexDropCacheFilePattern);
 
             // Find and create missing index files
             foreach (KeyValuePair<string, string> kvp in libraryFiles)

@@ -5,6 +5,7 @@ namespace Microsoft.Office.Core
     {
         msoLanguageIDMixed = -2,
         msoLanguageIDNone = 0,
+        msoLanguageIDNoProofing = 1024,
         msoLanguageIDArabic = 1025,
         msoLanguageIDBulgarian = 1026,
         msoLanguageIDCatalan = 1027,

@@ -33,14 +33,14 @@ namespace Pridania.Miriro.Ppt.Migrations.Legacy.Library
         }
 
         /// <summary>
-        /// The item of the file, named after the file so that saving it in the new format replaces the file.
+        /// The item of the file, named after the file without its extension, as the item's presentation is.
         /// </summary>
         public LegacyLibraryItem Deserialize(string file)
         {
             using (XmlReader reader = XmlReader.Create(file))
             {
                 var item = (LegacyLibraryItem)_serializer.Deserialize(reader);
-                item.Name = Path.GetFileName(file);
+                item.Name = Path.GetFileNameWithoutExtension(file);
                 return item;
             }
         }
