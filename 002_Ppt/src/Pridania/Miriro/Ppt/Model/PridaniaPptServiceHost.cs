@@ -17,6 +17,7 @@ using Pridania.Miriro.Common.Events;
 using Pridania.Miriro.Common.Utils;
 using Microsoft.Office.Core;
 using Pridania.Miriro.Ppt.Components.TableDesigner.Converter;
+using Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal;
 using Pridania.Miriro.Ppt.Properties;
 
 namespace Pridania.Miriro.Ppt.Model
@@ -74,6 +75,34 @@ namespace Pridania.Miriro.Ppt.Model
             // Copy resource for Templates and Layout
             ResourceExtensions.ExportResourceFile(typeof(ThisAddIn).Assembly, "Pridania.Miriro.Ppt.Components.TableDesigner.Templates.IxraTra Classic.xml", Path.Combine(PridaniaFolderConstants.GridDesignsPath, "Default.design.mlib"), false);
             ResourceExtensions.ExportResourceFile(typeof(ThisAddIn).Assembly, "Pridania.Miriro.Ppt.Components.TableDesigner.Templates.IxraTra Classic (Default).pptx", Path.Combine(PridaniaFolderConstants.GridDesignsPath, "Default.design.pptx"), false);
+
+            // the design's presentation, drawn from the template as saving a design draws it: one column of each kind the template names
+            var localInstance = this.LibraryHost.Instances.First(li => li.LibraryPath.LibraryInstanceType == LibraryInstanceType.Local);
+            (new LibraryLoader()).Reload(localInstance.TableDesigns);
+            var design = localInstance.TableDesigns.AllChildrenOfType<LibraryItemTableDesign>().First(n => n.Name == "Default.design");
+            var layout = new PridaniaPptTableLayout
+            {
+                ID = design.ID,
+                Name = design.Name,
+                SlideLayout = design.SlideLayout,
+                RowsMargin = design.RowsMargin,
+                ColumnsMargin = design.ColumnsMargin,
+                SummaryVisible = design.IsSummaryVisible,
+                FinalSeperatorVisible = design.IsFinalSeperatorVisible,
+                Left = design.Left,
+                Top = design.Top,
+                Height = design.Height,
+            };
+            layout.Columns.AddRange(design.ColumnNames.Select(kind => new PridaniaPptTableLayoutColumn
+            {
+                Name = kind,
+                ModelColumnTypeName = typeof(TextboxColumn).Namespace + "." + kind,
+                Width = FloatExtensions.CentimeterToPoints(2),
+            }));
+            using (var presentation = PresentationWrapper.Create())
+            {
+                layout.CreatePptx(presentation, design.BackPptFile(), false);
+            }
         }
 
         public bool DetectChangesEnabled

@@ -10,6 +10,7 @@ namespace Pridania.Miriro.Ppt.Base.UI
     using Pridania.Miriro.Common.License;
     using Pridania.Miriro.Common.Updater;
     using Pridania.Miriro.Common.Utils;
+    using Pridania.Miriro.Ppt.Components.TableDesigner;
     using Microsoft.Office.Core;
     using System;
     using System.Drawing;
@@ -869,7 +870,7 @@ namespace Pridania.Miriro.Ppt.Base.UI
             if (productGuideService != null)
             {
                 productGuideService.NotifyIsProductTourEnabledChanged(true);
-                productGuideService.StartTourForce("cfgRibbon");
+                productGuideService.StartTourForce(Guide01SelectTable.Id);
             }
         }
 

@@ -11,6 +11,22 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner
 
         public string SelectedTableColumnsNotFound => "The table has no columns yet. Load a data source first.";
 
+        public string GuideAddTableTitle => "Your new table";
+
+        public string GuideAddTableText => "The table is on the slide. Load its data and pick its columns in the Selected Table pane.";
+
+        public string Guide01SelectTableTitle => "Select the table";
+
+        public string Guide01SelectTableText => "Click the table on the slide to change it in the Selected Table pane.";
+
+        public string Guide02ModifyTableTitle => "Modify the table";
+
+        public string Guide02ModifyTableText => "Choose the table's design, margins, summary and final line in the pane.";
+
+        public string Guide03ModifyColumnsTitle => "Modify the columns";
+
+        public string Guide03ModifyColumnsText => "Select a column to change its type, width, format and conditional formats.";
+
         public string Guide02ModifyTableExploreColumnsTitle => "Table columns";
 
         public string Guide02ModifyTableSaveTableLayoutLink => "https://vendor.example/en/support/table-designs/";

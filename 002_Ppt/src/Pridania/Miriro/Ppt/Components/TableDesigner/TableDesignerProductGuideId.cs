@@ -15,10 +15,10 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner
         /// </summary>
         public static IEnumerable<ProductGuideTour> Tours => new[]
         {
-            Tour(AddTableProductGuide, "AddTable", "Your new table", "The table is on the slide. Load its data and pick its columns in the Selected Table pane."),
-            Tour(Guide01SelectTable.Id, "ShowHideSelectedTablePane", "Select the table", "Click the table on the slide to change it in the Selected Table pane."),
-            Tour(Guide02ModifyTable.Id, "ShowHideSelectedTablePane", "Modify the table", "Choose the table's design, margins, summary and final line in the pane."),
-            Tour(Guide03ModifyColumns.Id, "ShowHideSelectedTablePane", "Modify the columns", "Select a column to change its type, width, format and conditional formats.")
+            Tour(AddTableProductGuide, "AddTable", StringsDesigner.Current.GuideAddTableTitle, StringsDesigner.Current.GuideAddTableText),
+            Tour(Guide01SelectTable.Id, "ShowHideSelectedTablePane", StringsDesigner.Current.Guide01SelectTableTitle, StringsDesigner.Current.Guide01SelectTableText),
+            Tour(Guide02ModifyTable.Id, "ShowHideSelectedTablePane", StringsDesigner.Current.Guide02ModifyTableTitle, StringsDesigner.Current.Guide02ModifyTableText),
+            Tour(Guide03ModifyColumns.Id, "ShowHideSelectedTablePane", StringsDesigner.Current.Guide03ModifyColumnsTitle, StringsDesigner.Current.Guide03ModifyColumnsText)
         };
 
         private static ProductGuideTour Tour(string name, string referenceId, string title, string description)

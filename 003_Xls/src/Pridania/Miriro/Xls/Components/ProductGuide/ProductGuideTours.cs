@@ -4,6 +4,9 @@ namespace Pridania.Miriro.Xls.Components.ProductGuide
     {
         public const string KnowledgeBaseTourName = "KnowledgeBaseTour";
 
-        public const string SmallTourName = "SmallTour";
+        /// <summary>
+        /// The tour of the template window, which starts it under this name
+        /// </summary>
+        public const string SmallTourName = "Excel-Plugin/Tabellengestaltung-Render-Design-GUI";
     }
 }
