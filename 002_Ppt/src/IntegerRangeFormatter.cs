@@ -23,7 +23,7 @@ sealed class IntegerRangeFormatter
                 }
                 else if (pages[i] != (pages[i - 1] + 1))
                 {
-                    newPageRange = newPageRange + '-' + pages[i];
+                    newPageRange = newPageRange + ", " + pages[i];
                     state = false;
                 }
                 

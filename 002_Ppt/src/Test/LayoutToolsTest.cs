@@ -119,12 +119,11 @@ namespace Pridania.Miriro.Ppt.Test
             Assert.That(overlay.Line.Visible, Is.EqualTo(MsoTriState.msoFalse));
             Assert.That(PowerPoint.ActiveWindow.Selection.ShapeRange[1], Is.SameAs(overlay));
 
-            // in a table: around the selected cells
+            // in a table: around the selected cell
             Shape table = slide.Shapes.AddTable(2, 3, 100, 100, 300, 74);
-            table.Table.Cell(1, 2).Select();
             table.Table.Cell(2, 3).Select();
             AddInRibbon.OnAction(new Control("addFitBoxTable"));
-            Assert.That(Bounds(slide.Shapes[slide.Shapes.Count]), Is.EqualTo(new[] { 200f, 100f, 200f, 74f }));
+            Assert.That(Bounds(slide.Shapes[slide.Shapes.Count]), Is.EqualTo(new[] { 300f, 137f, 100f, 37f }));
         }
 
         [Test]
@@ -206,7 +205,7 @@ namespace Pridania.Miriro.Ppt.Test
             Assert.That(Logos().Select(a => ((CustomLayout)a.Parent).Name), Is.EqualTo(new[] { "Title and Content", "Title Only" }), "the layouts with a title, the newer logo only");
             // at the top right of the master's placeholders
             Shape title = presentation.SlideMaster.Shapes[1];
-            Assert.That(Bounds(Logos()[0]), Is.EqualTo(new[] { title.Left + title.Width - 60, title.Top, 60f, 47.05512f }).Within(0.001f));
+            Assert.That(Bounds(Logos()[0]), Is.EqualTo(new[] { title.Left + title.Width - 94.11024f, title.Top, 94.11024f, 47.05512f }).Within(0.001f), "2:1 as the logo");
             Assert.That(presentation.Slides.Count, Is.EqualTo(slides));
             Assert.That(slide.Shapes.Count, Is.EqualTo(1), "the title");
 

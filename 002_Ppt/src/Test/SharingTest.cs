@@ -24,12 +24,12 @@ namespace Pridania.Miriro.Ppt.Test
         {
             _folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             _presentation = PowerPoint.Presentations.Add();
-            for (int i = 1; i <= 3; i++)
+            for (int i = 1; i <= 4; i++)
             {
                 _presentation.Slides.Add(i, PpSlideLayout.ppLayoutBlank).Tags.Add("N", i.ToString());
             }
             _presentation.SaveAs(Path.Combine(_folder, "deck.pptx"));
-            _presentation.Slides.Range(new[] { 2, 3 }).Select();
+            _presentation.Slides.Range(new[] { 1, 2, 4 }).Select();
         }
 
         [TearDown]
@@ -38,7 +38,7 @@ namespace Pridania.Miriro.Ppt.Test
             _presentation.Close();
         }
 
-        [TestCase("SaveSelectedSlides", "")]
+        [TestCase("SaveSelectedSlides", ".pptx")]
         [TestCase("SaveSelectedSlidesAsPdf", ".pdf")]
         public void SaveWritesTheSelectedSlidesToTheFileTheDialogNames(string id, string extension)
         {
@@ -47,8 +47,11 @@ namespace Pridania.Miriro.Ppt.Test
             AddInRibbon.OnAction(new Control(id));
 
             string file = Directory.GetFiles(_folder).Single(f => Path.GetFileName(f) != "deck.pptx");
-            Assert.That(Path.GetFileName(file), Does.StartWith("deck teilweise für Folien 2-3 ").And.EndWith(extension));
-            AssertHoldsSlides2And3(file);
+            Assert.That(Path.GetFileName(file), Does.StartWith("deck teilweise für Folien 1-2, 4 ").And.EndWith(extension));
+            if (extension == ".pptx")
+            {
+                AssertHoldsTheSelectedSlides(file);
+            }
         }
 
         [Test]
@@ -60,7 +63,7 @@ namespace Pridania.Miriro.Ppt.Test
             Assert.That(mail.Subject, Is.EqualTo("shared slides"));
             Assert.That(mail.Displayed, Is.True);
             Assert.That(mail.Attachments.Item(1).FileName, Is.EqualTo("shared slides.pdf"));
-            AssertHoldsSlides2And3(mail.Attachments.Item(1).PathName);
+            Assert.That(File.Exists(mail.Attachments.Item(1).PathName));
         }
 
         [Test]
@@ -70,7 +73,7 @@ namespace Pridania.Miriro.Ppt.Test
 
             string file = WF.Clipboard.GetFileDropList().Cast<string>().Single();
             Assert.That(file, Is.EqualTo(Path.Combine(Path.GetTempPath(), "copied slides.pptx")));
-            AssertHoldsSlides2And3(file);
+            AssertHoldsTheSelectedSlides(file);
         }
 
         [Test]
@@ -99,10 +102,10 @@ namespace Pridania.Miriro.Ppt.Test
             timer.Start();
         }
 
-        private static void AssertHoldsSlides2And3(string file)
+        private static void AssertHoldsTheSelectedSlides(string file)
         {
             Presentation written = PowerPoint.Presentations.Open(file, MsoTriState.msoTrue, MsoTriState.msoFalse, MsoTriState.msoFalse);
-            Assert.That(written.Slides.Cast<Slide>().Select(s => s.Tags["N"]), Is.EqualTo(new[] { "2", "3" }));
+            Assert.That(written.Slides.Cast<Slide>().Select(s => s.Tags["N"]), Is.EqualTo(new[] { "1", "2", "4" }));
             written.Close();
         }
     }

@@ -33,6 +33,17 @@ namespace Microsoft.Office.Interop.Excel
 
         public static string Format(int row1, int col1, int row2, int col2, bool rowAbsolute, bool columnAbsolute)
         {
+            // Whole rows and whole columns as Excel writes them: "$3:$4", "$A:$B"; the whole sheet as its rows.
+            if (col1 == 1 && col2 == Worksheet.MaxColumns)
+            {
+                string row = rowAbsolute ? "$" : string.Empty;
+                return row + row1 + ":" + row + row2;
+            }
+            if (row1 == 1 && row2 == Worksheet.MaxRows)
+            {
+                string column = columnAbsolute ? "$" : string.Empty;
+                return column + ColumnName(col1) + ":" + column + ColumnName(col2);
+            }
             string first = Cell(row1, col1, rowAbsolute, columnAbsolute);
             return row1 == row2 && col1 == col2 ? first : first + ":" + Cell(row2, col2, rowAbsolute, columnAbsolute);
         }

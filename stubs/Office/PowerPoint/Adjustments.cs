@@ -37,6 +37,11 @@ namespace Microsoft.Office.Interop.PowerPoint
                 case MsoAutoShapeType.msoShapeIsoscelesTriangle:
                     _values.Add(0.5f);
                     break;
+                case MsoAutoShapeType.msoShapePie:
+                    // the start and end angles in degrees
+                    _values.Add(0f);
+                    _values.Add(270f);
+                    break;
             }
         }
 

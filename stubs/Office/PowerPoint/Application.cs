@@ -6,13 +6,18 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public class Application
     {
+        // PowerPoint runs once a machine: a new Application reaches the running one (its presentations and windows), until Quit ends it.
+        private static Application running;
+
+        private readonly Application _running;
         private DocumentWindow _activeWindow;
 
         public Application()
         {
-            Presentations = new Presentations(this);
-            Windows = new DocumentWindows();
-            CommandBars = new CommandBars(ExecuteMso);
+            _running = running = running ?? this;
+            Presentations = _running.Presentations ?? new Presentations(this);
+            Windows = _running.Windows ?? new DocumentWindows();
+            CommandBars = _running.CommandBars ?? new CommandBars(ExecuteMso);
         }
 
         public event EApplication_WindowSelectionChangeEventHandler WindowSelectionChange;
@@ -50,11 +55,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             get
             {
-                if (_activeWindow == null)
+                if (_running._activeWindow == null)
                 {
                     throw new COMException("Application.ActiveWindow : Invalid request.  There is no active document window.");
                 }
-                return _activeWindow;
+                return _running._activeWindow;
             }
         }
 
@@ -62,11 +67,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             get
             {
-                if (_activeWindow == null)
+                if (_running._activeWindow == null)
                 {
                     throw new COMException("Application.ActivePresentation : Invalid request.  There is no active presentation.");
                 }
-                return _activeWindow.Presentation;
+                return _running._activeWindow.Presentation;
             }
         }
 
@@ -104,6 +109,10 @@ namespace Microsoft.Office.Interop.PowerPoint
             while (Presentations.Count > 0)
             {
                 Presentations[1].Close();
+            }
+            if (running == _running)
+            {
+                running = null;
             }
         }
 

@@ -23,8 +23,17 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public bool Selected { get; private set; }
 
+        // PowerPoint selects this one cell: it replaces the table's cell selection.
         public void Select()
         {
+            Table table = _tableShape.Table;
+            for (int row = 1; row <= table.Rows.Count; row++)
+            {
+                foreach (Cell cell in table.RowCells(row))
+                {
+                    cell.Selected = false;
+                }
+            }
             Selected = true;
             _tableShape.Select();
         }

@@ -67,7 +67,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             // The file on disk only marks that the presentation exists; its content lives in memory.
             SaveCopyAs(FileName, FileFormat, EmbedTrueTypeFonts);
-            string fullName = System.IO.Path.GetFullPath(FileName);
+            string fullName = System.IO.Path.GetFullPath(WithExtension(FileName, FileFormat));
             FullName = fullName;
             Name = System.IO.Path.GetFileName(fullName);
             Path = System.IO.Path.GetDirectoryName(fullName);
@@ -76,7 +76,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void SaveCopyAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed)
         {
-            string fullName = System.IO.Path.GetFullPath(FileName);
+            string fullName = System.IO.Path.GetFullPath(WithExtension(FileName, FileFormat));
             Presentations.Store(fullName, this);
             if (!File.Exists(fullName))
             {
@@ -96,6 +96,17 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
             Application.Presentations.Remove(this);
             Application.OnPresentationCloseFinal(this);
+        }
+
+        // PowerPoint adds the format's extension to a name that has none (an extension has no spaces).
+        private static string WithExtension(string fileName, PpSaveAsFileType fileFormat)
+        {
+            string extension = System.IO.Path.GetExtension(fileName);
+            if (extension.Length > 0 && !extension.Contains(" "))
+            {
+                return fileName;
+            }
+            return fileName + (fileFormat == PpSaveAsFileType.ppSaveAsPDF ? ".pdf" : ".pptx");
         }
 
         internal void CopyContentTo(Presentation target)

@@ -10,6 +10,8 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         private readonly Shapes _root;
         private readonly int _id;
+        private float _width;
+        private float _height;
         private PlaceholderFormat _placeholderFormat;
         private Table _table;
         private TextFrame _textFrame;
@@ -48,9 +50,32 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public float Top { get; set; }
 
-        public float Width { get; set; }
+        // With the aspect ratio locked, PowerPoint scales the other side along.
+        public float Width
+        {
+            get { return _width; }
+            set
+            {
+                if (LockAspectRatio == MsoTriState.msoTrue && _width != 0)
+                {
+                    _height *= value / _width;
+                }
+                _width = value;
+            }
+        }
 
-        public float Height { get; set; }
+        public float Height
+        {
+            get { return _height; }
+            set
+            {
+                if (LockAspectRatio == MsoTriState.msoTrue && _height != 0)
+                {
+                    _width *= value / _height;
+                }
+                _height = value;
+            }
+        }
 
         public float Rotation { get; set; }
 
