@@ -14,14 +14,6 @@ namespace Microsoft.Office.Core
 
         public int Count => _items.Count;
 
-        // A new node with its own shape.
-        public SmartArtNode Add()
-        {
-            var node = new SmartArtNode();
-            _items.Add(node);
-            return node;
-        }
-
         public IEnumerator GetEnumerator()
         {
             return _items.GetEnumerator();

@@ -1,11 +1,10 @@
 // Stand-in for the shared Office object model (Microsoft.Office.Core): holds in memory what the add-in sets and reads back.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Microsoft.Office.Core
 {
-    public class TextRange2 : IEnumerable
+    public class TextRange2
     {
         private readonly TextStore _store;
         private readonly int _start;
@@ -110,14 +109,6 @@ namespace Microsoft.Office.Core
             int s = paragraphs[first - 1].Item1;
             int l = paragraphs[last - 1].Item1 + paragraphs[last - 1].Item2 - s;
             return new TextRange2(_store, s, l, last - first + 1, Parent);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            for (int i = 1; i <= Count; i++)
-            {
-                yield return get_Characters(i, 1);
-            }
         }
     }
 }

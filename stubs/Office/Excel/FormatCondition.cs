@@ -6,15 +6,6 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class FormatCondition
     {
-        private readonly FormatConditions _parent;
-
-        internal FormatCondition(FormatConditions parent)
-        {
-            _parent = parent;
-        }
-
-        public object Parent => _parent;
-
         public int Type { get; private set; }
 
         public int Operator { get; private set; }
@@ -29,11 +20,6 @@ namespace Microsoft.Office.Interop.Excel
             this.Operator = IsMissing(Operator) ? 0 : Convert.ToInt32(Operator);
             this.Formula1 = IsMissing(Formula1) ? string.Empty : Convert.ToString(Formula1);
             this.Formula2 = IsMissing(Formula2) ? string.Empty : Convert.ToString(Formula2);
-        }
-
-        public void Delete()
-        {
-            _parent.Remove(this);
         }
 
         private static bool IsMissing(object value)

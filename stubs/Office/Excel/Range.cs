@@ -117,22 +117,9 @@ namespace Microsoft.Office.Interop.Excel
                 }
                 return DBNull.Value;
             }
-            set
-            {
-                if (value is bool merge && merge)
-                {
-                    Merge();
-                }
-                else
-                {
-                    UnMerge();
-                }
-            }
         }
 
         public Range MergeArea => _sheet.MergedAreas.FirstOrDefault(a => a.Contains(Row, Column)) ?? new Range(_sheet, Row, Column, Row, Column, RangeKind.Cells);
-
-        public FormatConditions FormatConditions { get; } = new FormatConditions();
 
         // The stand-in computes nothing: a formula is kept as the cell's text.
         public object Formula
@@ -247,19 +234,6 @@ namespace Microsoft.Office.Interop.Excel
             int row = _sheet.Values.Count == 0 ? 1 : _sheet.Values.Keys.Max(a => a.Item1);
             int column = _sheet.Values.Count == 0 ? 1 : _sheet.Values.Keys.Max(a => a.Item2);
             return new Range(_sheet, row, column, row, column, RangeKind.Cells);
-        }
-
-        public object Merge(object Across = null)
-        {
-            UnMerge();
-            _sheet.MergedAreas.Add(new Range(_sheet, Row, Column, LastRow, LastColumn, RangeKind.Cells));
-            return null;
-        }
-
-        public object UnMerge()
-        {
-            _sheet.MergedAreas.RemoveAll(Intersects);
-            return null;
         }
 
         public object AutoFilter(object Field = null, object Criteria1 = null, object Operator = null, object Criteria2 = null, object VisibleDropDown = null)

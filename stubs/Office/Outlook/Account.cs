@@ -3,13 +3,6 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public class Account
     {
-        internal Account(string smtpAddress, string displayName)
-        {
-            SmtpAddress = smtpAddress;
-            DisplayName = displayName;
-            UserName = displayName;
-        }
-
         public string SmtpAddress { get; }
 
         public string DisplayName { get; }

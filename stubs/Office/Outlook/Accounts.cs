@@ -23,13 +23,5 @@ namespace Microsoft.Office.Interop.Outlook
         {
             return _items.GetEnumerator();
         }
-
-        // Outlook's profile supplies the accounts; a host sets them up here.
-        public Account AddAccount(string smtpAddress, string displayName = null)
-        {
-            var account = new Account(smtpAddress, displayName ?? smtpAddress);
-            _items.Add(account);
-            return account;
-        }
     }
 }

@@ -32,17 +32,10 @@ namespace Microsoft.Office.Interop.Outlook
 
         public bool Displayed { get; private set; }
 
-        public bool Sent { get; private set; }
-
         // No mail window exists here: Display only records that it was asked for.
         public void Display(object Modal = null)
         {
             Displayed = true;
-        }
-
-        public void Send()
-        {
-            Sent = true;
         }
     }
 }

@@ -13,12 +13,5 @@ namespace Microsoft.Office.Interop.PowerPoint
         public object Parent => _table;
 
         public float Width { get; set; }
-
-        public CellRange Cells => new CellRange(_table.ColumnCells(_table.Columns.IndexOf(this)));
-
-        public void Delete()
-        {
-            _table.Columns.Remove(this);
-        }
     }
 }

@@ -25,20 +25,9 @@ namespace Microsoft.Office.Interop.PowerPoint
             return _items[Index - 1];
         }
 
-        public Column Add(int BeforeColumn = -1)
-        {
-            int index = BeforeColumn < 1 ? _items.Count : BeforeColumn - 1;
-            return AddColumn(_items.Count > 0 ? _items[System.Math.Max(0, index - 1)].Width : 100f, index);
-        }
-
         public IEnumerator GetEnumerator()
         {
             return _items.ToList().GetEnumerator();
-        }
-
-        internal int IndexOf(Column column)
-        {
-            return _items.IndexOf(column) + 1;
         }
 
         internal Column AddColumn(float width, int index)
@@ -47,13 +36,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             _items.Insert(index, column);
             _table.InsertColumn(index);
             return column;
-        }
-
-        internal void Remove(Column column)
-        {
-            int index = _items.IndexOf(column);
-            _items.RemoveAt(index);
-            _table.RemoveColumn(index);
         }
     }
 }

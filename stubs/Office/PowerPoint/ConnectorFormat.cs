@@ -28,17 +28,5 @@ namespace Microsoft.Office.Interop.PowerPoint
             EndConnectedShape = ConnectedShape;
             EndConnectionSite = ConnectionSite;
         }
-
-        public void BeginDisconnect()
-        {
-            BeginConnectedShape = null;
-            BeginConnectionSite = 0;
-        }
-
-        public void EndDisconnect()
-        {
-            EndConnectedShape = null;
-            EndConnectionSite = 0;
-        }
     }
 }

@@ -55,17 +55,9 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public float Height { get; set; } = 720f;
 
-        public string Caption => Presentation.Name;
-
         public void Activate()
         {
             Application.SetActiveWindow(this);
-        }
-
-        public void Close()
-        {
-            Presentation.Windows.Remove(this);
-            Application.WindowClosed(this);
         }
 
         // The top-most shape of the shown slide under the screen pixel, else null.

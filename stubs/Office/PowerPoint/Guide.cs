@@ -3,17 +3,10 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public class Guide
     {
-        internal Guide(Application application, PpGuideOrientation orientation, float position)
-        {
-            Application = application;
-            Orientation = orientation;
-            Position = position;
-        }
-
         public Application Application { get; }
 
         public PpGuideOrientation Orientation { get; }
 
-        public float Position { get; set; }
+        public float Position { get; }
     }
 }

@@ -17,7 +17,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             Designs.Add("Office Theme");
             Windows = new DocumentWindows();
             SectionProperties = new SectionProperties(this);
-            Guides = new Guides(this);
         }
 
         public Application Application { get; }
@@ -43,8 +42,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public SectionProperties SectionProperties { get; }
 
         public PageSetup PageSetup { get; } = new PageSetup();
-
-        public Guides Guides { get; }
 
         public Tags Tags { get; } = new Tags();
 

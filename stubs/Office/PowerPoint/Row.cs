@@ -15,10 +15,5 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float Height { get; set; }
 
         public CellRange Cells => new CellRange(_table.RowCells(_table.Rows.IndexOf(this)));
-
-        public void Delete()
-        {
-            _table.Rows.Remove(this);
-        }
     }
 }

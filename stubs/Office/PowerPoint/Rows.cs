@@ -25,12 +25,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             return _items[Index - 1];
         }
 
-        public Row Add(int BeforeRow = -1)
-        {
-            int index = BeforeRow < 1 ? _items.Count : BeforeRow - 1;
-            return AddRow(_items.Count > 0 ? _items[System.Math.Max(0, index - 1)].Height : 37f, index);
-        }
-
         public IEnumerator GetEnumerator()
         {
             return _items.ToList().GetEnumerator();
@@ -47,13 +41,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             _items.Insert(index, row);
             _table.InsertRow(index);
             return row;
-        }
-
-        internal void Remove(Row row)
-        {
-            int index = _items.IndexOf(row);
-            _items.RemoveAt(index);
-            _table.RemoveRow(index);
         }
     }
 }

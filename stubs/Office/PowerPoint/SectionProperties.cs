@@ -16,25 +16,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public int Count => _sections.Count;
 
-        public string Name(int sectionIndex)
-        {
-            return _sections[sectionIndex - 1].Key;
-        }
-
-        public int AddSection(int sectionIndex, string sectionName = "")
-        {
-            _sections.Insert(sectionIndex - 1, new KeyValuePair<string, Slide>(sectionName, null));
-            return sectionIndex;
-        }
-
-        public int AddBeforeSlide(int SlideIndex, string sectionName)
-        {
-            Slide slide = _presentation.Slides[SlideIndex];
-            int index = _sections.Count(a => a.Value != null && !a.Value.IsDeleted && a.Value.SlideIndex < SlideIndex) + 1;
-            _sections.Insert(index - 1, new KeyValuePair<string, Slide>(sectionName, slide));
-            return index;
-        }
-
         public int FirstSlide(int sectionIndex)
         {
             Slide slide = _sections[sectionIndex - 1].Value;

@@ -10,7 +10,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         private readonly DocumentWindow _window;
         private readonly List<Shape> _shapes = new List<Shape>();
         private readonly List<Slide> _slides = new List<Slide>();
-        private TextRange _textRange;
 
         internal Selection(DocumentWindow window)
         {
@@ -28,7 +27,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 Purge();
                 if (_shapes.Count > 0)
                 {
-                    return _textRange != null ? PpSelectionType.ppSelectionText : PpSelectionType.ppSelectionShapes;
+                    return PpSelectionType.ppSelectionShapes;
                 }
                 return _slides.Count > 0 ? PpSelectionType.ppSelectionSlides : PpSelectionType.ppSelectionNone;
             }
@@ -82,23 +81,16 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
         }
 
+        // Nothing here selects text.
         public TextRange TextRange
         {
-            get
-            {
-                if (Type != PpSelectionType.ppSelectionText)
-                {
-                    throw new COMException("Selection.TextRange : Invalid request.  Nothing appropriate is currently selected.");
-                }
-                return _textRange;
-            }
+            get { throw new COMException("Selection.TextRange : Invalid request.  Nothing appropriate is currently selected."); }
         }
 
         public void Unselect()
         {
             _shapes.Clear();
             _slides.Clear();
-            _textRange = null;
         }
 
         internal void SelectShape(Shape shape, bool replace)
@@ -107,7 +99,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             {
                 Unselect();
             }
-            _textRange = null;
             if (!_shapes.Contains(shape))
             {
                 _shapes.Add(shape);
@@ -133,20 +124,10 @@ namespace Microsoft.Office.Interop.PowerPoint
             Application.OnSelectionChanged(this, true);
         }
 
-        internal void SelectText(Shape shape, TextRange range)
-        {
-            SelectShape(shape, true);
-            _textRange = range;
-        }
-
         private void Purge()
         {
             _shapes.RemoveAll(a => a.IsDeleted);
             _slides.RemoveAll(a => a.IsDeleted);
-            if (_shapes.Count == 0)
-            {
-                _textRange = null;
-            }
         }
     }
 }

@@ -111,8 +111,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Adjustments Adjustments { get; } = new Adjustments();
 
-        public ShapeNodes Nodes { get; } = new ShapeNodes();
-
         public ActionSettings ActionSettings { get; } = new ActionSettings();
 
         public Tags Tags { get; } = new Tags();
@@ -184,12 +182,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Copy()
         {
             Application.Clipboard = new List<Shape> { this };
-        }
-
-        public void Cut()
-        {
-            Copy();
-            Delete();
         }
 
         public ShapeRange Duplicate()

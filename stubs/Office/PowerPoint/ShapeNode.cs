@@ -6,31 +6,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public class ShapeNode
     {
-        private readonly float _x;
-        private readonly float _y;
-
-        internal ShapeNode(MsoSegmentType segmentType, MsoEditingType editingType, float x, float y)
-        {
-            SegmentType = segmentType;
-            EditingType = editingType;
-            _x = x;
-            _y = y;
-        }
-
         public MsoEditingType EditingType { get; }
 
         public MsoSegmentType SegmentType { get; }
 
         // Like Office, a 1-based float[1..1, 1..2] array holding x and y.
-        public object Points
-        {
-            get
-            {
-                var points = (float[,])Array.CreateInstance(typeof(float), new[] { 1, 2 }, new[] { 1, 1 });
-                points[1, 1] = _x;
-                points[1, 2] = _y;
-                return points;
-            }
-        }
+        public object Points => Array.CreateInstance(typeof(float), new[] { 1, 2 }, new[] { 1, 1 });
     }
 }

@@ -87,12 +87,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             Application.Clipboard = _items.ToList();
         }
 
-        public void Cut()
-        {
-            Copy();
-            Delete();
-        }
-
         public void Delete()
         {
             foreach (Shape shape in _items)

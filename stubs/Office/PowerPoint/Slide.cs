@@ -59,12 +59,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             Application.Clipboard = new System.Collections.Generic.List<Slide> { this };
         }
 
-        public SlideRange Duplicate()
-        {
-            Slide copy = _presentation.Slides.InsertCopy(this, SlideIndex + 1);
-            return new SlideRange(new[] { copy });
-        }
-
         public void Export(string FileName, string FilterName, int ScaleWidth = 0, int ScaleHeight = 0)
         {
             int width = ScaleWidth > 0 ? ScaleWidth : ImageExport.ToPixels(_presentation.PageSetup.SlideWidth);

@@ -66,11 +66,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             return _cells[row - 1];
         }
 
-        internal IEnumerable<Cell> ColumnCells(int column)
-        {
-            return _cells.Select(a => a[column - 1]);
-        }
-
         internal void InsertRow(int index)
         {
             _cells.Insert(index, Enumerable.Range(0, Columns.Count).Select(_ => new Cell(_shape)).ToList());
@@ -81,19 +76,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             foreach (List<Cell> row in _cells)
             {
                 row.Insert(index, new Cell(_shape));
-            }
-        }
-
-        internal void RemoveRow(int index)
-        {
-            _cells.RemoveAt(index);
-        }
-
-        internal void RemoveColumn(int index)
-        {
-            foreach (List<Cell> row in _cells)
-            {
-                row.RemoveAt(index);
             }
         }
 

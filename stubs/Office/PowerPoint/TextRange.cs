@@ -1,12 +1,10 @@
 // Stand-in for the PowerPoint object model (Microsoft.Office.Interop.PowerPoint): holds in memory what the add-in sets and reads back.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    public class TextRange : IEnumerable
+    public class TextRange
     {
         private readonly TextStore _store;
         private readonly int _start;
@@ -63,39 +61,6 @@ namespace Microsoft.Office.Interop.PowerPoint
                 throw new ArgumentOutOfRangeException(nameof(Start));
             }
             return new TextRange(_store, _start, this.Length, 1, Parent);
-        }
-
-        public TextRange Paragraphs(int Start = -1, int Length = -1)
-        {
-            List<Tuple<int, int>> paragraphs = _store.Paragraphs(_start, this.Length);
-            if (Start == -1 && Length == -1)
-            {
-                return new TextRange(_store, _start, this.Length, paragraphs.Count, Parent);
-            }
-            int first = Start == -1 ? 1 : Start;
-            int last = Math.Min(paragraphs.Count, first + (Length == -1 ? 1 : Length) - 1);
-            if (first < 1 || first > paragraphs.Count)
-            {
-                throw new ArgumentOutOfRangeException(nameof(Start));
-            }
-            int s = paragraphs[first - 1].Item1;
-            return new TextRange(_store, s, paragraphs[last - 1].Item1 + paragraphs[last - 1].Item2 - s, last - first + 1, Parent);
-        }
-
-        public void Select()
-        {
-            if (Parent is Shape shape)
-            {
-                shape.Application.ActiveWindow.Selection.SelectText(shape, this);
-            }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            for (int i = 1; i <= Count; i++)
-            {
-                yield return Characters(i, 1);
-            }
         }
     }
 }

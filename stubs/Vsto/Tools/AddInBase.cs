@@ -12,17 +12,11 @@ namespace Microsoft.Office.Tools
         public AddInBase(Factory factory, IServiceProvider serviceProvider, string primaryCookie, string identifier)
         {
             _serviceProvider = serviceProvider;
-            PrimaryCookie = primaryCookie;
-            Identifier = identifier;
         }
 
         public event EventHandler Startup;
 
         public event EventHandler Shutdown;
-
-        public string PrimaryCookie { get; }
-
-        public string Identifier { get; }
 
         /// <summary>Cached data of a document customization; an add-in has none.</summary>
         public CachedDataHost DataHost => null;

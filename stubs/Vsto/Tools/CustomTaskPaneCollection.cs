@@ -10,10 +10,6 @@ namespace Microsoft.Office.Tools
     {
         private readonly List<CustomTaskPane> _panes = new List<CustomTaskPane>();
 
-        public int Count => _panes.Count;
-
-        public CustomTaskPane this[int index] => _panes[index];
-
         public CustomTaskPane Add(UserControl control, string title)
         {
             // The host shows the control in its own window, so the control has a handle.

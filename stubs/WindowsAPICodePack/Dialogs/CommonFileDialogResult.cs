@@ -5,6 +5,6 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
     {
         None = 0,
         Ok = 1,
-        Cancel = 2,
+        Cancel = 2
     }
 }

@@ -1,34 +1,16 @@
 // Stand-in for the Windows API Code Pack shell dialogs (Microsoft.WindowsAPICodePack.Dialogs).
 using System;
-using System.Collections.Generic;
 
 namespace Microsoft.WindowsAPICodePack.Dialogs
 {
     // The Windows shell dialog cannot be shown here: ShowDialog answers Cancel, as when the user closes it.
     public class CommonOpenFileDialog : IDisposable
     {
-        public CommonOpenFileDialog()
-        {
-        }
-
-        public CommonOpenFileDialog(string name)
-        {
-            Title = name;
-        }
-
-        public string Title { get; set; }
-
         public bool IsFolderPicker { get; set; }
-
-        public bool Multiselect { get; set; }
 
         public string InitialDirectory { get; set; }
 
-        public string DefaultDirectory { get; set; }
-
         public string FileName { get; private set; } = string.Empty;
-
-        public IEnumerable<string> FileNames { get; } = new List<string>();
 
         public CommonFileDialogResult ShowDialog()
         {

@@ -3,9 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoArrowheadLength
     {
-        msoArrowheadLengthMixed = -2,
-        msoArrowheadShort = 1,
-        msoArrowheadLengthMedium = 2,
-        msoArrowheadLong = 3
+        msoArrowheadLengthMedium = 2
     }
 }

@@ -3,9 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoArrowheadWidth
     {
-        msoArrowheadWidthMixed = -2,
-        msoArrowheadNarrow = 1,
-        msoArrowheadWidthMedium = 2,
-        msoArrowheadWide = 3
+        msoArrowheadWidthMedium = 2
     }
 }

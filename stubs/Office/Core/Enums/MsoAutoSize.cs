@@ -3,9 +3,7 @@ namespace Microsoft.Office.Core
 {
     public enum MsoAutoSize
     {
-        msoAutoSizeMixed = -2,
         msoAutoSizeNone = 0,
-        msoAutoSizeShapeToFitText = 1,
-        msoAutoSizeTextToFitShape = 2
+        msoAutoSizeShapeToFitText = 1
     }
 }

@@ -3,11 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoBaselineAlignment
     {
-        msoBaselineAlignMixed = -2,
-        msoBaselineAlignBaseline = 1,
-        msoBaselineAlignTop = 2,
-        msoBaselineAlignCenter = 3,
-        msoBaselineAlignFarEast50 = 4,
         msoBaselineAlignAuto = 5
     }
 }

@@ -3,10 +3,8 @@ namespace Microsoft.Office.Core
 {
     public enum MsoBulletType
     {
-        msoBulletMixed = -2,
         msoBulletNone = 0,
         msoBulletUnnumbered = 1,
-        msoBulletNumbered = 2,
-        msoBulletPicture = 3
+        msoBulletNumbered = 2
     }
 }

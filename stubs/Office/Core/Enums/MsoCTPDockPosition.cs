@@ -5,8 +5,6 @@ namespace Microsoft.Office.Core
     {
         msoCTPDockPositionLeft = 0,
         msoCTPDockPositionTop = 1,
-        msoCTPDockPositionRight = 2,
-        msoCTPDockPositionBottom = 3,
-        msoCTPDockPositionFloating = 4
+        msoCTPDockPositionRight = 2
     }
 }

@@ -4,8 +4,6 @@ namespace Microsoft.Office.Core
     public enum MsoCTPDockPositionRestrict
     {
         msoCTPDockPositionRestrictNone = 0,
-        msoCTPDockPositionRestrictNoChange = 1,
-        msoCTPDockPositionRestrictNoHorizontal = 2,
-        msoCTPDockPositionRestrictNoVertical = 3
+        msoCTPDockPositionRestrictNoChange = 1
     }
 }

@@ -5,9 +5,6 @@ namespace Microsoft.Office.Core
     {
         msoColorTypeMixed = -2,
         msoColorTypeRGB = 1,
-        msoColorTypeScheme = 2,
-        msoColorTypeCMYK = 3,
-        msoColorTypeCMS = 4,
-        msoColorTypeInk = 5
+        msoColorTypeScheme = 2
     }
 }

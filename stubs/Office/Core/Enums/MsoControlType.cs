@@ -4,7 +4,6 @@ namespace Microsoft.Office.Core
     public enum MsoControlType
     {
         msoControlButton = 1,
-        msoControlComboBox = 4,
         msoControlSplitDropdown = 6
     }
 }

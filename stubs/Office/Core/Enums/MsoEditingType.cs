@@ -4,8 +4,6 @@ namespace Microsoft.Office.Core
     public enum MsoEditingType
     {
         msoEditingAuto = 0,
-        msoEditingCorner = 1,
-        msoEditingSmooth = 2,
-        msoEditingSymmetric = 3
+        msoEditingSmooth = 2
     }
 }

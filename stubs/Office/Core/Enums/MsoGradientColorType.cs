@@ -5,8 +5,6 @@ namespace Microsoft.Office.Core
     {
         msoGradientColorMixed = -2,
         msoGradientOneColor = 1,
-        msoGradientTwoColors = 2,
-        msoGradientPresetColors = 3,
-        msoGradientMultiColor = 4
+        msoGradientTwoColors = 2
     }
 }

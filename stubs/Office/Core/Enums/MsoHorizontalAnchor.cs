@@ -3,8 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoHorizontalAnchor
     {
-        msoHorizontalAnchorMixed = -2,
-        msoAnchorNone = 1,
-        msoAnchorCenter = 2
+        msoAnchorNone = 1
     }
 }

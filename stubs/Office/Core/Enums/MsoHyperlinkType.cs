@@ -4,7 +4,6 @@ namespace Microsoft.Office.Core
     public enum MsoHyperlinkType
     {
         msoHyperlinkRange = 0,
-        msoHyperlinkShape = 1,
-        msoHyperlinkInlineShape = 2
+        msoHyperlinkShape = 1
     }
 }

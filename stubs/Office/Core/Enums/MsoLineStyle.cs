@@ -3,11 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoLineStyle
     {
-        msoLineStyleMixed = -2,
-        msoLineSingle = 1,
-        msoLineThinThin = 2,
-        msoLineThinThick = 3,
-        msoLineThickThin = 4,
-        msoLineThickBetweenThin = 5
+        msoLineSingle = 1
     }
 }

@@ -3,7 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoSegmentType
     {
-        msoSegmentLine = 0,
-        msoSegmentCurve = 1
+        msoSegmentLine = 0
     }
 }

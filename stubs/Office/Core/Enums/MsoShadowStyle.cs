@@ -3,8 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoShadowStyle
     {
-        msoShadowStyleMixed = -2,
-        msoShadowStyleInnerShadow = 1,
         msoShadowStyleOuterShadow = 2
     }
 }

@@ -3,9 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoTextCaps
     {
-        msoCapsMixed = -2,
-        msoNoCaps = 0,
-        msoSmallCaps = 1,
-        msoAllCaps = 2
+        msoNoCaps = 0
     }
 }

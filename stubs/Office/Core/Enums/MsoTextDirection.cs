@@ -3,8 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoTextDirection
     {
-        msoTextDirectionMixed = -2,
-        msoTextDirectionLeftToRight = 1,
-        msoTextDirectionRightToLeft = 2
+        msoTextDirectionLeftToRight = 1
     }
 }

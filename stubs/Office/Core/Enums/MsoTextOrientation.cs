@@ -3,12 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoTextOrientation
     {
-        msoTextOrientationMixed = -2,
-        msoTextOrientationHorizontal = 1,
-        msoTextOrientationUpward = 2,
-        msoTextOrientationDownward = 3,
-        msoTextOrientationVerticalFarEast = 4,
-        msoTextOrientationVertical = 5,
-        msoTextOrientationHorizontalRotatedFarEast = 6
+        msoTextOrientationHorizontal = 1
     }
 }

@@ -3,9 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum MsoTextStrike
     {
-        msoStrikeMixed = -2,
-        msoNoStrike = 0,
-        msoSingleStrike = 1,
-        msoDoubleStrike = 2
+        msoNoStrike = 0
     }
 }

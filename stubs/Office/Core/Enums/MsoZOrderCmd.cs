@@ -4,8 +4,6 @@ namespace Microsoft.Office.Core
     public enum MsoZOrderCmd
     {
         msoBringToFront = 0,
-        msoSendToBack = 1,
-        msoBringForward = 2,
-        msoSendBackward = 3
+        msoSendToBack = 1
     }
 }

@@ -3,7 +3,6 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlCutCopyMode
     {
-        xlCopy = 1,
-        xlCut = 2
+        xlCopy = 1
     }
 }

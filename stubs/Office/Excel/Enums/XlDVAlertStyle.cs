@@ -3,8 +3,6 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlDVAlertStyle
     {
-        xlValidAlertStop = 1,
-        xlValidAlertWarning = 2,
-        xlValidAlertInformation = 3
+        xlValidAlertStop = 1
     }
 }

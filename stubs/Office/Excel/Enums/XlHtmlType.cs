@@ -3,9 +3,6 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlHtmlType
     {
-        xlHtmlStatic = 0,
-        xlHtmlCalc = 1,
-        xlHtmlList = 2,
-        xlHtmlChart = 3
+        xlHtmlStatic = 0
     }
 }

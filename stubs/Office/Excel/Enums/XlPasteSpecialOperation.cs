@@ -3,10 +3,6 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlPasteSpecialOperation
     {
-        xlPasteSpecialOperationNone = -4142,
-        xlPasteSpecialOperationAdd = 2,
-        xlPasteSpecialOperationSubtract = 3,
-        xlPasteSpecialOperationMultiply = 4,
-        xlPasteSpecialOperationDivide = 5
+        xlPasteSpecialOperationNone = -4142
     }
 }

@@ -4,12 +4,8 @@ namespace Microsoft.Office.Interop.Excel
     public enum XlPasteType
     {
         xlPasteAll = -4104,
-        xlPasteFormulas = -4123,
         xlPasteValues = -4163,
         xlPasteFormats = -4122,
-        xlPasteComments = -4144,
-        xlPasteValidation = 6,
-        xlPasteAllExceptBorders = 7,
         xlPasteColumnWidths = 8
     }
 }

@@ -4,12 +4,6 @@ namespace Microsoft.Office.Interop.Excel
     public enum XlSourceType
     {
         xlSourceWorkbook = 0,
-        xlSourceSheet = 1,
-        xlSourcePrintArea = 2,
-        xlSourceAutoFilter = 3,
-        xlSourceRange = 4,
-        xlSourceChart = 5,
-        xlSourcePivotTable = 6,
-        xlSourceQuery = 7
+        xlSourceSheet = 1
     }
 }

@@ -3,7 +3,6 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlWindowState
     {
-        xlMaximized = -4137,
         xlMinimized = -4140,
         xlNormal = -4143
     }

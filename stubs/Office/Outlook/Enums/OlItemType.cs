@@ -3,13 +3,6 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public enum OlItemType
     {
-        olMailItem = 0,
-        olAppointmentItem = 1,
-        olContactItem = 2,
-        olTaskItem = 3,
-        olJournalItem = 4,
-        olNoteItem = 5,
-        olPostItem = 6,
-        olDistributionListItem = 7
+        olMailItem = 0
     }
 }

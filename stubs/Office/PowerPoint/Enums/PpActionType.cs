@@ -3,19 +3,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public enum PpActionType
     {
-        ppActionMixed = -2,
         ppActionNone = 0,
-        ppActionNextSlide = 1,
-        ppActionPreviousSlide = 2,
-        ppActionFirstSlide = 3,
-        ppActionLastSlide = 4,
-        ppActionLastSlideViewed = 5,
-        ppActionEndShow = 6,
         ppActionHyperlink = 7,
-        ppActionRunMacro = 8,
-        ppActionRunProgram = 9,
-        ppActionNamedSlideShow = 10,
-        ppActionOLEVerb = 11,
-        ppActionPlay = 12
+        ppActionNamedSlideShow = 10
     }
 }

@@ -3,7 +3,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public enum PpAutoSize
     {
-        ppAutoSizeMixed = -2,
         ppAutoSizeNone = 0,
         ppAutoSizeShapeToFitText = 1
     }

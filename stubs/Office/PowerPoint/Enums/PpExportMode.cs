@@ -3,9 +3,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public enum PpExportMode
     {
-        ppRelativeToSlide = 1,
-        ppClipRelativeToSlide = 2,
-        ppScaleToFit = 3,
-        ppScaleXY = 4
+        ppRelativeToSlide = 1
     }
 }

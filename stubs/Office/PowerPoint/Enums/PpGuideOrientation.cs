@@ -3,7 +3,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public enum PpGuideOrientation
     {
-        ppHorizontalGuide = 1,
-        ppVerticalGuide = 2
+        ppHorizontalGuide = 1
     }
 }

@@ -3,15 +3,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public enum PpSaveAsFileType
     {
-        ppSaveAsPresentation = 1,
-        ppSaveAsTemplate = 5,
-        ppSaveAsRTF = 6,
-        ppSaveAsShow = 7,
-        ppSaveAsAddIn = 8,
         ppSaveAsDefault = 11,
-        ppSaveAsPNG = 18,
-        ppSaveAsOpenXMLPresentation = 24,
-        ppSaveAsOpenXMLTemplate = 26,
         ppSaveAsPDF = 32
     }
 }

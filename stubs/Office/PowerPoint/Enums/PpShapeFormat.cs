@@ -4,10 +4,6 @@ namespace Microsoft.Office.Interop.PowerPoint
     public enum PpShapeFormat
     {
         ppShapeFormatGIF = 0,
-        ppShapeFormatJPG = 1,
-        ppShapeFormatPNG = 2,
-        ppShapeFormatBMP = 3,
-        ppShapeFormatWMF = 4,
-        ppShapeFormatEMF = 5
+        ppShapeFormatPNG = 2
     }
 }
