@@ -17,7 +17,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             Designs.Add("Office Theme");
             Windows = new DocumentWindows();
             SectionProperties = new SectionProperties(this);
-            Guides = new Guides(this);
         }
 
         public Application Application { get; }
@@ -44,8 +43,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public PageSetup PageSetup { get; } = new PageSetup();
 
-        public Guides Guides { get; }
-
         public Tags Tags { get; } = new Tags();
 
         public DocumentWindows Windows { get; }
@@ -67,7 +64,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             // The file on disk only marks that the presentation exists; its content lives in memory.
             SaveCopyAs(FileName, FileFormat, EmbedTrueTypeFonts);
-            string fullName = System.IO.Path.GetFullPath(FileName);
+            string fullName = System.IO.Path.GetFullPath(WithExtension(FileName, FileFormat));
             FullName = fullName;
             Name = System.IO.Path.GetFileName(fullName);
             Path = System.IO.Path.GetDirectoryName(fullName);
@@ -76,7 +73,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void SaveCopyAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed)
         {
-            string fullName = System.IO.Path.GetFullPath(FileName);
+            string fullName = System.IO.Path.GetFullPath(WithExtension(FileName, FileFormat));
             Presentations.Store(fullName, this);
             if (!File.Exists(fullName))
             {
@@ -96,6 +93,17 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
             Application.Presentations.Remove(this);
             Application.OnPresentationCloseFinal(this);
+        }
+
+        // PowerPoint adds the format's extension to a name that has none (an extension has no spaces).
+        private static string WithExtension(string fileName, PpSaveAsFileType fileFormat)
+        {
+            string extension = System.IO.Path.GetExtension(fileName);
+            if (extension.Length > 0 && !extension.Contains(" "))
+            {
+                return fileName;
+            }
+            return fileName + (fileFormat == PpSaveAsFileType.ppSaveAsPDF ? ".pdf" : ".pptx");
         }
 
         internal void CopyContentTo(Presentation target)
