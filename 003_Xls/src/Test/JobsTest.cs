@@ -12,7 +12,8 @@ namespace Pridania.Miriro.Xls.Test
         public void ApplyDataValidationSetsTheNamedListOnTheSelection()
         {
             var sheet = ExcelAddIn.Sheet(new object[] { "Region", "Sales" }, new object[] { "North", 1 });
-            sheet.Range["A2:A4"].Select();
+            // the whole column, as Excel addresses it ("$A:$A")
+            sheet.Range["A:A"].Select();
             var control = new ExcelAddIn.Control("_ApplyDataValidation_Region_Dynamic_Range_List");
 
             ExcelAddIn.Ribbon.OnAction(control);
@@ -20,6 +21,7 @@ namespace Pridania.Miriro.Xls.Test
             var validation = sheet.Range["A3"].Validation;
             Assert.That(validation.Type, Is.EqualTo(XlDVType.xlValidateList));
             Assert.That(validation.Formula1, Is.EqualTo("=Region_Dynamic_Range_List"));
+            Assert.That(sheet.Range["A1"].Validation.Type, Is.Not.EqualTo(XlDVType.xlValidateList), "the header keeps its value");
         }
 
         [Test]
