@@ -80,19 +80,7 @@ namespace Pridania.Miriro.Ppt.Model
             var localInstance = this.LibraryHost.Instances.First(li => li.LibraryPath.LibraryInstanceType == LibraryInstanceType.Local);
             (new LibraryLoader()).Reload(localInstance.TableDesigns);
             var design = localInstance.TableDesigns.AllChildrenOfType<LibraryItemTableDesign>().First(n => n.Name == "Default.design");
-            var layout = new PridaniaPptTableLayout
-            {
-                ID = design.ID,
-                Name = design.Name,
-                SlideLayout = design.SlideLayout,
-                RowsMargin = design.RowsMargin,
-                ColumnsMargin = design.ColumnsMargin,
-                SummaryVisible = design.IsSummaryVisible,
-                FinalSeperatorVisible = design.IsFinalSeperatorVisible,
-                Left = design.Left,
-                Top = design.Top,
-                Height = design.Height,
-            };
+            var layout = design.NewLayout();
             layout.Columns.AddRange(design.ColumnNames.Select(kind => new PridaniaPptTableLayoutColumn
             {
                 Name = kind,

@@ -33,9 +33,12 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Converter
       return ConvertToLegacyCore(design, designPresentation);
     }
 
-    private static PridaniaPptTableLayout ConvertToLegacyCore(LibraryItemTableDesign design, PresentationWrapper designPresentation)
+    /// <summary>
+    /// A layout with the settings the design holds itself; its columns come from the design's presentation
+    /// </summary>
+    public static PridaniaPptTableLayout NewLayout(this LibraryItemTableDesign design)
     {
-      var pridaniaPptTableLayout = new PridaniaPptTableLayout
+      return new PridaniaPptTableLayout
       {
         SlideLayout = design.SlideLayout,
         ID = design.ID,
@@ -49,6 +52,11 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Converter
         Top = design.Top,
         Height = design.Height,
       };
+    }
+
+    private static PridaniaPptTableLayout ConvertToLegacyCore(LibraryItemTableDesign design, PresentationWrapper designPresentation)
+    {
+      var pridaniaPptTableLayout = design.NewLayout();
 
       var tableShapes = ((_Slide)designPresentation.Presentation.Slides[1]).Shapes.ToEnumerable<Shape>().Select(s => new {Shape = s, Tag = Tag.Load<TableLayoutShapeTag>(s)}).ToArray();
 
