@@ -164,7 +164,7 @@ namespace Pridania.Miriro.Common.Configuration
             }
 
             var pptIndex = indexPath.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptIndexFilePattern, PridaniaFilePatternConstants.PptIndexDropCacheFilePattern);
-            var foundPptFiles = indexPath.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptFilePattern);
+            var foundPptFiles = LocalPath.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptFilePattern);
 
             State.Value = pptIndex.Count == foundPptFiles.Count && pptIndex.Keys.Intersect( foundPptFiles.Keys ).Count() == foundPptFiles.Count ? IndexState.Good : IndexState.Corrupted;
         }
