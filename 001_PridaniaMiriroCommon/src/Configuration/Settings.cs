@@ -107,16 +107,22 @@ namespace Pridania.Miriro.Common.Configuration
                     this.RibbonTourXls_IsProductTourEnabled.Value = this.XlsTour.Value;
                 };
 
+            var observedPaths = this.LibraryPaths;
+            var knownPaths = observedPaths.ToList();
             this.LibraryPaths.CollectionChanged += delegate(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs args)
             {
                 if ((args.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove) ||
                     (args.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset))
                 {
-                    foreach (var item in args.OldItems.Cast<LibraryInstancePath>())
+                    var removedItems = args.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset
+                        ? knownPaths.Except(observedPaths).ToList()
+                        : args.OldItems.Cast<LibraryInstancePath>().ToList();
+                    foreach (var item in removedItems)
                     {
                         item.DeletePath();
                     }
                 }
+                knownPaths = observedPaths.ToList();
             };
         }
 
