@@ -15,6 +15,8 @@ namespace Pridania.Miriro.Common.Contribution.Acc
 
         private AccTable _accTable;
 
+        private readonly Dictionary<string, AccTable> _accTables = new Dictionary<string, AccTable>();
+
         /// <summary>
         /// Initializes a new instance of the <see cref="AccDatabase"/> class.
         /// </summary>
@@ -81,13 +83,14 @@ namespace Pridania.Miriro.Common.Contribution.Acc
         /// <exception cref="InvalidOperationException">Thrown when failed to open the table</exception>
         public AccTable OpenTable(string tableName)
         {
-            if (this._accTable == null)
+            if (!this._accTables.TryGetValue(tableName, out this._accTable))
             {
                 Execute.Call(() =>
                 {
                     var recordset = this.ProxyObject.OpenTable(tableName, Missing.Value);
 
                     this._accTable = new AccTable(recordset);
+                    this._accTables[tableName] = this._accTable;
                 }, e =>
                 {
                     throw new InvalidOperationException("Failed to open the table, " + tableName + ".", e);
@@ -103,7 +106,11 @@ namespace Pridania.Miriro.Common.Contribution.Acc
         /// </summary>
         public void Dispose()
         {
-            this._accTable?.Dispose();
+            foreach (var table in this._accTables.Values)
+            {
+                table?.Dispose();
+            }
+            this._accTables.Clear();
             this._accTable = null;
 
             if (this.ProxyObject != null)
