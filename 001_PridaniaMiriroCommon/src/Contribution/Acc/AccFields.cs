@@ -48,12 +48,11 @@ namespace Pridania.Miriro.Common.Contribution.Acc
             try {
                 Type fieldsProxyType = fields.GetType();
                 fieldsProxyType.InvokeMember("Refresh", System.Reflection.BindingFlags.InvokeMethod, null, fields, null);
-                var hasNext = (Boolean)fieldsProxyType.InvokeMember("MoveNext", System.Reflection.BindingFlags.InvokeMethod, null, fields, null);
-                while (hasNext)
+                var count = Convert.ToInt32(fieldsProxyType.InvokeMember("Count", System.Reflection.BindingFlags.GetProperty, null, fields, null));
+                for (int i = 0; i < count; i++)
                 {
-                    var item = fieldsProxyType.InvokeMember("Current", System.Reflection.BindingFlags.GetProperty, null, fields, null);
+                    var item = fieldsProxyType.InvokeMember("Item", System.Reflection.BindingFlags.GetProperty, null, fields, new object[] { i });
                     this.fields.Add(new AccField(item));
-                    hasNext = (Boolean)fieldsProxyType.InvokeMember("MoveNext", System.Reflection.BindingFlags.InvokeMethod, null, fields, null);
                 }
             }
             finally
