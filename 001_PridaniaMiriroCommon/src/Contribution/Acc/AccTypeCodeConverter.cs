@@ -42,6 +42,9 @@ namespace Pridania.Miriro.Common.Contribution.Acc
                 case TypeCodes.dbDouble:
                     type = typeof(double);
                     break;
+                case TypeCodes.dbDate:
+                    type = typeof(DateTime);
+                    break;
                 case TypeCodes.dbText:
                     type = typeof(string);
                     break;
