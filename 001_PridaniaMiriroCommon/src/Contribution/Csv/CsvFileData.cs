@@ -102,15 +102,15 @@ namespace Pridania.Miriro.Common.Contribution.Csv
             {
                 for (int i = 1; i < lines.Count; i++)
                 {
-                    var data = lines[i].Split(this.DelimiterArray, StringSplitOptions.RemoveEmptyEntries);
-                    result.Rows.Add(data);
+                    var data = lines[i].Split(this.DelimiterArray, StringSplitOptions.None);
+                    result.Rows.Add(data.Take(result.Columns.Count).ToArray());
                 }
             }
             else
             {
                 foreach (var line in lines)
                 {
-                    var data = line.Split(this.DelimiterArray, StringSplitOptions.RemoveEmptyEntries);
+                    var data = line.Split(this.DelimiterArray, StringSplitOptions.None);
                     result.Rows.Add(data);
                 }
             }
