@@ -112,7 +112,7 @@ namespace Pridania.Miriro.Common.Contribution.Models
             .GroupBy(a => a.DataType)
             .ToDictionary(a => a.Key, a => a.Count())
             .OrderByDescending(a => a.Value)
-            .First().Key;
+            .FirstOrDefault().Key;
 
         /// <summary>
         /// Serializes the header information
