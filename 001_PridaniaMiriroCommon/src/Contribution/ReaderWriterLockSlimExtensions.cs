@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 
 namespace Pridania.Miriro.Common.Contribution
@@ -16,7 +17,8 @@ namespace Pridania.Miriro.Common.Contribution
         /// <param name="slim"></param>
         public static void TryEnterWriteLock(this ReaderWriterLockSlim slim)
         {
-            slim.TryEnterWriteLock(1000);
+            if (!slim.TryEnterWriteLock(1000))
+                throw new TimeoutException("Timed out waiting for the write lock.");
         }
 
         /// <summary>
@@ -28,7 +30,8 @@ namespace Pridania.Miriro.Common.Contribution
         /// <param name="slim"></param>
         public static void TryEnterReadLock(this ReaderWriterLockSlim slim)
         {
-            slim.TryEnterReadLock(1000);
+            if (!slim.TryEnterReadLock(1000))
+                throw new TimeoutException("Timed out waiting for the read lock.");
         }
     }
 }
