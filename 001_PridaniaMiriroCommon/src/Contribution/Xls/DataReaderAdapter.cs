@@ -45,8 +45,8 @@ namespace Pridania.Miriro.Common.Contribution.Xls
             var references = range.get_Address(XlReferenceStyle.xlA1).SplitByColon().Select(NumberExcelColumnConverter.ConvertFromA1Notation);
             var cellsDimensions = FillCellRange(references.First(), references.Last());
 
-            var values = (range.Value2 as object[,]).Flatten(true).Select(v => v ?? string.Empty); // string.Empty verhindert ein nulliniertes DataItem
-            var types = (range.Value as object[,]).Flatten(true).Select(t => t ?? string.Empty);
+            var values = AsCellArray(range.Value2).Flatten(true).Select(v => v ?? string.Empty); // string.Empty verhindert ein nulliniertes DataItem
+            var types = AsCellArray(range.Value).Flatten(true).Select(t => t ?? string.Empty);
 
             var items = cellsDimensions.Zip(values, types,
                 (r, v, t) => new DataItem(v, t, r.AbsoluteRow, r.AbsoluteColumn));
@@ -73,12 +73,24 @@ namespace Pridania.Miriro.Common.Contribution.Xls
             var references = range.get_Address(XlReferenceStyle.xlA1).SplitByColon().Select(NumberExcelColumnConverter.ConvertFromA1Notation);
             var cellsDimensions = FillCellRange(references.First(), references.Last());
 
-            var values = (range.Value2 as object[,]).Flatten(true).Select(v => v ?? string.Empty);
+            var values = AsCellArray(range.Value2).Flatten(true).Select(v => v ?? string.Empty);
 
             var items = cellsDimensions.Zip(values,
                 (r, v) => new DataHeader(v, r.AbsoluteColumn));
 
             return items;
+        }
+
+        private static object[,] AsCellArray(object value)
+        {
+            var array = value as object[,];
+            if (array != null)
+            {
+                return array;
+            }
+            var single = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+            single[1, 1] = value;
+            return single;
         }
 
         private IEnumerable<DataItem> GetBodyRange(Range range)
