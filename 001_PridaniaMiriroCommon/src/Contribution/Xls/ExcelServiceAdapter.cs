@@ -22,6 +22,9 @@ namespace Pridania.Miriro.Common.Contribution.Xls {
         public RunningSheetsServiceResult CollectSheets(string fileName) {
             var excelWrapper = CreateExcelWrapper(fileName, ExcelFileOpenMode.Open);
             using (excelWrapper) {
+                if (excelWrapper == null) {
+                    throw new PridaniaException("Fehler beim Öffnen des Workbooks " + fileName);
+                }
                 var resultData = new RunningSheetsServiceResult(new[] { excelWrapper }.ToDictionary(a => a.ToXlsBookName(), a => a.ToWorksheets()));
                 return resultData;
             }
