@@ -23,7 +23,14 @@ namespace Pridania.Miriro.Common.Contribution.Xls {
         public ExcelWrapper LoadWorkbook(string workbookPath, ExcelFileOpenMode mode) {
             var application = new Microsoft.Office.Interop.Excel.ApplicationClass();
             application.Visible = (mode & ExcelFileOpenMode.Visible) == ExcelFileOpenMode.Visible;
-            var excelWrapper = new ExcelWrapper(application.Workbooks.Open(workbookPath), mode);
+            Workbook workbook;
+            try {
+                workbook = application.Workbooks.Open(workbookPath);
+            } catch {
+                application.Quit();
+                throw;
+            }
+            var excelWrapper = new ExcelWrapper(workbook, mode);
             if ((mode & ExcelFileOpenMode.Visible) == ExcelFileOpenMode.Visible) {
                 excelWrapper?.BringExcelToForeground();
             }
