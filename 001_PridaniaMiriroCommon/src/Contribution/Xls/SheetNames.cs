@@ -46,7 +46,7 @@ namespace Pridania.Miriro.Common.Contribution.Xls
                             using (var sr = new System.IO.StreamReader(s))
                             {
                                 var slides = XElement.Parse(sr.ReadToEnd());
-                                restr = slides.Element(@"sheets").Elements(@"sheet")
+                                restr = slides.Element(slides.Name.Namespace + @"sheets").Elements(slides.Name.Namespace + @"sheet")
                                     .Select(a => a.Attribute(@"name").Value).ToArray();
                             }
                     }
