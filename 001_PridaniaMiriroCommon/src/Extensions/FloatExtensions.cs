@@ -132,7 +132,7 @@ namespace Pridania.Miriro.Common.Extensions
             var result = faulty;
 
             float value;
-            if (float.TryParse(invariant, out value))
+            if (float.TryParse(invariant, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
             {
                 result = value;
             }
