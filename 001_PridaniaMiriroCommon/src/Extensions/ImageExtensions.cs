@@ -26,7 +26,7 @@ namespace Pridania.Miriro.Common.Extensions
                 image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
                 stream.Position = 0;
                 result.BeginInit();
-                result.CacheOption = BitmapCacheOption.Default;
+                result.CacheOption = BitmapCacheOption.OnLoad;
                 result.StreamSource = stream;
                 result.EndInit();
             }
@@ -107,6 +107,7 @@ namespace Pridania.Miriro.Common.Extensions
                     {
                         MemoryStream memoryStreamCopy = new MemoryStream();
                         stream.CopyTo(memoryStreamCopy);
+                        memoryStreamCopy.Position = 0;
                         returnValue = System.Drawing.Image.FromStream(memoryStreamCopy);
                     }
                 }
@@ -165,10 +166,9 @@ namespace Pridania.Miriro.Common.Extensions
             System.Drawing.Image returnValue = null;
             if (bytes != null && bytes.Length > 0)
             {
-                using (var memoryStream = new MemoryStream(bytes))
-                {
-                    returnValue = System.Drawing.Image.FromStream(memoryStream);
-                }
+                // Der Stream bleibt offen, solange das Bild lebt (Vorgabe von GDI+)
+                var memoryStream = new MemoryStream(bytes);
+                returnValue = System.Drawing.Image.FromStream(memoryStream);
             }
             return returnValue;
         }
