@@ -31,7 +31,7 @@ namespace Pridania.Miriro.Common.Extensions
         public static string WithoutExtension(this string path)
         {
             int index = 0;
-            if ((index = path.LastIndexOf('.')) != -1)
+            if ((index = path.LastIndexOf('.')) != -1 && index > path.LastIndexOfAny(new[] { '\\', '/' }))
             {
                 return path.Substring(0, index);
             }
