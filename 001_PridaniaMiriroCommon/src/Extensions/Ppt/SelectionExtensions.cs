@@ -14,7 +14,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
         public static bool ContainsShape(this Selection selection, Shape shape)
         {
             bool contains = false;
-            if (selection.HasChildShapeRange)
+            if (selection.HasChildShapeRange || selection.IsShapesSelection())
             {
                 foreach (Shape selectedShape in selection.ShapeRange)
                 {
