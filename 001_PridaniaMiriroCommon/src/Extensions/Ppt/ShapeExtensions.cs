@@ -304,12 +304,13 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
             //For a shape with text
             if (shape.HasTextFrame == MsoTriState.msoTrue)
             {
-                if (shape.TextFrame2.TextRange.Text.IndexOf(oldText) >= 0)
+                if (!string.IsNullOrEmpty(oldText) && shape.TextFrame2.TextRange.Text.IndexOf(oldText) >= 0)
                 {
-                    while (shape.TextFrame2.TextRange.Text.IndexOf(oldText) >= 0)
+                    int startIndex = shape.TextFrame2.TextRange.Text.IndexOf(oldText);
+                    while (startIndex >= 0)
                     {
-                        int startIndex = shape.TextFrame2.TextRange.Text.IndexOf(oldText);
                         (shape.TextFrame2.TextRange.get_Characters(startIndex + 1, oldText.Length)).Text = newText;
+                        startIndex = shape.TextFrame2.TextRange.Text.IndexOf(oldText, startIndex + (newText?.Length ?? 0));
                     }
                 }
             }
@@ -432,9 +433,12 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
                 shape.TextFrame2.TextRange.Font.Fill.BackColor.RGB = shape.TextFrame2.TextRange.Font.Fill.BackColor.RGB;
             }
 
-            foreach (Shape groupShape in shape.GroupItems)
+            if (shape.Type == MsoShapeType.msoGroup)
             {
-                groupShape.ConvertColorsToRGB();
+                foreach (Shape groupShape in shape.GroupItems)
+                {
+                    groupShape.ConvertColorsToRGB();
+                }
             }
         }
 
