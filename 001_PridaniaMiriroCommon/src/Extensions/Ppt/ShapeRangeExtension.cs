@@ -61,6 +61,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
         public static Image ToImage(this ShapeRange range, float width = 0, float height = 0)
         {
             Image result = null;
+            range.Select();
             var path = Selection2Image(Guid.NewGuid().ToString().Replace("-",string.Empty), true, width, height);
             
             result = path.TryFromFileCopy();
