@@ -49,7 +49,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
         {
             Slide result = null;
 
-            var index = slides.Count;
+            var index = slides.Count + 1;
             try
             {
                 slides.Add(index, layout);
