@@ -123,7 +123,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
             for (int i = 1; i <= tags.Count; i++)
             {
                 var tagName = tags.Name(i);
-                if (tagName == tagValue)
+                if (string.Equals(tagName, tagValue, StringComparison.InvariantCultureIgnoreCase))
                 {
                     
                     tags.Delete(tagName);
