@@ -15,7 +15,7 @@ namespace Pridania.Miriro.Common.Extensions
             var result = new List<T>();
             foreach (var type in assembly
                 .GetExportedTypes()
-                .Where(a => typeof(T).IsAssignableFrom(a)))
+                .Where(a => typeof(T).IsAssignableFrom(a) && !a.IsAbstract))
             {
                 var instance = (T) Activator.CreateInstance(type);
                 result.Add(instance);
