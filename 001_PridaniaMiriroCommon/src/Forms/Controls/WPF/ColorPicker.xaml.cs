@@ -23,9 +23,9 @@ namespace Pridania.Miriro.Common.Forms.Controls.WPF
         }
 
         public static readonly DependencyProperty ColorProperty = DependencyProperty.RegisterAttached(
-        "Foreground",
+        "SelectedColor",
         typeof(Color),
-        typeof(CustomColorSelector),
+        typeof(ColorPicker),
         new FrameworkPropertyMetadata(
             System.Windows.Media.Colors.Transparent, ValueChangedCallback));
 
@@ -48,7 +48,7 @@ namespace Pridania.Miriro.Common.Forms.Controls.WPF
 
         public static void SetSelectedColor(DependencyObject d, string value)
         {
-            d.SetValue(ColorProperty, value);
+            d.SetValue(ColorProperty, (Color)ColorConverter.ConvertFromString(value));
         }
 
         private static void ValueChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
