@@ -17,8 +17,9 @@ namespace Pridania.Miriro.Common.Forms.Controls.WPF.Resources
             this.Bits = new Int32[this.Width * this.Height];
             this.BitsHandle = GCHandle.Alloc(this.Bits, GCHandleType.Pinned);
             this.Bitmap = new Bitmap(this.Width, this.Height, this.Width * 4, PixelFormat.Format32bppPArgb, this.BitsHandle.AddrOfPinnedObject());
-            int stride = bitmapSource.PixelWidth * ((bitmapSource.Format.BitsPerPixel + 7) / 8);
-            bitmapSource.CopyPixels(Bits, stride, 0);
+            BitmapSource source = bitmapSource.Format.BitsPerPixel == 32 ? bitmapSource : new FormatConvertedBitmap(bitmapSource, System.Windows.Media.PixelFormats.Pbgra32, null, 0);
+            int stride = source.PixelWidth * ((source.Format.BitsPerPixel + 7) / 8);
+            source.CopyPixels(Bits, stride, 0);
         }
 
         public Bitmap Bitmap { get; private set; }
