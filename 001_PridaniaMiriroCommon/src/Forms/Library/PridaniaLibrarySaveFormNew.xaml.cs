@@ -59,7 +59,7 @@ namespace Pridania.Miriro.Common.Forms.Library
 
         public static void HideDialog()
         {
-            Dispatcher.CurrentDispatcher.Invoke(() =>
+            (instance?.Dispatcher ?? Dispatcher.CurrentDispatcher).Invoke(() =>
             {
                 if (instance != null)
                 {
