@@ -54,7 +54,13 @@ namespace Pridania.Miriro.Common.Forms.Library
 
         public static void HideDialog()
         {
-            Dispatcher.CurrentDispatcher.Invoke(() =>
+            var dialog = instance;
+            if (dialog == null)
+            {
+                return;
+            }
+
+            dialog.Dispatcher.Invoke(() =>
             {
                 if (instance != null)
                 {
