@@ -442,7 +442,7 @@ namespace Pridania.Miriro.Common.Forms
 				{
 					if (xlsSheet.Type == XlsWorksheetType.Tables || xlsSheet.Type == XlsWorksheetType.Mixed)
 					{
-						if (this._worksheetTableSelect.SelectedIndex <= 0)
+						if (this._worksheetTableSelect.SelectedIndex < (xlsSheet.Type == XlsWorksheetType.Mixed ? 1 : 0))
 						{
 							xlsSheet.Target = XlsWorksheetMixTarget.AutoFilter;
 							this._worksheetHeadlineSpin.IsEnabled = false;
