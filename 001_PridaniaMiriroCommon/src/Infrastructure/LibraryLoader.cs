@@ -11,6 +11,8 @@ namespace Pridania.Miriro.Common.Infrastructure
 {
     public class LibraryLoader
     {
+        private readonly System.Collections.Generic.Dictionary<LibraryItem, string> _loadedFiles = new System.Collections.Generic.Dictionary<LibraryItem, string>();
+
         public LibraryLoader()
         {
         }
@@ -48,10 +50,21 @@ namespace Pridania.Miriro.Common.Infrastructure
                 for (int i = 1; i < all.Length; i++)
                 {
                     var removal = all[i];
-                    removal.BackLibraryFile().TryDeleteFile();
-                    Save(removal);
+                    LoadedFile(removal).TryDeleteFile();
+                    Save(all[0]);
+                }
+                // duplicates share one BackLibraryFile (the ID is made of folder and name), the file the kept one came from goes too
+                if (!LoadedFile(all[0]).Equals(all[0].BackLibraryFile(), StringComparison.OrdinalIgnoreCase))
+                {
+                    LoadedFile(all[0]).TryDeleteFile();
                 }
             }
+        }
+
+        private string LoadedFile(LibraryItem item)
+        {
+            string file;
+            return _loadedFiles.TryGetValue(item, out file) ? file : item.BackLibraryFile();
         }
 
         private void _LoadChildren(LibraryFolder parent, LibraryItemType libraryItemType)
@@ -65,7 +78,9 @@ namespace Pridania.Miriro.Common.Infrastructure
             {
                 if (filePath.EndsWith(PridaniaFolderConstants.LibraryFileExtension))
                 {
-                    parent.AddNode(_LoadLibraryFile(libraryItemType, filePath));
+                    var item = _LoadLibraryFile(libraryItemType, filePath);
+                    _loadedFiles[item] = filePath;
+                    parent.AddNode(item);
                 }
             }
 

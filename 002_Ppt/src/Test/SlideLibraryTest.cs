@@ -7,7 +7,9 @@ using Microsoft.Office.Interop.PowerPoint;
 using NUnit.Framework;
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Common.Configuration;
+using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Infrastructure;
+using Pridania.Miriro.Common.Infrastructure.Models;
 using Pridania.Miriro.Common.Model;
 using Pridania.Miriro.Common.Model.Library;
 using Pridania.Miriro.Common.Model.Settings;
@@ -187,6 +189,21 @@ namespace Pridania.Miriro.Ppt.Test
             Assert.That(Directory.GetFiles(index).Select(Path.GetFileName), Is.EquivalentTo(new[] { "Deck.pptx", "Deck.idx" }));
             local.Path.CheckIndexState();
             Assert.That(local.Path.State.Value, Is.EqualTo(LibraryInstancePath.IndexState.Good));
+        }
+
+        [Test]
+        public void DuplicatesOfADeckAreRemovedWhenTheLibraryLoads()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(PridaniaFolderConstants.SlideLibraryPath, "Twins")).FullName;
+            string thumbnail = new Bitmap(8, 8).ToBase64String();
+            new FileSerializer().Serialize(new SlideDeckDto { Name = "Twin", Thumbnail = thumbnail, SlideCount = 1 }, Path.Combine(folder, "Twin.mlib"));
+            new FileSerializer().Serialize(new SlideDeckDto { Name = "Twin", Thumbnail = thumbnail, SlideCount = 2 }, Path.Combine(folder, "Twin - Copy.mlib"));
+            var loader = new LibraryLoader();
+            loader.Reload(Decks);
+
+            loader.Deduplicate(Decks);
+
+            Assert.That(Directory.GetFiles(folder).Select(Path.GetFileName), Is.EqualTo(new[] { "Twin.mlib" }));
         }
 
         private static void SelectTwoNewSlides()
