@@ -177,7 +177,7 @@ namespace Pridania.Miriro.Ppt.Test
         public void RebuildingTheIndexInTheSettingsIndexesTheLibrarysPresentations()
         {
             string index = Directory.CreateDirectory(Path.Combine(PridaniaFolderConstants.CommonFolderPath, PridaniaFolderConstants.PptIndexFolderName)).FullName;
-            File.WriteAllText(Path.Combine(index, "Deck.pptx"), string.Empty);
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(PridaniaFolderConstants.SlideLibraryPath).FullName, "Deck.pptx"), string.Empty);
             File.WriteAllText(Path.Combine(index, "Gone.idx"), string.Empty);
             // the settings form's library paths (the form and its document load WPF types) and the rebuild button's command
             SettingsNodeLibraryPath local = new SettingsNodeLibraryPaths(PridaniaFactory.GetInstance<Settings>().LibraryPaths).ChildrenOfType<SettingsNodeLibraryPath>().Single(n => n.Path.LocalPath == PridaniaFolderConstants.CommonFolderPath);
@@ -185,8 +185,9 @@ namespace Pridania.Miriro.Ppt.Test
 
             ((ICommand)local.CommandRebuildIndex).Execute(null);
 
-            Assert.That(() => local.Path.State.Value, Is.EqualTo(LibraryInstancePath.IndexState.Updated).After(5000, 100));
-            Assert.That(Directory.GetFiles(index).Select(Path.GetFileName), Is.EquivalentTo(new[] { "Deck.pptx", "Deck.idx" }));
+            Assert.That(() => local.Path.State.Value, Is.EqualTo(LibraryInstancePath.IndexState.NewIndex).After(5000, 100));
+            Assert.That(File.Exists(Path.Combine(index, "SlideDecks", "Deck.idx")), Is.True);
+            Assert.That(File.Exists(Path.Combine(index, "Gone.idx")), Is.False);
             local.Path.CheckIndexState();
             Assert.That(local.Path.State.Value, Is.EqualTo(LibraryInstancePath.IndexState.Good));
         }

@@ -40,10 +40,11 @@ namespace Pridania.Miriro.Common.Library.Commands
 
         public void RebuildIndex()
         {
+            var wasCorrupted = LibraryInstancePath.State.Value == LibraryInstancePath.IndexState.Corrupted;
             Execute.CallAsync(_RebuildIndex, _SafeRebuildIndex, () =>
             {
                 LibraryInstancePath.State.Value =
-                    LibraryInstancePath.State.Value == LibraryInstancePath.IndexState.Corrupted
+                    wasCorrupted
                         ? LibraryInstancePath.IndexState.NewIndex
                         : LibraryInstancePath.IndexState.Updated;
             });
@@ -55,7 +56,7 @@ namespace Pridania.Miriro.Common.Library.Commands
 
             // Load all files
             var indexFile = Path.Combine(LibraryInstancePath.LocalPath, PridaniaFolderConstants.PptIndexFolderName);
-            var libraryFiles = indexFile.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptFilePattern);
+            var libraryFiles = LibraryInstancePath.LocalPath.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptFilePattern);
             var indexedFiles = indexFile.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptIndexFilePattern, PridaniaFilePatternConstants.PptIndexDropCacheFilePattern);
 
             // Find and create missing index files
@@ -63,7 +64,7 @@ namespace Pridania.Miriro.Common.Library.Commands
             {
                 if (!indexedFiles.ContainsKey(kvp.Key))
                 {
-                    _MoveAndAddFile(kvp.Value, Path.ChangeExtension(kvp.Value, PridaniaFolderConstants.LibraryIndexFileExtension));
+                    _MoveAndAddFile(kvp.Value, Path.Combine(indexFile, kvp.Key + PridaniaFolderConstants.LibraryIndexFileExtension));
                 }
             }
 
