@@ -215,7 +215,7 @@ namespace Pridania.Miriro.Common.Model.Base
                 }
                 else
                 {
-                    if (entry.Value?.GetType().Name == nameof(List<object>))
+                    if (entry.Value != null && entry.Value.GetType().IsGenericType && entry.Value.GetType().GetGenericTypeDefinition() == typeof(List<>))
                     {
                         if (entry.Value?.GetType().GenericTypeArguments.Length == 1)
                         {
