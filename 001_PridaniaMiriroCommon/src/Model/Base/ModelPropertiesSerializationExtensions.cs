@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Globalization;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -7,6 +8,8 @@ namespace Pridania.Miriro.Common.Model.Base
 {
     public static class ModelPropertiesSerializationExtensions
     {
+        private static readonly ConcurrentDictionary<Tuple<Type, string>, XmlSerializer> Serializers = new ConcurrentDictionary<Tuple<Type, string>, XmlSerializer>();
+
         /// <summary>
         /// Writes each property value of the model as a child element of <paramref name="target"/>; model values are written nested.
         /// </summary>
@@ -30,7 +33,7 @@ namespace Pridania.Miriro.Common.Model.Base
         {
             using (var reader = element.CreateReader())
             {
-                return (T)new XmlSerializer(typeof(T), new XmlRootAttribute(element.Name.LocalName)).Deserialize(reader);
+                return (T)Serializers.GetOrAdd(Tuple.Create(typeof(T), element.Name.LocalName), key => new XmlSerializer(key.Item1, new XmlRootAttribute(key.Item2))).Deserialize(reader);
             }
         }
     }
