@@ -19,7 +19,7 @@ namespace Pridania.Miriro.Common.Model.Colors
         public static MsoThemeColorSchemeIndex ToMsoThemeColorSchemeIndex(this MsoThemeColorIndex color)
         {
             int num = (int)color;
-            if (num < 5)
+            if (num < 1)
             {
                 num = 1;
             }
