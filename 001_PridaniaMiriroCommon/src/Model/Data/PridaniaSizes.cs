@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 using Pridania.Miriro.Common.Base;
 
@@ -65,7 +66,7 @@ namespace Pridania.Miriro.Common.Model.Data
             if (element != null)
             {                
                 float size = 0f;
-                float.TryParse(element.Element("value").Value, out size);
+                float.TryParse(element.Element("value").Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out size);
                 Size = size;
             }
         }
