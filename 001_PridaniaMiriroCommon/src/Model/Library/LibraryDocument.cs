@@ -46,7 +46,7 @@ namespace Pridania.Miriro.Common.Model.Library
 			this._Providers = providers.Where(a => a != null).ToArray();
 			this._CanMoveFolder=new NotifiableObject<bool>(canMoveFolder);
 
-			foreach(var provider in providers)
+			foreach(var provider in this._Providers)
 			{
 				this.AddNode(provider);
 			}
