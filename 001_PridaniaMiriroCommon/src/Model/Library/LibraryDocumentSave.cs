@@ -300,8 +300,23 @@ namespace Pridania.Miriro.Common.Model.Library
                 else if (_currentSelection is T && !((T)_currentSelection).Name.EqualsIgnoreCaseSafe(Name.Value))
                 {
                     var parentFolder = ((T)_currentSelection).ParentOfType<LibraryFolder>();
-                    selectedItem = CreateItemCore();
-                    parentFolder.AddNode(selectedItem);
+                    if (!parentFolder.Name.EqualsIgnoreCaseSafe(Group.Value))
+                    {
+                        var itemProvider = parentFolder.ThisOrParentOfType<LibraryProvider>();
+                        parentFolder = itemProvider.ThisOrChildrenOfType<LibraryFolder>().FirstOrDefault(a => a.Name.EqualsIgnoreCaseSafe(Group.Value));
+                        if (parentFolder == null)
+                        {
+                            parentFolder = new LibraryFolder(Group.Value, itemProvider.LibraryItemType, itemProvider.IsReadonly);
+                            itemProvider.AddNode(parentFolder);
+                        }
+                    }
+
+                    selectedItem = parentFolder.ChildrenOfType<T>().FirstOrDefault(a => a.Name.EqualsIgnoreCaseSafe(Name.Value));
+                    if (selectedItem == null)
+                    {
+                        selectedItem = CreateItemCore();
+                        parentFolder.AddNode(selectedItem);
+                    }
                 }
                 else if (_currentSelection is LibraryFolder)
                 {
