@@ -64,7 +64,7 @@ namespace Pridania.Miriro.Common.Model.Library {
         }
 
         public LibraryProvider LocalProvider(LibraryItemType type) {
-            return this.Instances.First(instance => instance.LibraryPath.LibraryInstanceType == LibraryInstanceType.Local).AllProviders.First(provider => provider.LibraryItemType == type);
+            return this.Instances.First(instance => instance.LibraryPath.LibraryInstanceType == LibraryInstanceType.Local).AllProviders.First(provider => provider != null && provider.LibraryItemType == type);
         }
 
         public void Dispose() {
