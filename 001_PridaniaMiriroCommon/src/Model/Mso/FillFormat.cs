@@ -80,7 +80,6 @@ namespace Pridania.Miriro.Common.Model.Mso
                         }
                         else if (Value<Office.MsoFillType>(nameof(Type)) == Office.MsoFillType.msoFillTextured)
                         {
-                            source.PresetTextured(Office.MsoPresetTexture.msoTextureWaterDroplets);
                             SetFromSourceValue("PresetTexture", source.PresetTexture);
                             SetFromSourceValue("TextureTile", source.TextureTile);
                             SetFromSourceValue("TextureOffsetX", source.TextureOffsetX);
