@@ -221,7 +221,7 @@ namespace Pridania.Miriro.Common.Model.Mso
                 return SameResult.MajorNotEqual;
             }
                         
-            preResult = this.Bullet.DoHasSamePropertyValues(other.Bullet, errorLog, type, isEqualMethod);
+            preResult = this.Bullet != null ? this.Bullet.DoHasSamePropertyValues(other.Bullet, errorLog, type, isEqualMethod) : SameResult.Equal;
 
             // return if mandatory values are not equal
             if (preResult == SameResult.MajorNotEqual)
