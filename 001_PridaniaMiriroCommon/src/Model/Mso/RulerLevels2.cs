@@ -87,8 +87,8 @@ namespace Pridania.Miriro.Common.Model.Mso
                 {
                     // from powerpoint object level is fetched to make sure that internally gets update.
                     var wPowerpointInstance = other.Item(i);
-                    if (!IsEqualLog(other, OfficeProperties.RulerLevels2FirstMargin, firstMargin[i - 1], isEqualMethod) ||
-                        !IsEqualLog(other, OfficeProperties.RulerLevels2LeftMargin, leftMargin[i - 1], isEqualMethod))
+                    if (firstMargin[i - 1] != wPowerpointInstance.FirstMargin ||
+                        leftMargin[i - 1] != wPowerpointInstance.LeftMargin)
                         return SameResult.MajorNotEqual;
                 }
             }
