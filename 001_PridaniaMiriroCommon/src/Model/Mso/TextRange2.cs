@@ -213,7 +213,7 @@ namespace Pridania.Miriro.Common.Model.Mso
 
                 if (HasValueLog(nameof(Font), nameof(SameResult)))
                 {
-                    result = Value<TextRange2>(nameof(Font)).DoHasSamePropertyValues(other, errorLog, type, isEqualMethod);
+                    result = Value<Font2>(nameof(Font)).DoHasSamePropertyValues(other.Font, errorLog, type, isEqualMethod);
                     if (result == SameResult.MajorNotEqual)
                         return result;
 
