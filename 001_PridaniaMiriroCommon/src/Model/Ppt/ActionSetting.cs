@@ -12,7 +12,7 @@ namespace Pridania.Miriro.Common.Model.Ppt
 
         public ActionSetting() { }
         public ActionSetting(ModelProperties parent, string instancePropertyName) : base(parent, instancePropertyName) { }
-        public ActionSetting(ModelProperties parent, string instancePropertyName, Microsoft.Office.Interop.PowerPoint.ActionSetting source, List<Exception> errorLog, string type, FromSourceCustom customPassed = null) { DoFromSource(source, errorLog, type, customPassed); }
+        public ActionSetting(ModelProperties parent, string instancePropertyName, Microsoft.Office.Interop.PowerPoint.ActionSetting source, List<Exception> errorLog, string type, FromSourceCustom customPassed = null) : base(parent, instancePropertyName) { DoFromSource(source, errorLog, type, customPassed); }
 
         #endregion
 
