@@ -13,8 +13,8 @@ namespace Pridania.Miriro.Common.Model.Ppt
 
         public ActionSettings() { }
         public ActionSettings(ModelProperties parent, string instancePropertyName) : base(parent, instancePropertyName) { }
-        public ActionSettings(ModelProperties parent, string instancePropertyName, Microsoft.Office.Interop.PowerPoint.ActionSettings source, List<Exception> errorLog, string type, FromSourceCustom customPassed = null) { DoFromSource(source, errorLog, type, customPassed); }
-        public ActionSettings(ModelProperties parent, string instancePropertyName, Microsoft.Office.Interop.PowerPoint.ActionSettings source, string type, FromSourceCustom customPassed = null) { DoFromSource(source, type, customPassed); }
+        public ActionSettings(ModelProperties parent, string instancePropertyName, Microsoft.Office.Interop.PowerPoint.ActionSettings source, List<Exception> errorLog, string type, FromSourceCustom customPassed = null) : base(parent, instancePropertyName) { DoFromSource(source, errorLog, type, customPassed); }
+        public ActionSettings(ModelProperties parent, string instancePropertyName, Microsoft.Office.Interop.PowerPoint.ActionSettings source, string type, FromSourceCustom customPassed = null) : base(parent, instancePropertyName) { DoFromSource(source, type, customPassed); }
 
         #endregion
 
