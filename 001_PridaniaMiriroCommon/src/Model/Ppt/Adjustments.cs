@@ -44,13 +44,15 @@ namespace Pridania.Miriro.Common.Model.Ppt
             {
                 for (int iAdj = 0; iAdj < Values.Count; iAdj++)
                 {
-                    if (!IsEqual("Values", other[iAdj + 1], Values[iAdj], isEqualMethod))
+                    if (Values[iAdj] != other[iAdj + 1])
                     {
                         overallResult = SameResult.MajorNotEqual;
                         break;
                     }
                 }
             }
+            else
+                overallResult = SameResult.MajorNotEqual;
             return overallResult;
         }
 
