@@ -89,7 +89,6 @@ namespace Pridania.Miriro.Common.Model.Ppt
                         }
                         else if (Value<Office.MsoFillType>(nameof(Type)) == Office.MsoFillType.msoFillTextured)
                         {
-                            source.PresetTextured(Office.MsoPresetTexture.msoTextureWaterDroplets);
                             SetFromSourceValue("PresetTexture", source.PresetTexture);
                             SetFromSourceValue("TextureTile", source.TextureTile);
                             SetFromSourceValue("TextureOffsetX", source.TextureOffsetX);
@@ -153,6 +152,23 @@ namespace Pridania.Miriro.Common.Model.Ppt
                     else if (Value<Office.MsoFillType>(nameof(Type)) == Office.MsoFillType.msoFillPatterned)
                     {
                         target.Patterned(Value<Office.MsoPatternType>("Pattern"));
+                        if (ToTargetCustomPassed(customPassed, "Transparency", target.Transparency))
+                        {
+                            target.Transparency = Value<float>("Transparency");
+                        }
+                    }
+                    else if (Value<Office.MsoFillType>(nameof(Type)) == Office.MsoFillType.msoFillTextured)
+                    {
+                        if (Value<Office.MsoPresetTexture>("PresetTexture") != Office.MsoPresetTexture.msoPresetTextureMixed)
+                        {
+                            target.PresetTextured(Value<Office.MsoPresetTexture>("PresetTexture"));
+                            target.TextureTile = Value<Office.MsoTriState>("TextureTile");
+                            target.TextureOffsetX = Value<float>("TextureOffsetX");
+                            target.TextureOffsetY = Value<float>("TextureOffsetY");
+                            target.TextureHorizontalScale = Value<float>("TextureHorizontalScale");
+                            target.TextureVerticalScale = Value<float>("TextureVerticalScale");
+                            target.TextureAlignment = Value<Office.MsoTextureAlignment>("TextureAlignment");
+                        }
                         if (ToTargetCustomPassed(customPassed, "Transparency", target.Transparency))
                         {
                             target.Transparency = Value<float>("Transparency");
