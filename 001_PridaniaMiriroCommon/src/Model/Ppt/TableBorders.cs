@@ -219,45 +219,45 @@ namespace Pridania.Miriro.Common.Model.Ppt
             }
 
             SameResult result = SameResult.Equal;
-            if (Value<LineFormat>(LeftName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderLeft],
+            if ((result = Value<LineFormat>(LeftName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderLeft],
                                                                   errorLog,
                                                                   type,
-                                                                  isEqualMethod) != SameResult.Equal)
+                                                                  isEqualMethod)) != SameResult.Equal)
             {
                 return result;
             }
-            if (Value<LineFormat>(TopName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderTop],
+            if ((result = Value<LineFormat>(TopName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderTop],
                                                                  errorLog,
                                                                  type,
-                                                                 isEqualMethod) != SameResult.Equal)
+                                                                 isEqualMethod)) != SameResult.Equal)
             {
                 return result;
             }
-            if (Value<LineFormat>(RightName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderRight],
+            if ((result = Value<LineFormat>(RightName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderRight],
                                                                    errorLog,
                                                                    type,
-                                                                   isEqualMethod) != SameResult.Equal)
+                                                                   isEqualMethod)) != SameResult.Equal)
             {
                 return result;
             }
-            if (Value<LineFormat>(BottomName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderBottom],
+            if ((result = Value<LineFormat>(BottomName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderBottom],
                                                                     errorLog,
                                                                     type,
-                                                                    isEqualMethod) != SameResult.Equal)
+                                                                    isEqualMethod)) != SameResult.Equal)
             {
                 return result;
             }
-            if (Value<LineFormat>(DiagonalDownName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderDiagonalDown],
+            if ((result = Value<LineFormat>(DiagonalDownName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderDiagonalDown],
                                                                           errorLog,
                                                                           type,
-                                                                          isEqualMethod) != SameResult.Equal)
+                                                                          isEqualMethod)) != SameResult.Equal)
             {
                 return result;
             }
-            if (Value<LineFormat>(DiagonalUpName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderDiagonalUp],
+            if ((result = Value<LineFormat>(DiagonalUpName).HasSamePropertyValues(other.Borders[PpBorderType.ppBorderDiagonalUp],
                                                                         errorLog,
                                                                         type,
-                                                                        isEqualMethod) != SameResult.Equal)
+                                                                        isEqualMethod)) != SameResult.Equal)
             {
                 return result;
             }
