@@ -121,6 +121,19 @@ namespace Pridania.Miriro.Common.Model.Ppt
                 return SameResult.MajorNotEqual;
             }
 
+            if (HasValue(BordersName))
+            {
+                specificResult = Value<TableBorders>(BordersName).DoHasSamePropertyValues(other, errorLog, type, isEqualMethod);
+                if (specificResult == SameResult.MajorNotEqual)
+                {
+                    return specificResult;
+                }
+                if (specificResult == SameResult.MinorNotEqual)
+                {
+                    result = specificResult;
+                }
+            }
+
             if (this.HasNotEqualValue(MsoShapeType.msoGroup, ShapeTypeName, type) && this.HasNotEqualValue(MsoShapeType.msoLine, ShapeTypeName, type))
             {
                 if (HasValueLog(TextFrameName, type))
