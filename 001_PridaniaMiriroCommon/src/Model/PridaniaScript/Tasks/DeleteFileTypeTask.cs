@@ -19,7 +19,8 @@ namespace Pridania.Miriro.Common.Model.PridaniaScript.Tasks
         {
             foreach (string file in Files("*." + Extension.TrimStart('*', '.')))
             {
-                File.Delete(file);
+                if (file.EndsWith("." + Extension.TrimStart('*', '.'), System.StringComparison.OrdinalIgnoreCase))
+                    File.Delete(file);
             }
         }
     }
