@@ -174,6 +174,32 @@ namespace Pridania.Miriro.Ppt.Test
         }
 
         [Test]
+        public void EachAddedTeamLibraryGetsAKeyOfItsOwn()
+        {
+            Settings settings = PridaniaFactory.GetInstance<Settings>();
+            ICommand add = new CommandAddTeamLibraryPath();
+            add.Execute(null);
+            add.Execute(null);
+            add.Execute(null);
+            try
+            {
+                // the settings then list Team_2, Team_3 and the added Team_1
+                settings.LibraryPaths.Remove(settings.LibraryPaths.Single(p => p.Key == "Team_1"));
+                add.Execute(null);
+                add.Execute(null);
+
+                Assert.That(settings.LibraryPaths.Select(p => p.Key), Is.Unique);
+            }
+            finally
+            {
+                foreach (var team in settings.LibraryPaths.Where(p => p.LibraryInstanceType == LibraryInstanceType.Team).ToList())
+                {
+                    settings.LibraryPaths.Remove(team);
+                }
+            }
+        }
+
+        [Test]
         public void RebuildingTheIndexInTheSettingsIndexesTheLibrarysPresentations()
         {
             string index = Directory.CreateDirectory(Path.Combine(PridaniaFolderConstants.CommonFolderPath, PridaniaFolderConstants.PptIndexFolderName)).FullName;

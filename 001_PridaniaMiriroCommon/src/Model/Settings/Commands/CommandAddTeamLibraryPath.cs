@@ -17,6 +17,7 @@ namespace Pridania.Miriro.Common.Model.Settings.Commands
 			Configuration.Settings settings = PridaniaFactory.GetInstance<Configuration.Settings>();
 			LibraryInstancePath[] teamLibraryPaths = (from p in settings.LibraryPaths
 													 where p.LibraryInstanceType == LibraryInstanceType.Team
+													 orderby int.Parse(p.Key.SplitByUnderscore().Last())
 													 select p).ToArray();
 			int nextIndex = teamLibraryPaths.Length + 1;// default value
 			for (int i = 0; i < teamLibraryPaths.Length; i++)
