@@ -39,6 +39,9 @@ namespace Pridania.Miriro.Common.Os.EventMonitor
         // Number of handlers subscribed to each hook
         private static readonly Dictionary<SystemEventHook, int> _subscribers = new Dictionary<SystemEventHook, int>();
 
+        // Handlers subscribed to each hook
+        private static readonly Dictionary<SystemEventHook, List<EventHandler<SystemEventArgs>>> _handlers = new Dictionary<SystemEventHook, List<EventHandler<SystemEventArgs>>>();
+
         /// <summary>
         /// Raised when another window comes to the foreground
         /// </summary>
@@ -76,6 +79,7 @@ namespace Pridania.Miriro.Common.Os.EventMonitor
                 }
 
                 hook.SystemEventRaised += handler;
+                Handlers(hook).Add(handler);
                 _subscribers[hook] = SubscriberCount(hook) + 1;
                 if (!hook.IsActive)
                 {
@@ -89,7 +93,7 @@ namespace Pridania.Miriro.Common.Os.EventMonitor
         {
             lock (_lock)
             {
-                if (handler == null || SubscriberCount(hook) == 0)
+                if (handler == null || SubscriberCount(hook) == 0 || !Handlers(hook).Remove(handler))
                 {
                     return;
                 }
@@ -112,6 +116,17 @@ namespace Pridania.Miriro.Common.Os.EventMonitor
         {
             int count;
             return _subscribers.TryGetValue(hook, out count) ? count : 0;
+        }
+
+        private static List<EventHandler<SystemEventArgs>> Handlers(SystemEventHook hook)
+        {
+            List<EventHandler<SystemEventArgs>> list;
+            if (!_handlers.TryGetValue(hook, out list))
+            {
+                list = new List<EventHandler<SystemEventArgs>>();
+                _handlers[hook] = list;
+            }
+            return list;
         }
 
         private static void OnWinEvent(IntPtr hWinEventHook, int eventType, IntPtr hwnd, int idObject, int idChild, uint dwEventThread, uint dwmsEventTime)
