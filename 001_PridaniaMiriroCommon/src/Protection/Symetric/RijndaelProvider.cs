@@ -83,6 +83,7 @@ namespace Pridania.Miriro.Common.Protection.Symetric
         {
             if (String.IsNullOrEmpty(clearText)) { return new Byte[0]; }
             Byte[] clearBytes = (encoding ?? RijndaelProvider.encoding).GetBytes(clearText);
+            this.GetDeriveBytes().Reset();
             return EncryptInternal(clearBytes,
             this.GetDeriveBytes().GetBytes(32),
             this.GetDeriveBytes().GetBytes(16));
@@ -98,6 +99,7 @@ namespace Pridania.Miriro.Common.Protection.Symetric
         {
             if (String.IsNullOrEmpty(clearText)) { return String.Empty; }
             Byte[] clearBytes = (encoding ?? RijndaelProvider.encoding).GetBytes(clearText);
+            this.GetDeriveBytes().Reset();
             return Convert.ToBase64String(EncryptInternal(clearBytes,
             this.GetDeriveBytes().GetBytes(32),
             this.GetDeriveBytes().GetBytes(16)));
@@ -110,6 +112,7 @@ namespace Pridania.Miriro.Common.Protection.Symetric
         public String EncryptBytesToBase64String(Byte[] clearBytes)
         {
             if (clearBytes == null || clearBytes.Length == 0) { return String.Empty; }
+            this.GetDeriveBytes().Reset();
             return Convert.ToBase64String(EncryptInternal(clearBytes,
             this.GetDeriveBytes().GetBytes(32),
             this.GetDeriveBytes().GetBytes(16)));
@@ -123,6 +126,7 @@ namespace Pridania.Miriro.Common.Protection.Symetric
         public Byte[] EncryptBytes(Byte[] clearBytes)
         {
             if (clearBytes == null || clearBytes.Length == 0) { return new Byte[0]; }
+            this.GetDeriveBytes().Reset();
             return EncryptInternal(clearBytes,
             this.GetDeriveBytes().GetBytes(32),
             this.GetDeriveBytes().GetBytes(16));
@@ -143,6 +147,7 @@ namespace Pridania.Miriro.Common.Protection.Symetric
 
             Byte[] cipheredBytes = Convert.FromBase64String(base64Text);
             Encoding enc = encoding != null ? encoding : RijndaelProvider.encoding;
+            this.GetDeriveBytes().Reset();
 
             try
             {
@@ -163,6 +168,7 @@ namespace Pridania.Miriro.Common.Protection.Symetric
         public Byte[] DecryptBase64TextToBytes(String base64Text)
         {
             if (String.IsNullOrWhiteSpace(base64Text)) { return new Byte[0]; }
+            this.GetDeriveBytes().Reset();
 
             Byte[] cipheredBytes = Convert.FromBase64String(base64Text);
 
@@ -185,6 +191,7 @@ namespace Pridania.Miriro.Common.Protection.Symetric
         public String DecryptBytesToText(Byte[] encryptedBytes, Encoding encoding = null)
         {
             if (encryptedBytes == null || encryptedBytes.Length == 0) { return String.Empty; }
+            this.GetDeriveBytes().Reset();
             try
             {
                 Encoding enc = encoding != null ? encoding : RijndaelProvider.encoding;
@@ -205,6 +212,7 @@ namespace Pridania.Miriro.Common.Protection.Symetric
         public Byte[] DecryptBytes(Byte[] encryptedBytes)
         {
             if (encryptedBytes == null || encryptedBytes.Length == 0) { return new Byte[0]; }
+            this.GetDeriveBytes().Reset();
             try
             {
                 Byte[] decipheredBytes = DecryptInternal(encryptedBytes, this.GetDeriveBytes().GetBytes(32), this.GetDeriveBytes().GetBytes(16));
