@@ -64,7 +64,7 @@ namespace Pridania.Miriro.Common.Service.Cloud
 
             var uri = new Uri(unc.Replace("@SSL", string.Empty));
 
-            return uri.AbsoluteUri.Replace(uri.Scheme, isHttps ? Uri.UriSchemeHttps : Uri.UriSchemeHttp);
+            return (isHttps ? Uri.UriSchemeHttps : Uri.UriSchemeHttp) + uri.AbsoluteUri.Substring(uri.Scheme.Length);
         }
 
         public string LocalPathToUrl(string urlNamespace, string mountPoint, string path)
