@@ -21,9 +21,10 @@ namespace Pridania.Miriro.Common.Service
 
             foreach (Account account in objApp.Session.Accounts)
             {
-                if (account.SmtpAddress.Contains(message.SendUsingAccount))
+                if (string.Equals(account.SmtpAddress, message.SendUsingAccount, StringComparison.OrdinalIgnoreCase))
                 {
                     objMail.SendUsingAccount = account;
+                    break;
                 }
             }
 
