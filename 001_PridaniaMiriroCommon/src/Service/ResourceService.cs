@@ -23,6 +23,7 @@ namespace Pridania.Miriro.Common.Service
         public Stream Open(string name)
         {
             return AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => !a.IsDynamic)
                 .ToDictionary(a => a, a => a.GetManifestResourceNames().FirstOrDefault(r => r.Contains(name)))
                 .Where(a => !string.IsNullOrWhiteSpace(a.Value))
                 .Select(a => a.Key.GetManifestResourceStream(a.Value))
