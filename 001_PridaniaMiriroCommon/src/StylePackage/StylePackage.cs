@@ -148,13 +148,13 @@ namespace Pridania.Miriro.Common.StylePackage
 
         public void WriteStylePackageTimestampToConfig()
         {
-            PridaniaFactory.GetInstance<Configuration.ConfigurationFile>().UpsertNode("StylePackage", "FileTimestamp", lastModified.ToString(new CultureInfo("UTF-8")));
+            PridaniaFactory.GetInstance<Configuration.ConfigurationFile>().UpsertNode("StylePackage", "FileTimestamp", lastModified.ToString(CultureInfo.InvariantCulture));
         }
 
         public DateTime GetStylePackageTimestamp()
         {
             DateTime rdt = new DateTime();
-            var tryDateTime = DateTime.TryParse(PridaniaFactory.GetInstance<Configuration.ConfigurationFile>().TryGetValue("StylePackage", "FileTimestamp", DateTime.MinValue.ToString(new CultureInfo("UTF-8"))), out rdt) ? rdt : DateTime.MinValue;
+            var tryDateTime = DateTime.TryParse(PridaniaFactory.GetInstance<Configuration.ConfigurationFile>().TryGetValue("StylePackage", "FileTimestamp", DateTime.MinValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture, DateTimeStyles.None, out rdt) ? rdt : DateTime.MinValue;
             return tryDateTime;
         }
     }
