@@ -11,6 +11,8 @@ namespace Pridania.Miriro.Common.Utils
         private readonly Action _action;
         private readonly object _lock = new object();
         private readonly Timer _timer;
+        private bool _isTicking;
+        private int? _forcedDelay;
 
         public SequentialTimer(bool enabled, int intervallMS, Action action)
         {
@@ -34,7 +36,7 @@ namespace Pridania.Miriro.Common.Utils
             {
                 Enabled = enabled;
                 IntervallMS = intervallMS;
-                if (!IsDisposed)
+                if (!IsDisposed && !_isTicking)
                 {
                     _timer.Change(enabled ? intervallMS : Timeout.Infinite, Timeout.Infinite);
                 }
@@ -50,13 +52,28 @@ namespace Pridania.Miriro.Common.Utils
             {
                 if (Enabled && !IsDisposed)
                 {
-                    _timer.Change(Math.Min(delayMilliseconds, IntervallMS), Timeout.Infinite);
+                    if (_isTicking)
+                    {
+                        _forcedDelay = Math.Min(delayMilliseconds, IntervallMS);
+                    }
+                    else
+                    {
+                        _timer.Change(Math.Min(delayMilliseconds, IntervallMS), Timeout.Infinite);
+                    }
                 }
             }
         }
 
         private void OnTick(object state)
         {
+            lock (_lock)
+            {
+                if (_isTicking)
+                {
+                    return;
+                }
+                _isTicking = true;
+            }
             try
             {
                 if (Enabled && !IsDisposed)
@@ -68,9 +85,12 @@ namespace Pridania.Miriro.Common.Utils
             {
                 lock (_lock)
                 {
+                    _isTicking = false;
+                    int dueTime = _forcedDelay ?? IntervallMS;
+                    _forcedDelay = null;
                     if (Enabled && !IsDisposed)
                     {
-                        _timer.Change(IntervallMS, Timeout.Infinite);
+                        _timer.Change(dueTime, Timeout.Infinite);
                     }
                 }
             }
