@@ -25,7 +25,7 @@ internal static class ClipboardTableCleaner
             var oldSelection = RememberOldSelection();
             try
             {
-                oldSelection.CleanTableColumns();
+                isSelectionChanged = oldSelection.CleanTableColumns();
             }
             finally
             {
