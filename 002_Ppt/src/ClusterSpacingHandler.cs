@@ -131,10 +131,10 @@ internal sealed class ClusterSpacingHandler : SelectionChangedHandler
                         distanceY = Math.Max(layout.GetRowGap(), 0);
                     }
 
-                    offsetX = Math.Min(FloatExtensions.CentimeterToPoints(0.1f), (float)distanceX) * (-1);
+                    offsetX = Math.Min(FloatExtensions.CentimeterToPoints(0.1f), Math.Min((float)distanceX, (float)distanceY)) * (-1);
                     offsetX -= Math.Max((float)distanceX - (float)distanceY, 0);
 
-                    offsetY = Math.Min(FloatExtensions.CentimeterToPoints(0.1f), (float)distanceY) * (-1);
+                    offsetY = Math.Min(FloatExtensions.CentimeterToPoints(0.1f), Math.Min((float)distanceX, (float)distanceY)) * (-1);
                     offsetY -= Math.Max((float)distanceY - (float)distanceX, 0);
 
                     distanceX += offsetX;
