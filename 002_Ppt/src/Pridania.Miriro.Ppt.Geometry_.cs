@@ -715,8 +715,8 @@ internal sealed class ShapeAlignmentCommands
         if (newShape == null)
         {
             // take the left-most/top-most shape
-            newShape = shapes.Where(s => s.Left == leftMost).ToList()
-               .Where(s => s.Top == topMost).ToList()[0];
+            newShape = shapes.OrderBy(s => ShapeExtensions.Left(s))
+               .ThenBy(s => ShapeExtensions.Top(s)).First();
         }
 
         // reverse forach to merge shapes
@@ -933,13 +933,13 @@ internal sealed class ShapeAlignmentCommands
                         text.ToTarget(newShape.TextFrame2);
                     }
                 }
+
+                // delete old shape
+                shapes.Delete();
+
+                // select new shapes
+                slide.Shapes.Range(names.ToArray()).Select();
             }
-
-            // delete old shape
-            shapes.Delete();
-
-            // select new shapes
-            slide.Shapes.Range(names.ToArray()).Select();
 
             // restore new undo entry
             PridaniaFactory.GetInstance<Application>().NewUndoEntry();
@@ -1051,7 +1051,7 @@ internal sealed class ShapeAlignmentCommands
                 {
                     text.get_Characters(text.Text.Length, -1).Delete();
                 }
-                duplicate.TextFrame2.TextRange.get_Characters(1, selectionStart).Delete();
+                duplicate.TextFrame2.TextRange.get_Characters(1, selectionStart - 1).Delete();
                 if (newText.Text.StartsWith(PpFormat.ParagraphBreak) || newText.Text.StartsWith(PpFormat.ParagraphBreakNewLine))
                 {
                     newText.get_Characters(1, -1).Delete();
