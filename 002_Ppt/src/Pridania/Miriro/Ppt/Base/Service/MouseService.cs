@@ -75,6 +75,7 @@ namespace Pridania.Miriro.Ppt.Base.Service
 
                 if (NewSelectionOnNextMouseUp)
                 {
+                    NewSelectionOnNextMouseUp = false;
                     SetupDelayedMouseLeftUp(100);
                 }
             }
@@ -138,7 +139,7 @@ namespace Pridania.Miriro.Ppt.Base.Service
                                 }
                                 else
                                 {
-                                    if (!NewSelectionOnNextMouseUp)
+                                    if (MouseLeftUpDelayedTimer == null)
                                     {
                                         SetupDelayedMouseLeftUp(200);
                                     }
@@ -150,7 +151,7 @@ namespace Pridania.Miriro.Ppt.Base.Service
                             }
                             else
                             {
-                                if (!NewSelectionOnNextMouseUp)
+                                if (MouseLeftUpDelayedTimer == null)
                                 {
                                     SetupDelayedMouseLeftUp(200);
                                 }
