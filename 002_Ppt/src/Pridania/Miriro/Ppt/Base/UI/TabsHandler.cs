@@ -52,10 +52,15 @@ namespace Pridania.Miriro.Ppt.Base.UI
             }
 
             IAccessible[] children = new IAccessible[childCount];
+            object[] rawChildren = new object[childCount];
             int obtained = 0;
             if (childCount != 0)
             {
-                AccessibleChildren(accessible, 0, childCount, children, ref obtained);
+                AccessibleChildren(accessible, 0, childCount, rawChildren, ref obtained);
+                for (int i = 0; i < obtained && i < childCount; i++)
+                {
+                    children[i] = rawChildren[i] as IAccessible;
+                }
             }
 
             return children;
