@@ -47,7 +47,7 @@ namespace Pridania.Miriro.Ppt.Components
 
         public override string GetItemLabel(IRibbonControl control, int index)
         {
-            return GetItemProvider(control).ElementAt(index)?.Name;
+            return GetItemProvider(control).ChildrenOfType<T>().ElementAt(index)?.Name;
         }
 
         public override bool GetShowLabel(IRibbonControl control) { return true; }
