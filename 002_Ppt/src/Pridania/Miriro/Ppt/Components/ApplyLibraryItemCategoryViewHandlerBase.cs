@@ -1,6 +1,7 @@
 using Microsoft.Office.Core;
 using System;
 using System.Linq;
+using System.Security;
 using Pridania.Miriro.Common.Model.Library;
 using Pridania.Miriro.Common.Contribution.OfficeUI;
 using Pridania.Miriro.Ppt.Base.UI;
@@ -50,7 +51,7 @@ namespace Pridania.Miriro.Ppt.Components
             bool hasFolders = folder.ChildrenOfType<LibraryFolder>().Any() && folder.ChildrenOfType<LibraryItem>().Any();
             if (folder.ChildrenOfType<LibraryFolder>().Any())
             {
-                s += string.Format(@"<button id=""{0}_Folder_{1}"" label=""{2}"" tag=""{3}""  getImage=""GetVerticalMenuThumbnail"" get+++items=""{0};FlatView;0"" />", _handlerKey, Guid.NewGuid(), folder.Name, hasFolders ? "Folder" : string.Empty);
+                s += string.Format(@"<button id=""{0}_Folder_{1}"" label=""{2}"" tag=""{3}""  getImage=""GetVerticalMenuThumbnail"" get+++items=""{0};FlatView;0"" />", _handlerKey, Guid.NewGuid(), SecurityElement.Escape(folder.Name), hasFolders ? "Folder" : string.Empty);
                 foreach (var childFolder in folders)
                 {
                     s += GetContent(childFolder, ref j);
@@ -59,7 +60,7 @@ namespace Pridania.Miriro.Ppt.Components
             }
             if (folder.ChildrenOfType<LibraryItem>().Any())
             {
-                s += @"<dynamicMenu id=""" + _handlerKey + j++ + @""" label=""" + folder.Name + (hasFolders ? @""" tag=""Folder" : string.Empty) + @""" getImage=""GetVerticalMenuThumbnail"">";
+                s += @"<dynamicMenu id=""" + _handlerKey + j++ + @""" label=""" + SecurityElement.Escape(folder.Name) + (hasFolders ? @""" tag=""Folder" : string.Empty) + @""" getImage=""GetVerticalMenuThumbnail""></dynamicMenu>";
             }
             return s;
         }
