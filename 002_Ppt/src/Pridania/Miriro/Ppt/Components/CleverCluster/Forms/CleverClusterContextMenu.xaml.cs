@@ -118,6 +118,7 @@ namespace Pridania.Miriro.Ppt.Components.CleverCluster.Forms
                 string masterObjectId = PowerPointCurrentPresentationInfo.ActiveWindow.Selection.ShapeRange[1].Tags["PAIMasterObjectId"];
                 List<Shape> shapeList = clusterCalc.FindShapesByTag(PowerPointCurrentPresentationInfo.ActiveSlide(true, false), masterObjectId);
                 targetShape = clusterCalc.FindShapeAt(shapeList, selection.ShapeRange[1].Tags["PAIRowStart"].SafeToInt32() - 1, selection.ShapeRange[1].Tags["PAIColStart"].SafeToInt32());
+                result = targetShape != null;
                 if (targetShape != null)
                 {
                     result = selection.ShapeRange[1].Tags["PAIColStart"] == targetShape.Tags["PAIColStart"]
@@ -168,6 +169,7 @@ namespace Pridania.Miriro.Ppt.Components.CleverCluster.Forms
                 string masterObjectId = PowerPointCurrentPresentationInfo.ActiveWindow.Selection.ShapeRange[1].Tags["PAIMasterObjectId"];
                 List<Shape> shapeList = clusterCalc.FindShapesByTag(PowerPointCurrentPresentationInfo.ActiveSlide(true, false), masterObjectId);
                 targetShape = clusterCalc.FindShapeAt(shapeList, selection.ShapeRange[1].Tags["PAIRowStart"].SafeToInt32(), selection.ShapeRange[1].Tags["PAIColStart"].SafeToInt32() - 1);
+                result = targetShape != null;
                 if (targetShape != null)
                 {
                     result = selection.ShapeRange[1].Tags["PAIRowStart"] == targetShape.Tags["PAIRowStart"]
