@@ -138,8 +138,8 @@ namespace Pridania.Miriro.Ppt.Components.CleverCluster.Forms
 
             if (ctrlDown)
             {
-                columnGap = Math.Max((float)((currentSizeManager.GetColumnsExtent() * widthRatio - currentSizeManager.Columns.Sum(x => x.Height)) / (currentSizeManager.Columns.Count - 1)), 0);
-                rowGap = Math.Max((float)((currentSizeManager.GetRowsExtent() * heightRatio - currentSizeManager.Rows.Sum(y => y.Height)) / (currentSizeManager.Rows.Count - 1)), 0);
+                columnGap = currentSizeManager.Columns.Count > 1 ? Math.Max((float)((currentSizeManager.GetColumnsExtent() * widthRatio - currentSizeManager.Columns.Sum(x => x.Height)) / (currentSizeManager.Columns.Count - 1)), 0) : columnGap;
+                rowGap = currentSizeManager.Rows.Count > 1 ? Math.Max((float)((currentSizeManager.GetRowsExtent() * heightRatio - currentSizeManager.Rows.Sum(y => y.Height)) / (currentSizeManager.Rows.Count - 1)), 0) : rowGap;
                 newSizeManager.SpaceColumns(columnGap);
                 newSizeManager.SpaceRows(rowGap);
             }
@@ -232,8 +232,8 @@ namespace Pridania.Miriro.Ppt.Components.CleverCluster.Forms
                     var verticalSpace = (float)(((manager.Rows.Sum(y => y.Height) + ((manager.Rows.Count - 1) * origShapeRangeTop)) * heightRatio - ((manager.Rows.Count - 1) * origShapeRangeTop)) / manager.Rows.Sum(y => y.Height));
                     if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
                     {
-                        origShapeRangeLeft = Math.Max((float)((manager.GetColumnsExtent() * widthRatio - manager.Columns.Sum(x => x.Height)) / (manager.Columns.Count - 1)), 0);
-                        origShapeRangeTop = Math.Max((float)((manager.GetRowsExtent() * heightRatio - manager.Rows.Sum(y => y.Height)) / (manager.Rows.Count - 1)), 0);
+                        origShapeRangeLeft = manager.Columns.Count > 1 ? Math.Max((float)((manager.GetColumnsExtent() * widthRatio - manager.Columns.Sum(x => x.Height)) / (manager.Columns.Count - 1)), 0) : origShapeRangeLeft;
+                        origShapeRangeTop = manager.Rows.Count > 1 ? Math.Max((float)((manager.GetRowsExtent() * heightRatio - manager.Rows.Sum(y => y.Height)) / (manager.Rows.Count - 1)), 0) : origShapeRangeTop;
                         manager.SpaceColumns(origShapeRangeLeft);
                         manager.SpaceRows(origShapeRangeTop);
                         manager.ApplyAllPositions();
