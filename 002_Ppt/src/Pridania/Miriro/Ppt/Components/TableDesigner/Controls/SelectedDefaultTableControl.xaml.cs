@@ -465,6 +465,14 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Controls
 
             _selectedTable = newTable.GetTable();
 
+            var tableService = PridaniaFactory.GetInstance<TableService>();
+            tableService.SelectedColumns.CollectionChanged -= SelectedColumns_CollectionChanged;
+            tableService.Events.RaiseColumnSelectionChanged -= SelectedColumnChanged;
+            tableService.Events.ColumnDimensionChanged -= ColumnDimensionChanged;
+            tableService.SelectedColumns.CollectionChanged += SelectedColumns_CollectionChanged;
+            tableService.Events.RaiseColumnSelectionChanged += SelectedColumnChanged;
+            tableService.Events.ColumnDimensionChanged += ColumnDimensionChanged;
+
             SetupView(true);
             
             PridaniaFactory.GetInstance<TableService>().ActivateTemplateDesignMode();
