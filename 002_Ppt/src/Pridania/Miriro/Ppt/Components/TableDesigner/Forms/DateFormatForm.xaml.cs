@@ -90,14 +90,28 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Forms
 
         private void DateFormatTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            this.formatPreviewLabel.Content = $"Your Format: {Now.ToString(formatComboBox.Text, this.GetCultureByLCID(this.LCID))}";
+            try
+            {
+                this.formatPreviewLabel.Content = $"Your Format: {Now.ToString(formatComboBox.Text, this.GetCultureByLCID(this.LCID))}";
+            }
+            catch (FormatException)
+            {
+                this.formatPreviewLabel.Content = "Your Format: ";
+            }
             this.okButton.IsEnabled = !string.IsNullOrWhiteSpace(formatComboBox.Text);
 
         }
 
         private void Cb_Language_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            this.formatPreviewLabel.Content = $"Your Format: {Now.ToString(formatComboBox.Text, this.GetCultureByLCID(this.LCID))}";
+            try
+            {
+                this.formatPreviewLabel.Content = $"Your Format: {Now.ToString(formatComboBox.Text, this.GetCultureByLCID(this.LCID))}";
+            }
+            catch (FormatException)
+            {
+                this.formatPreviewLabel.Content = "Your Format: ";
+            }
             this.okButton.IsEnabled = !string.IsNullOrWhiteSpace(formatComboBox.Text);
         }
 
