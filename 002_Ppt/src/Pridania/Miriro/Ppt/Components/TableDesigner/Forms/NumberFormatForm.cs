@@ -25,8 +25,8 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Forms
 
 			this.FormatComboBox.Text = format;
 
-			var sep = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-			var sep2 = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator;
+			var sep = System.Globalization.CultureInfo.InvariantCulture.NumberFormat.NumberGroupSeparator;
+			var sep2 = System.Globalization.CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator;
 
 			double example;
 
@@ -99,8 +99,16 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Forms
 			example = 1234567.89;
 
 			// Vorschau
-			this.SelectedFormatLabel.Content = Properties.Localized.Example + example.ToString(this.FormatComboBox.Text);
-			this.NegativeFormatLabel.Content = Properties.Localized.Example + (-example).ToString(this.FormatComboBox.Text);
+			try
+			{
+				this.SelectedFormatLabel.Content = Properties.Localized.Example + example.ToString(this.FormatComboBox.Text);
+				this.NegativeFormatLabel.Content = Properties.Localized.Example + (-example).ToString(this.FormatComboBox.Text);
+			}
+			catch (System.FormatException)
+			{
+				this.SelectedFormatLabel.Content = Properties.Localized.Example;
+				this.NegativeFormatLabel.Content = Properties.Localized.Example;
+			}
 
 			// Format congruent
 			this.OkButton.IsEnabled = (!System.String.IsNullOrWhiteSpace(this.FormatComboBox.Text));
