@@ -100,6 +100,18 @@ namespace Pridania.Miriro.Ppt.Test
         }
 
         [Test]
+        public void AColumnsSavedColoursComeBack()
+        {
+            var column = table.Columns.AllItems().OfType<CheckBoxColumn>().Single();
+            var saved = new CheckBoxColumnConfiguration(column) { RedFontColor = 0x123456, GreenFontColor = 0x654321 }.Serialize();
+            var restored = new CheckBoxColumnConfiguration(column);
+
+            restored.Deserialize(saved);
+
+            Assert.That(new[] { restored.RedFontColor, restored.GreenFontColor }, Is.EqualTo(new[] { 0x123456, 0x654321 }));
+        }
+
+        [Test]
         public void DataIsRenderedAsColumnsAndRowsOfShapesWithTheCellTexts()
         {
             Assert.That(table.Columns.AllItems().Select(c => c.GetType()), Is.EqualTo(Kinds));

@@ -41,8 +41,8 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
             this.DeserializeInternal(element);
             if (element != null)
             {
-                element.FromInvariantString("RedFontColor", this.RedFontColor);
-                element.FromInvariantString("GreenFontColor", this.GreenFontColor);
+                this.PropertyDirectSet(element.FromInvariantString("RedFontColor", this.RedFontColor), "RedFontColor");
+                this.PropertyDirectSet(element.FromInvariantString("GreenFontColor", this.GreenFontColor), "GreenFontColor");
                 this.HasDeserialized = true;
             }
         }
