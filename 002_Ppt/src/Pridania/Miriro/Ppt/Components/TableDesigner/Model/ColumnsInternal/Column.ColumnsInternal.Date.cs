@@ -236,7 +236,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
                     throw new ArgumentException();
                 }
 
-                DateTime dateTimeValue = adorner.Parent.DataBoundValue().TryGetConvertedValue(DateTime.MinValue);
+                DateTime dateTimeValue = getBoundDateTime(adorner);
                 DateFormatRule getTheRuleEvenItIsNotTrue = null;
 
                 if (UseConditionalFormating && DateFormatRuleExtensions.FindMatchingDateRule(ColumnConfiguration.FormatRules, dateTimeValue, ref getTheRuleEvenItIsNotTrue))
@@ -263,7 +263,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
                     throw new ArgumentException();
                 }
 
-                DateTime dateTimeValue = adorner.Parent.DataBoundValue().TryGetConvertedValue(DateTime.MinValue);
+                DateTime dateTimeValue = getBoundDateTime(adorner);
                 DateFormatRule getTheRuleEvenItIsNotTrue = null;
 
                 if (UseConditionalFormating && DateFormatRuleExtensions.FindMatchingDateRule(ColumnConfiguration.FormatRules, dateTimeValue, ref getTheRuleEvenItIsNotTrue))
@@ -368,6 +368,22 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
             }
 
             return info;
+        }
+
+        private DateTime getBoundDateTime(CellAdorner adorner)
+        {
+            var dataBoundValue = adorner.Parent.DataBoundValue();
+            DateTime dateTimeValue = dataBoundValue.TryGetConvertedValue(DateTime.MinValue);
+            if (dateTimeValue == DateTime.MinValue)
+            {
+                double doubleValue = dataBoundValue.TryGetConvertedValue(0d);
+                if (doubleValue != 0)
+                {
+                    dateTimeValue = DateTime.FromOADate(doubleValue);
+                }
+            }
+
+            return dateTimeValue;
         }
         #endregion
     }
