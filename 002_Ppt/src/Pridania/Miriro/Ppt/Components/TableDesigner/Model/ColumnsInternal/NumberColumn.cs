@@ -191,6 +191,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
         private double GetSummaryText(TablePaintMode tablePaintMode, NumberColumnSummaryMode summaryMode)
         {
             double sumValue = 0;
+            int count = 0;
             if (Table.DataProvider.Columns2()[DataSourceIndex].IsNumberTypeDataColumn())
             {
                 double value = 0;
@@ -219,10 +220,12 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
                                     if (item.IsMerged == false)
                                     {
                                         value += numberValue;
+                                        count++;
                                     }
                                     else if (item.IsMerged && mergedItems.Contains(item.MergeSource) == false)
                                     {
                                         value += numberValue;
+                                        count++;
                                         mergedItems.Add(item.MergeSource);
                                     }
                                 }
@@ -242,10 +245,12 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
                                     if (item.IsMerged == false)
                                     {
                                         value += numberValue;
+                                        count++;
                                     }
                                     else if (item.IsMerged && mergedItems.Contains(item.MergeSource) == false)
                                     {
                                         value += numberValue;
+                                        count++;
                                         mergedItems.Add(item.MergeSource);
                                     }
                                 }
@@ -263,7 +268,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
 
             if (summaryMode == NumberColumnSummaryMode.Average)
             {
-                sumValue /= Table.DataProvider.Rows().Length;
+                sumValue = count > 0 ? sumValue / count : 0;
             }
             return sumValue;
         }
