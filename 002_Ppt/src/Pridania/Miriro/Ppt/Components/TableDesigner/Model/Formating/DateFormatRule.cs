@@ -116,6 +116,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.Formating
             {
                 Value = this.Value,
                 Condition = this.Condition,
+                IgnoreTime = this.IgnoreTime,
                 StopIfTrue = this.StopIfTrue,
                 FontColor = this.FontColor,
                 FontBold = this.FontBold,
