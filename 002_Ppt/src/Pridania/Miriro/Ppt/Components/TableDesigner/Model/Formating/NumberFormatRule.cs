@@ -19,10 +19,10 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.Formating
                     switch (rule.Condition)
                     {
                         case NumberFormatCondition.Match:
-                            match = (number == rule.Value);
+                            match = (Math.Abs(number - rule.Value) < 0.00001);
                             break;
                         case NumberFormatCondition.DontMatch:
-                            match = (number != rule.Value);
+                            match = (Math.Abs(number - rule.Value) >= 0.00001);
                             break;
                         case NumberFormatCondition.Above:
                             match = (number > rule.Value);
