@@ -17,8 +17,11 @@ static class ShapeExtensions2
         #region shape position/size offset
         @this.Left += dx;
         @this.Width += scalex;
-        @this.Top -= (@this.Height * newWidth / scale - @this.Height) / 2;
-        @this.Height = @this.Height * newWidth / scale;
+        if (0 != scale)
+        {
+            @this.Top -= (@this.Height * newWidth / scale - @this.Height) / 2;
+            @this.Height = @this.Height * newWidth / scale;
+        }
         #endregion
 
         #region save scale in Tag for shape
