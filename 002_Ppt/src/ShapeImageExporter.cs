@@ -19,7 +19,7 @@ internal static class ShapeImageExporter
         if (exportHeight == 0 || exportWidth == 0)
         {
             app.ActiveWindow.Selection.ShapeRange.Export(image, PpShapeFormat.ppShapeFormatPNG, 0, 0, PpExportMode.ppRelativeToSlide);
-            return null;
+            return image;
         }
         //Kopieren
         if (takeSlide && app.ActiveWindow.Selection.Type == PpSelectionType.ppSelectionShapes)
