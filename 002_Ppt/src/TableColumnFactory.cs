@@ -14,7 +14,7 @@ using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 internal static class TableColumnFactory
 {
     internal static List<string> ShapeColumnKeywords =
-        new List<string>() { "canlendar", "Kalender", "calendrier", "compañero", "calendario" };
+        new List<string>() { "calendar", "Kalender", "calendrier", "compañero", "calendario" };
 
     /// <summary>
     /// Create new column relied on the given information in the boundle range and parameter. 
@@ -78,7 +78,7 @@ internal static class TableColumnFactory
             DataHeader dataHeader = table.DataProvider.Columns2()[rangeEndCol];
 
             bool isCalendar = ShapeColumnKeywords.Any(
-                delegate (string x) { return columnDataName.ToLower().Contains(x); });
+                delegate (string x) { return columnDataName.ToLower().Contains(x.ToLower()); });
 
             if (isCalendar)
             {
