@@ -340,13 +340,16 @@ internal sealed class TableSlideRenderer {
 					}
 				}
 
-				ourShapes = tempList;
+				ourShapes = tempList ?? new List<Shape>();
 			}, 2, 20, Execute.CatchMode.LogAndContinue);
 		}
 		// Complement with extra shapes that are not reported in the xtra layout but are on the slide
 		var normalShapesList = xtraShapes.ToList().Except(xtraShapesOfInterest).ToList();
 		foreach (PridaniaPptTableLayoutXtraShape normalShape in normalShapesList) {
 			Shape newShape = CreateAndTagShapeFromXtraShape(normalShape, slide);
+			if (newShape == null) {
+				continue;
+			}
 			new TableLayoutShapeTag(){IsExtraShape = true}.Save(newShape);
 			ourShapes.Add(newShape);
 		}
