@@ -69,7 +69,12 @@ internal sealed class DeferredInvoker : IDisposable
 					Execute.Call(() => { if (invoker.Ready) invoker.Invoke(action); }, Execute.CatchMode.CatchException);
 				}
 
-				foreach (var queuedCall in this._serialActions.ToArray())
+				QueuedCall[] snapshotCalls = null;
+				lock(_lockSequentialActions)
+				{
+					snapshotCalls = this._serialActions.ToArray();
+				}
+				foreach (var queuedCall in snapshotCalls)
 				{
 					queuedCall.SetAttempts(queuedCall.GetAttempts() + 1);
 					if (queuedCall.GetAttempts() >= 2 && invoker.Ready)
@@ -84,7 +89,10 @@ internal sealed class DeferredInvoker : IDisposable
 						}
 						finally
 						{
-							_serialActions.Remove(queuedCall);
+							lock(_lockSequentialActions)
+							{
+								_serialActions.Remove(queuedCall);
+							}
 						}
 					}
 				}
