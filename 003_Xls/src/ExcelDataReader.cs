@@ -148,10 +148,10 @@ internal sealed class ExcelDataReader
                     headline));
             schema.Add(new XElement(
                     PridaniaXlsResourceTemplateTooling.XmlFileSchemaTagNameWorksheetStartIndex,
-                    rows[0]));
+                    rows.Length > 0 ? rows[0] : headline + 1));
             schema.Add(new XElement(
                     PridaniaXlsResourceTemplateTooling.XmlFileSchemaTagNameWorksheetEndIndex,
-                    rows[rows.Length - 1]));
+                    rows.Length > 0 ? rows[rows.Length - 1] : headline + 1));
             schema.Add(new XElement(
                     PridaniaXlsResourceTemplateTooling.XmlFileSchemaTagNameListObjectName,
                     string.Empty));

@@ -58,6 +58,22 @@ namespace Pridania.Miriro.Xls.Test
             Assert.That(tableDesigner.Data.Items.Select(i => i.DisplayValue), Is.SupersetOf(new[] { "North", "South", "120", "80" }));
         }
 
+        [Test]
+        public void ReadingASheetOfOneColumnOrOfItsHeadlineOnly()
+        {
+            ExcelAddIn.Sheet(new object[] { "Region" }, new object[] { "North" }, new object[] { "South" });
+            var data = new ExcelDataReader().ReadActiveSheet(Components.TemplateTooling.Model.IndicesType.ByFilter, 100);
+            Assert.That(data.DataResult2.Headers.Select(h => h.DisplayValue), Is.EqualTo(new[] { "Region" }));
+            Assert.That(data.DataResult2.Items.Select(i => i.DisplayValue), Is.SupersetOf(new[] { "North", "South" }));
+
+            // a saved workbook's sheet records where its data comes from
+            ExcelAddIn.Excel.ActiveWorkbook.SaveAs(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx"));
+            ExcelAddIn.Sheet(new object[] { "Region", "Sales" });
+            data = new ExcelDataReader().ReadActiveSheet(Components.TemplateTooling.Model.IndicesType.ByFilter, 100);
+            Assert.That(data.DataResult2.Headers.Select(h => h.DisplayValue), Is.EqualTo(new[] { "Region", "Sales" }));
+            Assert.That(data.Origin, Does.Contain("<SheetName>"));
+        }
+
         /// <summary>
         /// What the PowerPoint add-in's automation object receives (the Excel add-in calls it late bound).
         /// </summary>
