@@ -80,7 +80,7 @@ internal sealed class ExcelHelpers
                         app.ActiveWorkbook.Names.Add(rangeName + StringTable.mm(-1869453706), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, helperCell.FormulaLocal, Type.Missing, Type.Missing, Type.Missing);
 
                         helperCell.Formula = string.Concat(new string[] { StringTable.mm(-1869454943), sheet.Name, StringTable.mm(-1869454927), headerAddress, StringTable.mm(-1869453750), sheet.Name, StringTable.mm(-1869453738), columnLetter, StringTable.mm(-1869453720), columnLetter, StringTable.mm(-1869453814) });
-                        app.ActiveWorkbook.Names.Add(rangeName + StringTable.mm(-1869453795), helperCell.FormulaLocal, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+                        app.ActiveWorkbook.Names.Add(rangeName + StringTable.mm(-1869453795), helperCell.Formula, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                     }
                 }
 
