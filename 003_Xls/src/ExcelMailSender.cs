@@ -138,7 +138,7 @@ internal sealed partial class ExcelMailSender
 
 	internal static string NormalizeMailText(string strRegString)
 	{
-		return System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(strRegString, "&lt;&lt;hll&gt;&gt;", "<spanstyle='background-color:#FFFF00'>"), "&lt;&lt;\\/hll&gt;&gt;", "</span>"), StringTable.mm(-1869448628), StringTable.mm(-1869448611)).Replace("&lt;&lt;hll&gt;&gt;", "<spanstyle='background-color:#FFFF00'>").Replace("&lt;&lt;/hll&gt;&gt;", "</span>").Replace("&lt;&lt;hll&gt;&gt;", "<span style='background-color:#FFFF00'>").Replace(Environment.NewLine, "<BR />").Replace("<br />", "<BR />").Replace("&lt;&lt;br&gt;&gt;", "<BR />");
+		return System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(strRegString, "&lt;&lt;hll&gt;&gt;", "<span style='background-color:#FFFF00'>"), "&lt;&lt;\\/hll&gt;&gt;", "</span>"), StringTable.mm(-1869448628), StringTable.mm(-1869448611)).Replace("&lt;&lt;hll&gt;&gt;", "<span style='background-color:#FFFF00'>").Replace("&lt;&lt;/hll&gt;&gt;", "</span>").Replace("&lt;&lt;hll&gt;&gt;", "<span style='background-color:#FFFF00'>").Replace(Environment.NewLine, "<BR />").Replace("<br />", "<BR />").Replace("&lt;&lt;br&gt;&gt;", "<BR />");
 	}
 
 	internal static string RangeToHtml(Range range)
