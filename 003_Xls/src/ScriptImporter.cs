@@ -25,11 +25,11 @@ internal sealed class ScriptImporter
 		int columnValue = (int)PridaniaFactory.GetInstance<Application>().WorksheetFunction.Match("Value", activeSheet.Rows[1, Type.Missing], 0);
 		for (int i = 2; i <= activeSheet.Cells.SpecialCells(XlCellType.xlCellTypeLastCell, Type.Missing).Row; i++)
 		{
-			string taskName = ((Range)activeSheet.Cells[i, columnTaskName]).Value.ToString();
-			string text = ((Range)activeSheet.Cells[i, columnDPId]).Value.ToString();
-			string variante = ((Range)activeSheet.Cells[i, columnVariante]).Value.ToString();
-			string active = ((Range)activeSheet.Cells[i, columnActive]).Value.ToString();
-			string value = ((Range)activeSheet.Cells[i, columnValue]).Value.ToString();
+			string taskName = ((Range)activeSheet.Cells[i, columnTaskName]).Value?.ToString();
+			string text = ((Range)activeSheet.Cells[i, columnDPId]).Value?.ToString();
+			string variante = ((Range)activeSheet.Cells[i, columnVariante]).Value?.ToString();
+			string active = ((Range)activeSheet.Cells[i, columnActive]).Value?.ToString();
+			string value = ((Range)activeSheet.Cells[i, columnValue]).Value?.ToString();
 			if (listPridaniaScripts.Where(item => item.Name == taskName) == null)
 			{
 				new PridaniaScript
@@ -52,8 +52,8 @@ internal sealed class ScriptImporter
 			{
 				continue;
 			}
-			string description = ((Range)activeSheet.Cells[i, 2]).Value.ToString();
-			string taskType = ((Range)activeSheet.Cells[i, 3]).Value.ToString();
+			string description = ((Range)activeSheet.Cells[i, 2]).Value?.ToString();
+			string taskType = ((Range)activeSheet.Cells[i, 3]).Value?.ToString();
 			if (taskType == null)
 			{
 				continue;
