@@ -39,14 +39,17 @@ internal sealed class SlideTemplateFiller
 					if (shape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue)
 					{
 						var sidx = 0;
-						while (shape.TextFrame2.TextRange.Text.Contains("<"))
+						while ((sidx = shape.TextFrame2.TextRange.Text.IndexOf("<", sidx)) >= 0)
 						{
-							sidx = shape.TextFrame2.TextRange.Text.IndexOf("<");
-							var len = shape.TextFrame2.TextRange.Text.IndexOf(">");
+							var len = shape.TextFrame2.TextRange.Text.IndexOf(">", sidx);
+							if (len < 0)
+								break;
 							var _name = shape.TextFrame2.TextRange.Text.Substring(sidx + 1, len - sidx - 1);
 
-							shape.TextFrame.TextRange.Characters(sidx + 1, len - sidx + 1).Text = Convert.ToString(((Excel.Range)sheet.Cells[rowIndex,
+							string value = Convert.ToString(((Excel.Range)sheet.Cells[rowIndex,
 								excel.WorksheetFunction.Match(_name, sheet.Rows[1], 0)]).Value2);
+							shape.TextFrame.TextRange.Characters(sidx + 1, len - sidx + 1).Text = value;
+							sidx += value.Length;
 						}
 					}
 				}

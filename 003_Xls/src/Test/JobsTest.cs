@@ -3,6 +3,7 @@ using System.Linq;
 using Microsoft.Office.Interop.Excel;
 using NUnit.Framework;
 using Outlook = Microsoft.Office.Interop.Outlook;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 namespace Pridania.Miriro.Xls.Test
 {
@@ -72,6 +73,21 @@ namespace Pridania.Miriro.Xls.Test
             data = new ExcelDataReader().ReadActiveSheet(Components.TemplateTooling.Model.IndicesType.ByFilter, 100);
             Assert.That(data.DataResult2.Headers.Select(h => h.DisplayValue), Is.EqualTo(new[] { "Region", "Sales" }));
             Assert.That(data.Origin, Does.Contain("<SheetName>"));
+        }
+
+        [Test]
+        public void ReportManagerFillsACopyOfThePowerPointSlideForEachRow()
+        {
+            ExcelAddIn.Sheet(new object[] { "Name", "City" }, new object[] { "Ann", "Linz" }, new object[] { "Bob", "Graz" });
+            var powerPoint = new PowerPoint.Application();
+            var slide = powerPoint.Presentations.Add().Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutBlank);
+            slide.Shapes.AddTextbox(Microsoft.Office.Core.MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50).TextFrame.TextRange.Text = "a > b: <Name> in <City>";
+            powerPoint.ActiveWindow.View.GotoSlide(1);
+
+            ExcelAddIn.Ribbon.OnAction(new ExcelAddIn.Control("ReportManager"));
+
+            var texts = powerPoint.ActivePresentation.Slides.Cast<PowerPoint.Slide>().Select(s => s.Shapes[1].TextFrame.TextRange.Text);
+            Assert.That(texts, Is.SupersetOf(new[] { "a > b: Ann in Linz", "a > b: Bob in Graz" }));
         }
 
         /// <summary>
