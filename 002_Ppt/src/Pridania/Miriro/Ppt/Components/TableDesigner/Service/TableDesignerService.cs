@@ -47,8 +47,8 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
                 var slide = this.CreateSlideToWork(presentation.Slides, Microsoft.Office.Interop.PowerPoint.PpSlideLayout.ppLayoutBlank);
                 var left = FloatExtensions.CentimeterToPoints(0.7f);
                 var top = FloatExtensions.CentimeterToPoints(2);
-                var height = FloatExtensions.CentimeterToPoints(1);
-                var width = FloatExtensions.CentimeterToPoints(12.6f);
+                var width = FloatExtensions.CentimeterToPoints(1);
+                var height = FloatExtensions.CentimeterToPoints(12.6f);
 
                 TableSlideRenderer tcb = new TableSlideRenderer();
                 caller.Report("Table shapes deleted.");
@@ -58,7 +58,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
                     .Pane<SelectedTablePane2>(active: true);
                 taskPane.Pane.Visible = true;
                 caller.Report("Adding table ..");
-                var table = tcb.AddNewTable(slide.SlideID, left, top, height, width, PridaniaFactory.GetInstance<PridaniaPptServiceHost>().TableDefaultLayout);
+                var table = tcb.AddNewTable(slide.SlideID, left, top, width, height, PridaniaFactory.GetInstance<PridaniaPptServiceHost>().TableDefaultLayout);
                 table.LoadDefaultDesign();
                 table.SetDataProvider(new TableDataProvider(dataResult, origin));
                 (taskPane.Pane.Control as SelectedTablePane2).UpdateColumnsSection();
@@ -112,13 +112,13 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
 
                     float left = design.Left > 0 ? design.Left : FloatExtensions.CentimeterToPoints(0.7f);
                     float top = design.Top > 0 ? design.Top : FloatExtensions.CentimeterToPoints(2);
-                    float height = FloatExtensions.CentimeterToPoints(1);
-                    float width = design.Height > 0 ? design.Height : FloatExtensions.CentimeterToPoints(12.6f);
+                    float width = FloatExtensions.CentimeterToPoints(1);
+                    float height = design.Height > 0 ? design.Height : FloatExtensions.CentimeterToPoints(12.6f);
                     TableSlideRenderer tcb = new TableSlideRenderer();
                     caller.Report("Preparing theme and layout ..");
 
                     PridaniaPptTableLayout layout = LibraryItemTableDesignConverter.ConvertToLegacy(design, designPresentation);
-                    IndexedTable tableShape = tcb.CreateTableWithLayout(slide.SlideID, left, top, height, width, layout, presentation, true);
+                    IndexedTable tableShape = tcb.CreateTableWithLayout(slide.SlideID, left, top, width, height, layout, presentation, true);
 
                     tableShape.GetTable().Design = host.TableDefaultLayout;
                     tableShape.GetTable().SetDataProvider(new TableDataProvider(dataResult, origin));
@@ -201,10 +201,10 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
                     }
                     PridaniaPptTableLayout layout = LibraryItemTableDesignConverter.ConvertToLegacy(design, designPresentation);
                     float top = design.Top > 0 ? design.Top : FloatExtensions.CentimeterToPoints(2);
-                    float height = FloatExtensions.CentimeterToPoints(1);
-                    float width = design.Height > 0 ? design.Height : FloatExtensions.CentimeterToPoints(12.6f);
+                    float width = FloatExtensions.CentimeterToPoints(1);
+                    float height = design.Height > 0 ? design.Height : FloatExtensions.CentimeterToPoints(12.6f);
                     TableSlideRenderer tcb = new TableSlideRenderer();
-                    IndexedTable tableShape = tcb.CreateTableWithLayout(slide.SlideID, left, top, height, width, layout, PridaniaFactory.GetInstance<PresentationService>().ActivePresentation, false);
+                    IndexedTable tableShape = tcb.CreateTableWithLayout(slide.SlideID, left, top, width, height, layout, PridaniaFactory.GetInstance<PresentationService>().ActivePresentation, false);
                     var dataProvider = new TableDataProvider(dataResult, string.Empty);
                     tableShape.GetTable().SetDataProvider(dataProvider);
                     this.AddMissingColumns(dataResult, tableShape, caller, tcb, slide);
