@@ -50,7 +50,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
                 var width = FloatExtensions.CentimeterToPoints(1);
                 var height = FloatExtensions.CentimeterToPoints(12.6f);
 
-                TableSlideRenderer tcb = new TableSlideRenderer();
+                TableSlideRenderer renderer = new TableSlideRenderer();
                 caller.Report("Table shapes deleted.");
                 caller.Report("Preparing theme and layout ..");
 
@@ -58,7 +58,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
                     .Pane<SelectedTablePane2>(active: true);
                 taskPane.Pane.Visible = true;
                 caller.Report("Adding table ..");
-                var table = tcb.AddNewTable(slide.SlideID, left, top, width, height, PridaniaFactory.GetInstance<PridaniaPptServiceHost>().TableDefaultLayout);
+                var table = renderer.AddNewTable(slide.SlideID, left, top, width, height, PridaniaFactory.GetInstance<PridaniaPptServiceHost>().TableDefaultLayout);
                 table.LoadDefaultDesign();
                 table.SetDataProvider(new TableDataProvider(dataResult, origin));
                 (taskPane.Pane.Control as SelectedTablePane2).UpdateColumnsSection();
@@ -114,19 +114,19 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
                     float top = design.Top > 0 ? design.Top : FloatExtensions.CentimeterToPoints(2);
                     float width = FloatExtensions.CentimeterToPoints(1);
                     float height = design.Height > 0 ? design.Height : FloatExtensions.CentimeterToPoints(12.6f);
-                    TableSlideRenderer tcb = new TableSlideRenderer();
+                    TableSlideRenderer renderer = new TableSlideRenderer();
                     caller.Report("Preparing theme and layout ..");
 
                     PridaniaPptTableLayout layout = LibraryItemTableDesignConverter.ConvertToLegacy(design, designPresentation);
-                    IndexedTable tableShape = tcb.CreateTableWithLayout(slide.SlideID, left, top, width, height, layout, presentation, true);
+                    IndexedTable tableShape = renderer.CreateTableWithLayout(slide.SlideID, left, top, width, height, layout, presentation, true);
 
                     tableShape.GetTable().Design = host.TableDefaultLayout;
                     tableShape.GetTable().SetDataProvider(new TableDataProvider(dataResult, origin));
 
-                    this.AddMissingColumns(dataResult, tableShape, caller, tcb, slide);
+                    this.AddMissingColumns(dataResult, tableShape, caller, renderer, slide);
 
                     caller.Report("Setting data ..");
-                    tcb.AddExistingTable(tableShape.GetTable());
+                    renderer.AddExistingTable(tableShape.GetTable());
                     PridaniaFactory.GetInstance<TableObserver>().DetectChanges(TableChangeRequest.ModelChanged, tableShape.GetTable());
 
                     caller.Report("Shape added to the active slide ..");
@@ -203,14 +203,14 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
                     float top = design.Top > 0 ? design.Top : FloatExtensions.CentimeterToPoints(2);
                     float width = FloatExtensions.CentimeterToPoints(1);
                     float height = design.Height > 0 ? design.Height : FloatExtensions.CentimeterToPoints(12.6f);
-                    TableSlideRenderer tcb = new TableSlideRenderer();
-                    IndexedTable tableShape = tcb.CreateTableWithLayout(slide.SlideID, left, top, width, height, layout, PridaniaFactory.GetInstance<PresentationService>().ActivePresentation, false);
+                    TableSlideRenderer renderer = new TableSlideRenderer();
+                    IndexedTable tableShape = renderer.CreateTableWithLayout(slide.SlideID, left, top, width, height, layout, PridaniaFactory.GetInstance<PresentationService>().ActivePresentation, false);
                     var dataProvider = new TableDataProvider(dataResult, string.Empty);
                     tableShape.GetTable().SetDataProvider(dataProvider);
-                    this.AddMissingColumns(dataResult, tableShape, caller, tcb, slide);
+                    this.AddMissingColumns(dataResult, tableShape, caller, renderer, slide);
 
                     caller.Report("Shape added to the active slide ..");
-                    tcb.AddExistingTable(tableShape.GetTable());
+                    renderer.AddExistingTable(tableShape.GetTable());
 
                     bool wasSummaryVisible = tableShape.GetTable().Summary.Visible;
 
@@ -298,7 +298,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
             DataResult2 dataResult,
             IndexedTable tableShape,
             CallbackCaller caller,
-            TableSlideRenderer tcb,
+            TableSlideRenderer renderer,
             Microsoft.Office.Interop.PowerPoint.Slide slide)
         {
             Tuple<DataHeader, PridaniaPptTableLayoutColumn>[] layoutMapping;
@@ -318,7 +318,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Service
                 if (item?.Item1 != null)
                 {
                     caller.Report("Applying column {0}/{1} ..", counter, tableLayoutColumnCount);
-                    tcb.AddColumn(tableShape.GetTable(), slide.SlideID, item.Item1, item.Item2);
+                    renderer.AddColumn(tableShape.GetTable(), slide.SlideID, item.Item1, item.Item2);
                 }
                 counter++;
             }
