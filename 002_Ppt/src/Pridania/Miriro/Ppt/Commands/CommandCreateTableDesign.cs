@@ -45,23 +45,23 @@ namespace Pridania.Miriro.Ppt.Commands
             PridaniaPptTableLayout layout = Design != null
                 ? LibraryItemTableDesignConverter.ConvertToLegacy(Design)
                 : PridaniaFactory.GetInstance<PridaniaPptServiceHost>().TableDefaultLayout;
-            bool flag = Design == null;
+            bool isNew = Design == null;
             int slideId = PridaniaFactory.TryGetInstance<PresentationService>()
                 .TryGetActiveSlideId(PridaniaFactory.GetInstance<Application>(), true);
             Selection selection = PridaniaFactory.GetInstance<SelectionService>().Selection();
-            bool flag2 = selection != null && selection.Type == PpSelectionType.ppSelectionShapes ||
+            bool hasSelectedShape = selection != null && selection.Type == PpSelectionType.ppSelectionShapes ||
                          selection?.Type == PpSelectionType.ppSelectionText;
-            RectF bounds = GetBounds(slideId, selection, flag2);
+            RectF bounds = GetBounds(slideId, selection, hasSelectedShape);
             TableSlideRenderer designBuilder = new TableSlideRenderer();
             PridaniaPptTableLayout clone = layout.Clone();
-            clone.IsNew = flag;
+            clone.IsNew = isNew;
             var table = designBuilder.CreateTableWithLayout(slideId, bounds.Left, bounds.Top, bounds.Width,
                 bounds.Height, clone,
                 PridaniaFactory.GetInstance<PresentationService>().ActivePresentation, true);
             table.GetTable().Summary.Visible = true;
             table.GetTable().Final.ShowFinalSeperator = true;
             table.GetTable().TableType = TableType.Design;
-            if (flag2)
+            if (hasSelectedShape)
             {
                 selection.ShapeRange[1].Delete();
             }
