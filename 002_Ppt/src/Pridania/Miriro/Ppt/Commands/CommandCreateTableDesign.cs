@@ -69,10 +69,10 @@ namespace Pridania.Miriro.Ppt.Commands
             IPridaniaTaskPane pane =
                 PridaniaFactory.GetInstance<TaskPaneService>().Pane<SelectedTablePane2>(
                     ensureExistence: true);
-            IPridaniaTaskPane pane2 =
+            IPridaniaTaskPane defaultLayoutPane =
                 PridaniaFactory.GetInstance<TaskPaneService>().Pane<SelectedDefaultLayoutPane2>(
                     ensureExistence: true);
-            pane2.Pane.Visible = true;
+            defaultLayoutPane.Pane.Visible = true;
             pane.Pane.Visible = false;
             table.GetTable().Adorner.BoundingShape.Select(Microsoft.Office.Core.MsoTriState.msoTrue);
             DataProvider dataProvider = new TemplateDataProvider();
@@ -96,7 +96,7 @@ namespace Pridania.Miriro.Ppt.Commands
             designBuilder.AddExistingTable(table.GetTable());
             PridaniaFactory.GetInstance<TableObserver>().DetectChanges(TableChangeRequest.ModelChanged, table.GetTable());
             PridaniaFactory.GetInstance<TableService>().ActivateTemplateDesignMode();
-            (pane2 as SelectedDefaultLayoutPane2).SetLayout(table.GetTable(), clone, Design);
+            (defaultLayoutPane as SelectedDefaultLayoutPane2).SetLayout(table.GetTable(), clone, Design);
             PridaniaFactory.GetInstance<Application>().NewUndoEntryLog("UI.Message.CreateDesign");
             PridaniaLibraryFormNew.HideDialog();
         }
