@@ -12,12 +12,12 @@ namespace Pridania.Miriro.Ppt.Base.Service
         public UndoRedoService()
         {
             var app = PridaniaFactory.GetInstance<Microsoft.Office.Interop.PowerPoint.Application>();
-            var uncIndex16 = app.CommandBars.FindControl(MsoControlType.msoControlSplitDropdown, 128, Type.Missing, Type.Missing);
-            if (uncIndex16 != null)
-                this.UndoBox = uncIndex16 as CommandBarComboBox;
-            var redoIndex17 = app.CommandBars.FindControl(MsoControlType.msoControlButton, 129, Type.Missing, false);
-            if (redoIndex17 != null)
-                this.RedoButton = redoIndex17 as CommandBarButton;
+            var undoControl = app.CommandBars.FindControl(MsoControlType.msoControlSplitDropdown, 128, Type.Missing, Type.Missing);
+            if (undoControl != null)
+                this.UndoBox = undoControl as CommandBarComboBox;
+            var redoControl = app.CommandBars.FindControl(MsoControlType.msoControlButton, 129, Type.Missing, false);
+            if (redoControl != null)
+                this.RedoButton = redoControl as CommandBarButton;
 
             if (this.UndoBox != null && this.RedoButton != null)
             {
