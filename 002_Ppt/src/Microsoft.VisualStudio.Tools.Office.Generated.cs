@@ -115,9 +115,7 @@ internal static class TableShapeExtensions {
 		table.Final.CreatePptShapes();
 	}
 	internal static bool ExtendsBelowAdorner(this FinalSeperator seperator) {
-		float num = seperator.ShapeBottom();
-		float num2 = seperator.Table.Adorner.BoundingShape.Bottom();
-		return num > num2;
+		return seperator.ShapeBottom() > seperator.Table.Adorner.BoundingShape.Bottom();
 	}
 }
 internal static class ShapeFormatFilters {
