@@ -171,29 +171,29 @@ internal static class DateFormatRuleExtensions {
 			return false;
 		}
 		if (rules.Any()) {
-			bool flag = false;
+			bool isMatch = false;
 			foreach (DateFormatRule item in rules) {
 				switch (item.Condition) {
 				case DateFormatCondition.Match:
-					flag = Matches(item.Value, date.Value, item.IgnoreTime);
+					isMatch = Matches(item.Value, date.Value, item.IgnoreTime);
 					break;
 				case DateFormatCondition.DontMatch:
-					flag = DoesNotMatch(item.Value, date.Value, item.IgnoreTime);
+					isMatch = DoesNotMatch(item.Value, date.Value, item.IgnoreTime);
 					break;
 				case DateFormatCondition.Above:
-					flag = IsAbove(item.Value, date.Value, item.IgnoreTime);
+					isMatch = IsAbove(item.Value, date.Value, item.IgnoreTime);
 					break;
 				case DateFormatCondition.AboveOrEqual:
-					flag = IsAboveOrEqual(item.Value, date.Value, item.IgnoreTime);
+					isMatch = IsAboveOrEqual(item.Value, date.Value, item.IgnoreTime);
 					break;
 				case DateFormatCondition.Below:
-					flag = IsBelow(item.Value, date.Value, item.IgnoreTime);
+					isMatch = IsBelow(item.Value, date.Value, item.IgnoreTime);
 					break;
 				case DateFormatCondition.BelowOrEqual:
-					flag = IsBelowOrEqual(item.Value, date.Value, item.IgnoreTime);
+					isMatch = IsBelowOrEqual(item.Value, date.Value, item.IgnoreTime);
 					break;
 				}
-				if (flag) {
+				if (isMatch) {
 					matchingRule = item;
 					if (item.StopIfTrue) {
 						break;
