@@ -906,7 +906,7 @@ internal static class TableLocatorExtensions
     }
     private static bool cellsContent1IdEqual(Cell cell1, Cell cell2)
     {
-        bool flag = false;
+        bool isEqual = false;
         if (cell1.Adorner?.ContentShapeGroup?.Type == Microsoft.Office.Core.MsoShapeType.msoGroup
                 && cell2.Adorner?.ContentShapeGroup?.Type == Microsoft.Office.Core.MsoShapeType.msoGroup)
         {
@@ -914,15 +914,15 @@ internal static class TableLocatorExtensions
             {
                 if (cell2.Adorner?.ContentShapeGroup.GroupItems.Count >= 1)
                 {
-                    flag = cell1.Adorner.ContentShapeGroup.GroupItems[1] == cell2.Adorner.ContentShapeGroup.GroupItems[1];
+                    isEqual = cell1.Adorner.ContentShapeGroup.GroupItems[1] == cell2.Adorner.ContentShapeGroup.GroupItems[1];
                 }
             }
         }
-        return flag;
+        return isEqual;
     }
     private static bool cellsContent2IdEqual(Cell cell1, Cell cell2)
     {
-        bool flag = false;
+        bool isEqual = false;
         if (cell1.Adorner?.ContentShapeGroup?.Type == Microsoft.Office.Core.MsoShapeType.msoGroup
                 && cell2.Adorner?.ContentShapeGroup?.Type == Microsoft.Office.Core.MsoShapeType.msoGroup)
         {
@@ -930,22 +930,22 @@ internal static class TableLocatorExtensions
             {
                 if (cell2.Adorner?.ContentShapeGroup.GroupItems.Count >= 2)
                 {
-                    flag = cell1.Adorner.ContentShapeGroup.GroupItems[2] == cell2.Adorner.ContentShapeGroup.GroupItems[2];
+                    isEqual = cell1.Adorner.ContentShapeGroup.GroupItems[2] == cell2.Adorner.ContentShapeGroup.GroupItems[2];
                 }
             }
         }
-        return flag;
+        return isEqual;
     }
     private static bool cells1RowIdEqual(Cell cell1, Cell cell2)
     {
-        bool flag = false;
+        bool isEqual = false;
         if (cell1.Adorner?.BoundingShape != null)
         {
             if (cell2.Adorner?.BoundingShape != null)
             {
-                flag = (object)cell1.Adorner.BoundingShape.UnderlyingShape == (object)cell2.Adorner.BoundingShape.UnderlyingShape;
+                isEqual = (object)cell1.Adorner.BoundingShape.UnderlyingShape == (object)cell2.Adorner.BoundingShape.UnderlyingShape;
             }
         }
-        return flag;
+        return isEqual;
     }
 }
