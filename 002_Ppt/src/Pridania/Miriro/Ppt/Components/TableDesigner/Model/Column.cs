@@ -801,8 +801,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model
                 throw new ArgumentException();
             }
 
-            Shape el1 = adorner.ContentShapeGroup;
-            ContentShape1ToTarget(el1);
+            ContentShape1ToTarget(adorner.ContentShapeGroup);
         }
 
         public virtual void ContentShape2ToTarget(Shape shape)
