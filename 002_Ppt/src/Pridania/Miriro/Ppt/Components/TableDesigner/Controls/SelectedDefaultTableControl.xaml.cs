@@ -129,7 +129,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Controls
                         else
                         {
                             var presentationService = PridaniaFactory.GetInstance<PresentationService>();
-                            var slide1 = presentationService.ActiveSlideId;
+                            var activeSlideId = presentationService.ActiveSlideId;
                             var window = tableService.Tables[0].Presentation.Windows[1];
                             window.Activate();
                             ((Slide)tableService.Tables[0].Presentation.Slides.FindBySlideID(tableService.Tables[0].SlideId)).Select();
@@ -137,7 +137,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Controls
                             if (PridaniaConfirmationForm.ShowFormModal(Pridania.Miriro.Ppt.Resources.ResourcesTable.DLG_APPLY_CHANGES_PANE_CLOSED))
                             {
                                 BtnCloseClick(this, null);
-                                ((Slide)presentationService.ActivePresentation.FindSlide(slide1)).Select();
+                                ((Slide)presentationService.ActivePresentation.FindSlide(activeSlideId)).Select();
                             }
                             else
                             {
