@@ -26,23 +26,23 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Forms
 			this.FormatComboBox.Text = format;
 
 			var sep = System.Globalization.CultureInfo.InvariantCulture.NumberFormat.NumberGroupSeparator;
-			var sep2 = System.Globalization.CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator;
+			var decimalSeparator = System.Globalization.CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator;
 
 			double example;
 
 			example = 1234567.89;
 
 			// Zahlenbeispiel formatierung
-			this.DefaultFormatLabel.Content = Properties.Localized.Example + example.ToString("###" + sep + "###" + sep + "###" + sep2 + "0");
+			this.DefaultFormatLabel.Content = Properties.Localized.Example + example.ToString("###" + sep + "###" + sep + "###" + decimalSeparator + "0");
 
 			// Init Box
 			List<string> formate = new List<string>();
 			formate.Add(Properties.Localized.Default);
 			formate.Add("" + sep + "" + 0.ToString());
-			formate.Add(string.Format("#{1}##{1}###{0}{1}{0}", sep2, sep));
-			formate.Add(string.Format("#{1}##{1}##0{0}{1}{0}", sep2, sep));
-			formate.Add(string.Format("#{1}##{1}#0{0}{1}{0}", sep2, sep));
-			formate.Add(string.Format("#{1}##{1}0{0}{1}{0}", sep2, sep));
+			formate.Add(string.Format("#{1}##{1}###{0}{1}{0}", decimalSeparator, sep));
+			formate.Add(string.Format("#{1}##{1}##0{0}{1}{0}", decimalSeparator, sep));
+			formate.Add(string.Format("#{1}##{1}#0{0}{1}{0}", decimalSeparator, sep));
+			formate.Add(string.Format("#{1}##{1}0{0}{1}{0}", decimalSeparator, sep));
 			this.FormatComboBox.ItemsSource = formate;
 
 			FormatChanged(format);
