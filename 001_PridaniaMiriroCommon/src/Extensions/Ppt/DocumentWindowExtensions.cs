@@ -95,20 +95,20 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
 
         public static int ActivePaneIndex(this DocumentWindow window)
         {
-            int activePaneIndex;
-            int paneIndex=0;
-            activePaneIndex = 0;
+            int paneIndex;
+            int activePaneIndex=0;
+            paneIndex = 0;
             Pane activePane = window.ActivePane;
             foreach (Pane pane in window.Panes)
             {
-                activePaneIndex++;
+                paneIndex++;
                 if (pane.IsEqualTo(activePane))
                 {
-                    paneIndex = activePaneIndex;
+                    activePaneIndex = paneIndex;
                     break;
                 }
             }
-            return paneIndex;
+            return activePaneIndex;
         }
 
         public static Selection Selection(this DocumentWindow window)
