@@ -82,10 +82,10 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
 
                 if (activePaneIndex > 0)
                 {
-                    Pane activePane2 = dWindow.Panes[activePaneIndex];
-                    if (activePane2.Active == MsoTriState.msoFalse)
+                    Pane formerActivePane = dWindow.Panes[activePaneIndex];
+                    if (formerActivePane.Active == MsoTriState.msoFalse)
                     {
-                        activePane2.Activate();
+                        formerActivePane.Activate();
                     }
                 }
             }, Execute.CatchMode.CatchAndLogError);
