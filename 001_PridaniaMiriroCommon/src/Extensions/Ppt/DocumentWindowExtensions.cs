@@ -176,7 +176,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
             int x2 = window.PointsToScreenPixelsX(points);
             var x2DIP = WindowExtensions.ConvertPixelsToDIPixelsX(x2);
 
-            return (float) x2DIP - (float) x1DIP;
+            return x2DIP - x1DIP;
         }
     }
 }
