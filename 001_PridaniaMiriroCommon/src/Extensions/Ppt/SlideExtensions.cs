@@ -76,11 +76,11 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
 
         public static ShapeRange ShapesByName(this Slide slide, string[] names)
         {
-            var ids = slide.Shapes.Cast<Shape>().Select((a, i) => new {name = a.Name, index = i + 1})
+            var indices = slide.Shapes.Cast<Shape>().Select((a, i) => new {name = a.Name, index = i + 1})
                 .Where(a => names.Contains(a.name))
                 .Select(a => a.index).ToArray();
             
-            return slide.Shapes.Range(ids);
+            return slide.Shapes.Range(indices);
         }
     }
 }
