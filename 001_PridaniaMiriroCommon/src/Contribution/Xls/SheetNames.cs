@@ -34,24 +34,24 @@ namespace Pridania.Miriro.Common.Contribution.Xls
         /// </summary>
         public string[] Enumerate()
         {
-            var restr = new string[0];
+            var names = new string[0];
             if (!string.IsNullOrWhiteSpace(FilePath) && System.IO.File.Exists(FilePath))
                 Execute.Call(() =>
                 {
                     using (var archive = ZipFile.OpenRead(FilePath))
                     {
-                        var s1 = archive.GetEntry(@"xl/workbook.xml");
-                        if (s1 != null)
-                            using (var s = s1.Open())
+                        var workbookEntry = archive.GetEntry(@"xl/workbook.xml");
+                        if (workbookEntry != null)
+                            using (var s = workbookEntry.Open())
                             using (var sr = new System.IO.StreamReader(s))
                             {
-                                var slides = XElement.Parse(sr.ReadToEnd());
-                                restr = slides.Element(slides.Name.Namespace + @"sheets").Elements(slides.Name.Namespace + @"sheet")
+                                var workbook = XElement.Parse(sr.ReadToEnd());
+                                names = workbook.Element(workbook.Name.Namespace + @"sheets").Elements(workbook.Name.Namespace + @"sheet")
                                     .Select(a => a.Attribute(@"name").Value).ToArray();
                             }
                     }
                 }, Execute.CatchMode.CatchDoNothing);
-            return restr;
+            return names;
         }
     }
 }
