@@ -25,9 +25,9 @@ namespace Pridania.Miriro.Common.Contribution.Xls {
                 foreach (var sheet in (IEnumerable) excelWrapper.Workbook.Worksheets) {
                     var worksheet = sheet as Worksheet;
                     if (worksheet != null) {
-                        var des = Execute.Call(() => worksheet.Name, null, Execute.CatchMode.CatchDoNothing);
-                        if (!string.IsNullOrEmpty(des)) {
-                            worksheets.Add(worksheet.ToXlsWorksheet(des, string.Empty));
+                        var sheetName = Execute.Call(() => worksheet.Name, null, Execute.CatchMode.CatchDoNothing);
+                        if (!string.IsNullOrEmpty(sheetName)) {
+                            worksheets.Add(worksheet.ToXlsWorksheet(sheetName, string.Empty));
                         }
                     }
                 }
