@@ -292,9 +292,9 @@ namespace Pridania.Miriro.Common.Forms
 		{
 			var index = 0;
 			var isInSelectSheet = false;
-			foreach (var foo in this._worksheetTableSelect.Items)
+			foreach (var table in this._worksheetTableSelect.Items)
 			{
-				if (foo == item)
+				if (table == item)
 				{
 					isInSelectSheet = true;
 					break;
