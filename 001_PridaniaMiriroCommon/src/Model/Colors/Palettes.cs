@@ -45,21 +45,21 @@ namespace Pridania.Miriro.Common.Model.Colors
         #region Status Update      
         public virtual void UpdateIsChecked(ColorFormat color)
         {
-            foreach (var swot in AllColors
+            foreach (var command in AllColors
                 .SelectMany(p => p.Commands)
                 .Where(c => c.Color.Compare(color)))
             {
-                swot.NotifySelectedColorChanged(true);
+                command.NotifySelectedColorChanged(true);
             }
         }
 
         public virtual void UpdateIsChecked(PP.ColorFormat color)
         {
-            foreach (var swot in AllColors
+            foreach (var command in AllColors
                 .SelectMany(p => p.Commands)
                 .Where(c => c.Color.Compare(color)))
             {
-                swot.NotifySelectedColorChanged(true);
+                command.NotifySelectedColorChanged(true);
             }
         } 
         #endregion
