@@ -17,8 +17,7 @@ namespace Pridania.Miriro.Common.Service.Registry
         public RegistryKey OpenSubKey(string subKey)
         {
             var islk = registryKey?.OpenSubKey(subKey);
-            var isk = new RegistryKey(islk);
-            return isk;
+            return new RegistryKey(islk);
         }
 
         public IEnumerable<string> GetSubKeyNames()
