@@ -16,8 +16,8 @@ namespace Pridania.Miriro.Common.Service.Registry
 
         public RegistryKey OpenSubKey(string subKey)
         {
-            var islk = registryKey?.OpenSubKey(subKey);
-            return new RegistryKey(islk);
+            var win32SubKey = registryKey?.OpenSubKey(subKey);
+            return new RegistryKey(win32SubKey);
         }
 
         public IEnumerable<string> GetSubKeyNames()
