@@ -27,8 +27,7 @@ namespace Pridania.Miriro.Common.Model
 
 		protected override bool CanExecuteCore(object value)
 		{
-			bool isTrue = RelayCanExecute?.Invoke() ?? true;
-			return isTrue;
+			return RelayCanExecute?.Invoke() ?? true;
 		}
 
 		protected override void ExecuteCore(object value)
