@@ -22,18 +22,18 @@ namespace Pridania.Miriro.Common.Extensions
         /// <returns></returns>
         public static T NextWhere<T>(this IEnumerable<T> seq, T item, Func<T, bool> selector) where T : class
         {
-            bool flag = false;
+            bool itemFound = false;
             IEnumerator<T> enumerator = seq.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 if (enumerator.Current == item)
                 {
-                    flag = true;
+                    itemFound = true;
                     break;
                 }
             }
 
-            if (flag)
+            if (itemFound)
             {
                 while (enumerator.MoveNext())
                 {
