@@ -198,9 +198,9 @@ namespace Pridania.Miriro.Common.Extensions
             int destWidth;
             int destHeight;
 
-            double sourceProportion = Math.Round((double)sourceWidth / (double)sourceHeight, 2);
+            double sourceProportion = Math.Round((double)sourceWidth / sourceHeight, 2);
 
-            double targetProportion = Math.Round((double)width / (double)height, 2);
+            double targetProportion = Math.Round((double)width / height, 2);
             if (sourceHeight <= height && sourceWidth <= width)
             {
                 destHeight = sourceHeight;
@@ -209,12 +209,12 @@ namespace Pridania.Miriro.Common.Extensions
             else if (sourceProportion > targetProportion)
             {
                 destWidth = width;
-                destHeight = (int)((double)width / sourceProportion);
+                destHeight = (int)(width / sourceProportion);
             }
             else
             {
                 destHeight = height;
-                destWidth = (int)((double)height * sourceProportion);
+                destWidth = (int)(height * sourceProportion);
             }
 
             int startY = (height - destHeight) / 2;
