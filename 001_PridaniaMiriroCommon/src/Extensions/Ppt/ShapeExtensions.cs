@@ -67,14 +67,14 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
 
         public static int ScreenLeft(this Shape shape)
         {
-            Application application = (Application)shape.Application;
+            Application application = shape.Application;
             float pointsValue = shape.Left();
             return application.ActiveWindow.PointsToScreenPixelsX(pointsValue);
         }
 
         public static int ScreenWidth(this Shape shape)
         {
-            Application application = (Application)shape.Application;
+            Application application = shape.Application;
             float left = shape.Left();
             float width = shape.Width();
             int screenLeft = application.ActiveWindow.PointsToScreenPixelsX(left);
@@ -89,7 +89,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
         /// <returns>A rectangle with the screen coordinates.</returns>
         public static Rectangle ScreenCoordinates(this Shape shape)
         {
-            Application application = (Application)shape.Application;
+            Application application = shape.Application;
             float left = shape.Left();
             float top = shape.Top();
             float width = shape.Width();
