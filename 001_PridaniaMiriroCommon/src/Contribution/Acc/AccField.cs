@@ -19,7 +19,7 @@ namespace Pridania.Miriro.Common.Contribution.Acc
         private object _value = null;
          
         /// <summary>
-        /// Initializes a new instance of the <see cref="AccField"/> clas5.
+        /// Initializes a new instance of the <see cref="AccField"/> class.
         /// </summary>
         public AccField(object proxy)
         {
