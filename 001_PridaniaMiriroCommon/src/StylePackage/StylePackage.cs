@@ -154,8 +154,7 @@ namespace Pridania.Miriro.Common.StylePackage
         public DateTime GetStylePackageTimestamp()
         {
             DateTime rdt = new DateTime();
-            var tryDateTime = DateTime.TryParse(PridaniaFactory.GetInstance<Configuration.ConfigurationFile>().TryGetValue("StylePackage", "FileTimestamp", DateTime.MinValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture, DateTimeStyles.None, out rdt) ? rdt : DateTime.MinValue;
-            return tryDateTime;
+            return DateTime.TryParse(PridaniaFactory.GetInstance<Configuration.ConfigurationFile>().TryGetValue("StylePackage", "FileTimestamp", DateTime.MinValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture, DateTimeStyles.None, out rdt) ? rdt : DateTime.MinValue;
         }
     }
 }
