@@ -82,10 +82,10 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
 
                 if (activePaneIndex > 0)
                 {
-                    Pane activePane2 = dWindow.Panes[activePaneIndex];
-                    if (activePane2.Active == MsoTriState.msoFalse)
+                    Pane formerActivePane = dWindow.Panes[activePaneIndex];
+                    if (formerActivePane.Active == MsoTriState.msoFalse)
                     {
-                        activePane2.Activate();
+                        formerActivePane.Activate();
                     }
                 }
             }, Execute.CatchMode.CatchAndLogError);
@@ -95,20 +95,20 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
 
         public static int ActivePaneIndex(this DocumentWindow window)
         {
-            int activePaneIndex;
-            int paneIndex=0;
-            activePaneIndex = 0;
+            int paneIndex;
+            int activePaneIndex=0;
+            paneIndex = 0;
             Pane activePane = window.ActivePane;
             foreach (Pane pane in window.Panes)
             {
-                activePaneIndex++;
+                paneIndex++;
                 if (pane.IsEqualTo(activePane))
                 {
-                    paneIndex = activePaneIndex;
+                    activePaneIndex = paneIndex;
                     break;
                 }
             }
-            return paneIndex;
+            return activePaneIndex;
         }
 
         public static Selection Selection(this DocumentWindow window)
@@ -176,7 +176,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
             int x2 = window.PointsToScreenPixelsX(points);
             var x2DIP = WindowExtensions.ConvertPixelsToDIPixelsX(x2);
 
-            return (float) x2DIP - (float) x1DIP;
+            return x2DIP - x1DIP;
         }
     }
 }
