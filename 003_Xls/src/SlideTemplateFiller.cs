@@ -23,32 +23,32 @@ internal sealed class SlideTemplateFiller
 
 			var sheet = (Excel.Worksheet)excel.ActiveSheet;
 
-			var indizes = NetData(sheet, 9999);
+			var rowIndices = NetData(sheet, 9999);
 			var i = 1;
 
-			var _slide = (Slide)application.Application.ActiveWindow.View.Slide;
-			_ = _slide.CustomLayout;
-			((Presentation)application.Application.ActivePresentation).Slides[_slide.SlideIndex].Copy();
+			var templateSlide = (Slide)application.Application.ActiveWindow.View.Slide;
+			_ = templateSlide.CustomLayout;
+			((Presentation)application.Application.ActivePresentation).Slides[templateSlide.SlideIndex].Copy();
 
-			foreach (var rowIndex in indizes)
+			foreach (var rowIndex in rowIndices)
 			{
-				var _slide2 = ((Presentation)application.Application.ActivePresentation).Slides.Paste(_slide.SlideIndex + i)[1];
-				_slide2.Select();
-				foreach (Shape shape in _slide2.Shapes)
+				var newSlide = ((Presentation)application.Application.ActivePresentation).Slides.Paste(templateSlide.SlideIndex + i)[1];
+				newSlide.Select();
+				foreach (Shape shape in newSlide.Shapes)
 				{
 					if (shape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue)
 					{
 						var sidx = 0;
 						while ((sidx = shape.TextFrame2.TextRange.Text.IndexOf("<", sidx)) >= 0)
 						{
-							var len = shape.TextFrame2.TextRange.Text.IndexOf(">", sidx);
-							if (len < 0)
+							var closeIndex = shape.TextFrame2.TextRange.Text.IndexOf(">", sidx);
+							if (closeIndex < 0)
 								break;
-							var _name = shape.TextFrame2.TextRange.Text.Substring(sidx + 1, len - sidx - 1);
+							var columnName = shape.TextFrame2.TextRange.Text.Substring(sidx + 1, closeIndex - sidx - 1);
 
 							string value = Convert.ToString(((Excel.Range)sheet.Cells[rowIndex,
-								excel.WorksheetFunction.Match(_name, sheet.Rows[1], 0)]).Value2);
-							shape.TextFrame.TextRange.Characters(sidx + 1, len - sidx + 1).Text = value;
+								excel.WorksheetFunction.Match(columnName, sheet.Rows[1], 0)]).Value2);
+							shape.TextFrame.TextRange.Characters(sidx + 1, closeIndex - sidx + 1).Text = value;
 							sidx += value.Length;
 						}
 					}
