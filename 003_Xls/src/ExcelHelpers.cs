@@ -121,7 +121,7 @@ internal sealed class ExcelHelpers
 
             string r2s = r1.ToString();
 
-            ActRange = (Excel.Range)ActSheet.Range[ad1[0] + r1s + ":" + ad1[1] + r2s];
+            ActRange = ActSheet.Range[ad1[0] + r1s + ":" + ad1[1] + r2s];
 
         }
 

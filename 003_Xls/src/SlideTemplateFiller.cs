@@ -28,11 +28,11 @@ internal sealed class SlideTemplateFiller
 
 			var templateSlide = (Slide)application.Application.ActiveWindow.View.Slide;
 			_ = templateSlide.CustomLayout;
-			((Presentation)application.Application.ActivePresentation).Slides[templateSlide.SlideIndex].Copy();
+			application.Application.ActivePresentation.Slides[templateSlide.SlideIndex].Copy();
 
 			foreach (var rowIndex in rowIndices)
 			{
-				var newSlide = ((Presentation)application.Application.ActivePresentation).Slides.Paste(templateSlide.SlideIndex + i)[1];
+				var newSlide = application.Application.ActivePresentation.Slides.Paste(templateSlide.SlideIndex + i)[1];
 				newSlide.Select();
 				foreach (Shape shape in newSlide.Shapes)
 				{

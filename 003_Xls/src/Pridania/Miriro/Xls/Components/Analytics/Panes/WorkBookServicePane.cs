@@ -2,7 +2,6 @@ using System;
 using Pridania.Miriro.Common;
 using Pridania.Miriro.Xls.Base.Panes;
 using Office = Microsoft.Office.Core;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Pridania.Miriro.Xls.Components.Analytics.Panes
 {
@@ -18,7 +17,7 @@ namespace Pridania.Miriro.Xls.Components.Analytics.Panes
 
         public override void SetupPane(Microsoft.Office.Tools.CustomTaskPane pane)
         {
-            pane.DockPosition = (Office.MsoCTPDockPosition)Office.MsoCTPDockPosition.msoCTPDockPositionRight;
+            pane.DockPosition = Office.MsoCTPDockPosition.msoCTPDockPositionRight;
             pane.DockPositionRestrict = Office.MsoCTPDockPositionRestrict.msoCTPDockPositionRestrictNoChange;
             pane.Width = 270;
             base.SetupPane(pane);
@@ -42,7 +41,7 @@ namespace Pridania.Miriro.Xls.Components.Analytics.Panes
                 var workbookWatcher = PridaniaFactory.GetInstance<WorkbookWatcher>();
                 if (workbookWatcher.HasWorkbook())
                 {
-                    lblActiveWorkbookName.Text = ((Excel._Workbook)workbookWatcher.GetWorkbook()).Name;
+                    lblActiveWorkbookName.Text = workbookWatcher.GetWorkbook().Name;
                 }
                 else
                 {
