@@ -6,7 +6,6 @@ using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Microsoft.Office.Interop.PowerPoint;
 using Excel = Microsoft.Office.Interop.Excel;
-using _Excel = Microsoft.Office.Interop.Excel;
 
 internal sealed class SlideTemplateFiller
 {
@@ -64,13 +63,13 @@ internal sealed class SlideTemplateFiller
 		}
 	}
 
-	private static int[] NetData(_Excel.Worksheet sheet, int maxCount)
+	private static int[] NetData(Excel.Worksheet sheet, int maxCount)
 	{
 		int firstRow = 1;
 		var relevantRows = new List<int>();
-		for (int i = firstRow + 1; i <= sheet.Cells.SpecialCells(_Excel.XlCellType.xlCellTypeLastCell).Row; i++)
+		for (int i = firstRow + 1; i <= sheet.Cells.SpecialCells(Excel.XlCellType.xlCellTypeLastCell).Row; i++)
 		{
-			if (!sheet.Rows[i].To<_Excel.Range>().Hidden.To<bool>() &&
+			if (!sheet.Rows[i].To<Excel.Range>().Hidden.To<bool>() &&
 				sheet.Application.WorksheetFunction.CountA(sheet.Rows[i]) > 0)
 				relevantRows.Add(i);
 
