@@ -16,9 +16,9 @@ internal sealed class ExcelDataReader
         var context = PridaniaFactory.GetInstance<ExcelSheetContext>();
         if (ActiveSheetExtensions.IsAutoFilterOn(context))
         {
-            int? set = ActiveSheetExtensions.GetAutoFilterRow(context);
-            return set.GetValueOrDefault() > 0 &&
-                set.HasValue;
+            int? autoFilterRow = ActiveSheetExtensions.GetAutoFilterRow(context);
+            return autoFilterRow.GetValueOrDefault() > 0 &&
+                autoFilterRow.HasValue;
         }
         return false;
     }

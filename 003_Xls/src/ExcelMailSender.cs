@@ -27,10 +27,10 @@ internal sealed partial class ExcelMailSender
 			}
 			string value = ((dynamic)((Range)activeSheet.Cells[i, columnValue]).Value == null ? string.Empty : ((Range)activeSheet.Cells[i, columnValue]).Value.ToString());
 			value = ExcelMailSender.ReplaceHllColumns(value);
-			string str = ((Range)activeSheet.Cells[i, columnVariante]).Value.ToString().ToLower();
-			if (str != null)
+			string kind = ((Range)activeSheet.Cells[i, columnVariante]).Value.ToString().ToLower();
+			if (kind != null)
 			{
-				switch (str)
+				switch (kind)
 				{
 					case "to":
 					{

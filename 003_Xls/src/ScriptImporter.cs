@@ -26,7 +26,7 @@ internal sealed class ScriptImporter
 		for (int i = 2; i <= activeSheet.Cells.SpecialCells(XlCellType.xlCellTypeLastCell, Type.Missing).Row; i++)
 		{
 			string taskName = ((Range)activeSheet.Cells[i, columnTaskName]).Value?.ToString();
-			string text = ((Range)activeSheet.Cells[i, columnDPId]).Value?.ToString();
+			string dpId = ((Range)activeSheet.Cells[i, columnDPId]).Value?.ToString();
 			string variante = ((Range)activeSheet.Cells[i, columnVariante]).Value?.ToString();
 			string active = ((Range)activeSheet.Cells[i, columnActive]).Value?.ToString();
 			string value = ((Range)activeSheet.Cells[i, columnValue]).Value?.ToString();
