@@ -101,13 +101,13 @@ internal sealed class RibbonHandlerRegistry : IDisposable
 
         if (handlerEntry.Key == null)
         {
-            var value = _mHandlerTypes.FirstOrDefault(h => h.HasAttribute<HandlerIdAttribute>(false) &&
-                                                           h.Attribute<HandlerIdAttribute>(false).ControlIds
-                                                               .Contains(control.Id));
-            if (value != null)
+            var handlerType = _mHandlerTypes.FirstOrDefault(h => h.HasAttribute<HandlerIdAttribute>(false) &&
+                                                                 h.Attribute<HandlerIdAttribute>(false).ControlIds
+                                                                     .Contains(control.Id));
+            if (handlerType != null)
             {
-                result = PridaniaFactory.CreateInstance<RibbonHandlerBase>(value);
-                _mHandlers.Add(result, value.Attribute<HandlerIdAttribute>(false));
+                result = PridaniaFactory.CreateInstance<RibbonHandlerBase>(handlerType);
+                _mHandlers.Add(result, handlerType.Attribute<HandlerIdAttribute>(false));
             }
         }
         else
@@ -129,12 +129,12 @@ internal sealed class RibbonHandlerRegistry : IDisposable
 
         if (handlerEntry.Key == null)
         {
-            var value = _mHandlerTypes.FirstOrDefault(h => h.HasAttribute<HandlerIdAttribute>(false) && h.Attribute<HandlerIdAttribute>(false).ControlIds.Any(e => e.StartsWith(handlerName)));
+            var handlerType = _mHandlerTypes.FirstOrDefault(h => h.HasAttribute<HandlerIdAttribute>(false) && h.Attribute<HandlerIdAttribute>(false).ControlIds.Any(e => e.StartsWith(handlerName)));
 
-            if (value != null)
+            if (handlerType != null)
             {
-                result = PridaniaFactory.CreateInstance<RibbonHandlerBase>(value);
-                _mHandlers.Add(result, value.Attribute<HandlerIdAttribute>(false));
+                result = PridaniaFactory.CreateInstance<RibbonHandlerBase>(handlerType);
+                _mHandlers.Add(result, handlerType.Attribute<HandlerIdAttribute>(false));
             }
             else
             {
@@ -155,18 +155,18 @@ internal sealed class RibbonHandlerRegistry : IDisposable
     /// </summary>
     /// <param name="handlerType">Type of handler.</param>
     /// <returns>Instance of handler responsible for ribbon control.</returns>
-    private RibbonHandlerBase GetOrCreateHandlerInstanceByName(Type handlerType)
+    private RibbonHandlerBase GetOrCreateHandlerInstanceByType(Type handlerType)
     {
-        var value = _mHandlers.FirstOrDefault(h => h.Key.GetHandlerType() == handlerType);
+        var handlerEntry = _mHandlers.FirstOrDefault(h => h.Key.GetHandlerType() == handlerType);
         RibbonHandlerBase result;
 
-        if (value.Key == null)
+        if (handlerEntry.Key == null)
         {
             result = PridaniaFactory.CreateInstance<RibbonHandlerBase>(handlerType);
             _mHandlers.Add(result, handlerType.Attribute<HandlerIdAttribute>(false));
         }
         else
-           result = value.Key;
+           result = handlerEntry.Key;
         return result;
     }
 
@@ -178,7 +178,7 @@ internal sealed class RibbonHandlerRegistry : IDisposable
         foreach (var h in _mHandlerTypes.Where(e => e.GetCustomAttribute<HandlerIdAttribute>().Available ==
                                                     RibbonItemAvailable.MustHaveWorkBook))
         {
-            GetOrCreateHandlerInstanceByName(h).Invalidate();
+            GetOrCreateHandlerInstanceByType(h).Invalidate();
         }
 
         _allHandlersInitialized = true;
