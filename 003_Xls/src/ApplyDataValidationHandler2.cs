@@ -37,7 +37,7 @@ internal sealed class ApplyDataValidationHandler2 : ReleaseComHandler
     /// </summary>
     /// <param name="control"></param>
     /// <returns></returns>
-    internal override string ReleaseControl(IRibbonControl control)
+    internal override string GetContent(IRibbonControl control)
     {
         string supertip = null;
         supertip = "List of available dynamic ranges" + System.Environment.NewLine;

@@ -7,11 +7,11 @@ using Microsoft.Office.Core;
 internal class ReleaseComHandler : RibbonHandlerBase
 {
     /// <summary>
-    /// Release COM object of ribbon control.
+    /// Content of the ribbon control, asked by the ribbon's getContent callback; here it releases the control's COM object.
     /// </summary>
     /// <param name="control">Ribbon control instance.</param>
     /// <returns>Always <c>null</c>.</returns>
-    internal virtual string ReleaseControl(IRibbonControl control)
+    internal virtual string GetContent(IRibbonControl control)
     {
         Marshal.ReleaseComObject(control);
         return null;

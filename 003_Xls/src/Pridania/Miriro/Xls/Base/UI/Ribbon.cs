@@ -183,7 +183,7 @@ namespace Pridania.Miriro.Xls.Base.UI
                 {
                     if (GetRibbonButtonById(control) is ReleaseComHandler button)
                     {
-                        content = button.ReleaseControl(control);
+                        content = button.GetContent(control);
                     }
                 }
             });
