@@ -37,9 +37,9 @@ internal sealed class PowerPointAddInLauncher
             if (addin == null) throw new PridaniaException(_appNotFoundMessageError);
             else if (!addin.Connect) addin.Connect = true;
 
-            dynamic addinAddinInstance = addin.Object;
-            if (addinAddinInstance == null) throw new PridaniaException(_instanceNotFoundMessageInfo);
-            else addinAddinInstance.CreateNewGrid(data, status, name);
+            dynamic addinObject = addin.Object;
+            if (addinObject == null) throw new PridaniaException(_instanceNotFoundMessageInfo);
+            else addinObject.CreateNewGrid(data, status, name);
         }
         catch
         {
@@ -63,9 +63,9 @@ internal sealed class PowerPointAddInLauncher
             if (addin == null) throw new PridaniaException(_appNotFoundMessageError);
             else if (!addin.Connect) addin.Connect = true;
 
-            dynamic addinAddinInstance = addin.Object;
-            if (addinAddinInstance == null) throw new PridaniaException(_instanceNotFoundMessageInfo);
-            else addinAddinInstance.EditGrid(data, status, shortcut, name);
+            dynamic addinObject = addin.Object;
+            if (addinObject == null) throw new PridaniaException(_instanceNotFoundMessageInfo);
+            else addinObject.EditGrid(data, status, shortcut, name);
         }
         catch
         {
@@ -89,9 +89,9 @@ internal sealed class PowerPointAddInLauncher
             if (addin == null) throw new PridaniaException(_appNotFoundMessageError);
             else if (!addin.Connect) addin.Connect = true;
 
-            dynamic addinAddinInstance = addin.Object;
-            if (addinAddinInstance == null) throw new PridaniaException(_instanceNotFoundMessageInfo);
-            else addinAddinInstance.RenderGrid(data, status, name, deleteExisting);
+            dynamic addinObject = addin.Object;
+            if (addinObject == null) throw new PridaniaException(_instanceNotFoundMessageInfo);
+            else addinObject.RenderGrid(data, status, name, deleteExisting);
         }
         catch
         {
