@@ -40,8 +40,7 @@ namespace Pridania.Miriro.Xls.Components.TemplateTooling.Commands
                         data = dataReader.ReadListObject(PridaniaFactory.GetInstance<ExcelSheetContext>().GetActiveCell().ListObject, IndicesType.Complete);
                     else
                         data = dataReader.ReadActiveSheet(IndicesType.Complete, 99999);
-                    var addInLauncher = new PowerPointAddInLauncher();
-                    addInLauncher.RunDataAction(data.DataResult2, data.Origin, progressService);
+                    new PowerPointAddInLauncher().RunDataAction(data.DataResult2, data.Origin, progressService);
                 };
                 PridaniaExcelLibraryFormNew.HideDialog();
                 PridaniaWaitForm.ShowFormModal(action, progressService);
