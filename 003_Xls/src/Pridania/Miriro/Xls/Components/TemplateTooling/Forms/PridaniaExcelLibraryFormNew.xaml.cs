@@ -12,6 +12,7 @@ namespace Pridania.Miriro.Xls.Components.TemplateTooling.Forms
     using Common.Model.Library;
     using Common.UI;
     using Common.Extensions;
+    using Components.ProductGuide;
 
 	public partial class PridaniaExcelLibraryFormNew : PridaniaWindow, INotifyPropertyChanged
 	{
@@ -52,7 +53,7 @@ namespace Pridania.Miriro.Xls.Components.TemplateTooling.Forms
             Loaded -= OnLoadedSubscribeUnloadedIfProductTourIsActive;
 
             PridaniaFactory.GetInstance<Common.Contracts.IProductGuideService>().StartTour(
-                "Excel-Plugin/Tabellengestaltung-Render-Design-GUI",
+                ProductGuideTours.SmallTourName,
                 new WindowInteropHelper(this).Handle);
         }
 
