@@ -48,7 +48,7 @@ internal sealed class AddInHolder
         throw new NotSupportedException();
     }
 
-    internal static AddInRibbonCollection GetRibbonFactory2()
+    internal static AddInRibbonCollection GetRibbons()
     {
         if (_ribbons == null)
         {
