@@ -20,16 +20,16 @@ internal sealed class ApplyDataValidationHandler2 : ReleaseComHandler
     internal override bool GetEnabled(IRibbonControl control)
     {
 
-        bool visible = false;
+        bool enabled = false;
         foreach (Excel.Name nam in PridaniaFactory.GetInstance<Excel.Application>().ActiveWorkbook.Names)
         {
             if (nam.Name.Contains(@"XYZ_NameMonkeyComNum12345"))
             {
-                visible = true;
+                enabled = true;
             }
-            if (visible) { break; }
+            if (enabled) { break; }
         }
-        return visible;
+        return enabled;
     }
 
     /// <summary>
@@ -39,31 +39,31 @@ internal sealed class ApplyDataValidationHandler2 : ReleaseComHandler
     /// <returns></returns>
     internal override string GetContent(IRibbonControl control)
     {
-        string supertip = null;
-        supertip = "List of available dynamic ranges" + System.Environment.NewLine;
+        string content = null;
+        content = "List of available dynamic ranges" + System.Environment.NewLine;
         foreach (Excel.Name nam1 in PridaniaFactory.GetInstance<Excel.Application>().ActiveWorkbook.Names)
         {
             if (nam1.Visible && nam1.Name.Contains(@"Dynamic_Range"))
             {
                 if (nam1.RefersToRange.Count > 1)
                 {
-                    supertip = supertip + @", " + nam1.Name.Substring(0, nam1.Name.Length - 5);
-                    supertip = supertip + @", " + nam1.Name.Substring(0, nam1.Name.Length - 12) + @"_Normalized";
-                    supertip = supertip + @", " + nam1.Name.Substring(0, nam1.Name.Length - 4);
-                    supertip = supertip + @", " + nam1.Name.Substring(0, nam1.Name.Length - 12) + @"_Count";
-                    supertip = supertip + @", " + nam1.Name.Substring(0, nam1.Name.Length - 12) + @"_Total";
-                    supertip = supertip + @", " + nam1.Name.Substring(0, nam1.Name.Length - 4) + StringTable.mm(-1869454270) + nam1.Name.Substring(0, nam1.Name.Length - 12) + StringTable.mm(-1869454226) + nam1.Name.Substring(1, nam1.Name.Length - 11) + StringTable.mm(-1869454329);
-                    supertip = supertip + System.Environment.NewLine;
+                    content = content + @", " + nam1.Name.Substring(0, nam1.Name.Length - 5);
+                    content = content + @", " + nam1.Name.Substring(0, nam1.Name.Length - 12) + @"_Normalized";
+                    content = content + @", " + nam1.Name.Substring(0, nam1.Name.Length - 4);
+                    content = content + @", " + nam1.Name.Substring(0, nam1.Name.Length - 12) + @"_Count";
+                    content = content + @", " + nam1.Name.Substring(0, nam1.Name.Length - 12) + @"_Total";
+                    content = content + @", " + nam1.Name.Substring(0, nam1.Name.Length - 4) + StringTable.mm(-1869454270) + nam1.Name.Substring(0, nam1.Name.Length - 12) + StringTable.mm(-1869454226) + nam1.Name.Substring(1, nam1.Name.Length - 11) + StringTable.mm(-1869454329);
+                    content = content + System.Environment.NewLine;
                 }
                 else
                 {
-                    supertip = supertip + @", " + nam1.Name.Substring(0, nam1.Name.Length - 5);
-                    supertip = supertip + @", " + nam1.Name.Substring(0, nam1.Name.Length - 12) + @"_Normalized";
-                    supertip += System.Environment.NewLine;
+                    content = content + @", " + nam1.Name.Substring(0, nam1.Name.Length - 5);
+                    content = content + @", " + nam1.Name.Substring(0, nam1.Name.Length - 12) + @"_Normalized";
+                    content += System.Environment.NewLine;
                 }
             }
         }
-        supertip += System.Environment.NewLine;
-        return supertip;
+        content += System.Environment.NewLine;
+        return content;
     }
 }
