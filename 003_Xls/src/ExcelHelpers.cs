@@ -54,7 +54,7 @@ internal sealed class ExcelHelpers
                     string headerText = Convert.ToString((object)headerCell.get_Value(Type.Missing));
                     if (headerText != string.Empty)
                     {
-                        string headerAddress = headerCell.get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing).ToString();
+                        string headerAddress = headerCell.get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
                         string columnLetter = headerAddress.Split('$')[1];
 
                         rangeName = headerText;
@@ -108,7 +108,7 @@ internal sealed class ExcelHelpers
 
         if (ActSheet.AutoFilterMode == true && ActRange.Rows.Count == ActSheet.Rows.Count)
         {
-            string ad = ((Excel.Range)myApp.Selection).get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing).ToString();
+            string ad = ((Excel.Range)myApp.Selection).get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
 
             string[] ad1 = ad.Split(':');
             int r = ActSheet.AutoFilter.Range.Row;

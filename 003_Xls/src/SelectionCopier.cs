@@ -76,7 +76,7 @@ internal sealed class SelectionCopier
 
         if (!string.IsNullOrEmpty(result))
         {
-            Clipboard.SetText(result.ToString());
+            Clipboard.SetText(result);
         }
         return result;
     }
