@@ -6,7 +6,6 @@ using Pridania.Miriro.Common.Extensions;
 using Pridania.Miriro.Common.Extensions.Ppt;
 using Microsoft.Office.Interop.PowerPoint;
 using Excel = Microsoft.Office.Interop.Excel;
-using _Excel = Microsoft.Office.Interop.Excel;
 
 internal sealed class SlideTemplateFiller
 {
@@ -23,32 +22,32 @@ internal sealed class SlideTemplateFiller
 
 			var sheet = (Excel.Worksheet)excel.ActiveSheet;
 
-			var indizes = NetData(sheet, 9999);
+			var rowIndices = NetData(sheet, 9999);
 			var i = 1;
 
-			var _slide = (Slide)application.Application.ActiveWindow.View.Slide;
-			_ = _slide.CustomLayout;
-			((Presentation)application.Application.ActivePresentation).Slides[_slide.SlideIndex].Copy();
+			var templateSlide = (Slide)application.Application.ActiveWindow.View.Slide;
+			_ = templateSlide.CustomLayout;
+			application.Application.ActivePresentation.Slides[templateSlide.SlideIndex].Copy();
 
-			foreach (var rowIndex in indizes)
+			foreach (var rowIndex in rowIndices)
 			{
-				var _slide2 = ((Presentation)application.Application.ActivePresentation).Slides.Paste(_slide.SlideIndex + i)[1];
-				_slide2.Select();
-				foreach (Shape shape in _slide2.Shapes)
+				var newSlide = application.Application.ActivePresentation.Slides.Paste(templateSlide.SlideIndex + i)[1];
+				newSlide.Select();
+				foreach (Shape shape in newSlide.Shapes)
 				{
 					if (shape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue)
 					{
 						var sidx = 0;
 						while ((sidx = shape.TextFrame2.TextRange.Text.IndexOf("<", sidx)) >= 0)
 						{
-							var len = shape.TextFrame2.TextRange.Text.IndexOf(">", sidx);
-							if (len < 0)
+							var closeIndex = shape.TextFrame2.TextRange.Text.IndexOf(">", sidx);
+							if (closeIndex < 0)
 								break;
-							var _name = shape.TextFrame2.TextRange.Text.Substring(sidx + 1, len - sidx - 1);
+							var columnName = shape.TextFrame2.TextRange.Text.Substring(sidx + 1, closeIndex - sidx - 1);
 
 							string value = Convert.ToString(((Excel.Range)sheet.Cells[rowIndex,
-								excel.WorksheetFunction.Match(_name, sheet.Rows[1], 0)]).Value2);
-							shape.TextFrame.TextRange.Characters(sidx + 1, len - sidx + 1).Text = value;
+								excel.WorksheetFunction.Match(columnName, sheet.Rows[1], 0)]).Value2);
+							shape.TextFrame.TextRange.Characters(sidx + 1, closeIndex - sidx + 1).Text = value;
 							sidx += value.Length;
 						}
 					}
@@ -64,13 +63,13 @@ internal sealed class SlideTemplateFiller
 		}
 	}
 
-	private static int[] NetData(_Excel.Worksheet sheet, int maxCount)
+	private static int[] NetData(Excel.Worksheet sheet, int maxCount)
 	{
 		int firstRow = 1;
 		var relevantRows = new List<int>();
-		for (int i = firstRow + 1; i <= sheet.Cells.SpecialCells(_Excel.XlCellType.xlCellTypeLastCell).Row; i++)
+		for (int i = firstRow + 1; i <= sheet.Cells.SpecialCells(Excel.XlCellType.xlCellTypeLastCell).Row; i++)
 		{
-			if (!sheet.Rows[i].To<_Excel.Range>().Hidden.To<bool>() &&
+			if (!sheet.Rows[i].To<Excel.Range>().Hidden.To<bool>() &&
 				sheet.Application.WorksheetFunction.CountA(sheet.Rows[i]) > 0)
 				relevantRows.Add(i);
 
