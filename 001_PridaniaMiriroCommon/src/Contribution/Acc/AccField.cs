@@ -50,8 +50,7 @@ namespace Pridania.Miriro.Common.Contribution.Acc
             {
                 if (!this._type.HasValue)
                 {
-                    Int16 propertyValue = (Int16)this.ProxyType.InvokeMember("Type", System.Reflection.BindingFlags.GetProperty, null, this.ProxyObject, null);
-                    this._type = Convert.ToInt16(propertyValue);
+                    this._type = (Int16)this.ProxyType.InvokeMember("Type", System.Reflection.BindingFlags.GetProperty, null, this.ProxyObject, null);
                 }
                 return this._type.Value;
             }
