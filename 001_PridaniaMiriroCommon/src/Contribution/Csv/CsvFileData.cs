@@ -151,7 +151,7 @@ namespace Pridania.Miriro.Common.Contribution.Csv
             var list = new List<string>();
             var lines = File.ReadAllLines(this.FileName, System.Text.Encoding.UTF8);
 
-            int minIndex = 0;
+            int rowIndex = 0;
 
             foreach (var line in lines)
             {
@@ -164,17 +164,17 @@ namespace Pridania.Miriro.Common.Contribution.Csv
 
                 if (row.Length == 0)
                 {
-                    minIndex++;
+                    rowIndex++;
                     continue;
                 }
 
-                // minIndex 0 is the first row
-                if (minIndex == 0 || !row.All(a => String.IsNullOrWhiteSpace(a)))
+                // rowIndex 0 is the first row
+                if (rowIndex == 0 || !row.All(a => String.IsNullOrWhiteSpace(a)))
                 {
                     list.Add(line);
                 }
 
-                minIndex++;
+                rowIndex++;
             }
 
             if (lines.Length == 0)
