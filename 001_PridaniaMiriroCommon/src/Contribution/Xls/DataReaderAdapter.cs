@@ -46,9 +46,9 @@ namespace Pridania.Miriro.Common.Contribution.Xls
             var cellsDimensions = FillCellRange(references.First(), references.Last());
 
             var values = AsCellArray(range.Value2).Flatten(true).Select(v => v ?? string.Empty); // string.Empty verhindert ein nulliniertes DataItem
-            var types = AsCellArray(range.Value).Flatten(true).Select(t => t ?? string.Empty);
+            var displayedValues = AsCellArray(range.Value).Flatten(true).Select(t => t ?? string.Empty);
 
-            var items = cellsDimensions.Zip(values, types,
+            var items = cellsDimensions.Zip(values, displayedValues,
                 (r, v, t) => new DataItem(v, t, r.AbsoluteRow, r.AbsoluteColumn));
 
             return items;
