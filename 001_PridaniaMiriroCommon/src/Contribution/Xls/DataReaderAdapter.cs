@@ -29,9 +29,8 @@ namespace Pridania.Miriro.Common.Contribution.Xls
         public DataResult2 ReadDataTable(System.Data.DataTable dataTable)
         {
             var header = dataTable.Columns.ToEnumerable<DataColumn>().Select((x, i) => new DataHeader(x.ColumnName, i + 1)).ToArray();
-            var body = dataTable.Rows.ToEnumerable<DataRow>().SelectMany((o, r) =>
+            var body = dataTable.Rows.ToEnumerable<DataRow>().SelectMany((o, row) =>
             {
-                var row = r;
                 return o.ItemArray.Select((d, i) => new DataItem(d, d, row + 2, i + 1));
             }).ToArray();
             return new DataResult2(header, body);
