@@ -25,8 +25,7 @@ namespace Pridania.Miriro.Common.Contribution.Xls {
                 if (excelWrapper == null) {
                     throw new PridaniaException("Fehler beim Öffnen des Workbooks " + fileName);
                 }
-                var resultData = new RunningSheetsServiceResult(new[] { excelWrapper }.ToDictionary(a => a.ToXlsBookName(), a => a.ToWorksheets()));
-                return resultData;
+                return new RunningSheetsServiceResult(new[] { excelWrapper }.ToDictionary(a => a.ToXlsBookName(), a => a.ToWorksheets()));
             }
         }
 
