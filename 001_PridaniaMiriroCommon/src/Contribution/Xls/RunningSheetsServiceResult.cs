@@ -64,18 +64,18 @@ namespace Pridania.Miriro.Common.Contribution.Xls {
                 return;
             }
 
-            List<XlsWorksheet> keepAnchor;
+            List<XlsWorksheet> itemsToDispose;
 
             foreach (var dataItem in this.Data) {
-                keepAnchor = new List<XlsWorksheet>();
+                itemsToDispose = new List<XlsWorksheet>();
                 // each item in collection
                 foreach (var item in dataItem.Value) {
                     if (!ReferenceEquals(item, keepAliveItem)) {
-                        keepAnchor.Add(item);
+                        itemsToDispose.Add(item);
                     }
                 }
 
-                foreach (var item in keepAnchor) {
+                foreach (var item in itemsToDispose) {
                     item.Dispose();
                 }
             }
