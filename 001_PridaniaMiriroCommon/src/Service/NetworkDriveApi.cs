@@ -29,8 +29,7 @@ namespace Pridania.Miriro.Common.Service
 
         public virtual bool IsOnMappedNetworkDrive(string path)
         {
-            var fullPath = path;
-            return fullPath.Length > 2 && MappedNetworkDrives().Any(dv => fullPath.StartsWithIgnoreCase(dv.Name));
+            return path.Length > 2 && MappedNetworkDrives().Any(dv => path.StartsWithIgnoreCase(dv.Name));
         }
 
         public virtual IEnumerable<DriveInfo> MappedNetworkDrives()
