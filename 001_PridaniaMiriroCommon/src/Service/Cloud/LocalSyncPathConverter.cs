@@ -12,8 +12,7 @@ namespace Pridania.Miriro.Common.Service.Cloud
         public virtual string TryFindLocalSyncPath(string url)
         {
             var mountPoints = PridaniaFactory.GetCreateInstance<MountPointService>().GetAllMountPoints();
-            string unescapeDataString = Uri.UnescapeDataString(url);
-            return FindLocalPath(mountPoints, unescapeDataString);
+            return FindLocalPath(mountPoints, Uri.UnescapeDataString(url));
         }
 
         public string FindLocalPath(
