@@ -54,7 +54,7 @@ namespace Pridania.Miriro.Common.Service
         {
             var app = PridaniaFactory.GetInstance<Application>();
             var activeWindowService = PridaniaFactory.TryGetInstance<ActiveWindowService>();
-            var eventArgsPpt = new WindowEventArgs() {
+            return new WindowEventArgs() {
                 Left = app.Left,
                 Top = app.Top,
                 Height = app.Height,
@@ -62,7 +62,6 @@ namespace Pridania.Miriro.Common.Service
                 CurrentWindow = systemEventArgs.WindowHandle,
                 IsCurrentPptApplicationFocused = systemEventArgs.WindowHandle == activeWindowService.MainWindowHandle(),
             };
-            return eventArgsPpt;
         }
 
         public event EventHandler<WindowEventArgs> WindowChanged
