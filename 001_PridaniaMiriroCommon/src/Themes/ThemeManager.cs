@@ -36,24 +36,24 @@ namespace Pridania.Miriro.Common.Themes
         }
         public static void ApplyTheme(this Application app, string theme)
         {
-            ResourceDictionary removeDictionary = GetThemeResourceDictionary(theme);
+            ResourceDictionary themeDictionary = GetThemeResourceDictionary(theme);
 
-            if (removeDictionary != null)
+            if (themeDictionary != null)
             {
  
                 app.Resources.MergedDictionaries.Clear();
-                app.Resources.MergedDictionaries.Add(removeDictionary);
+                app.Resources.MergedDictionaries.Add(themeDictionary);
             }
         }
 
         public static void ApplyTheme(this ContentControl control, string theme)
         {
-            ResourceDictionary removeDictionary = GetThemeResourceDictionary(theme);
+            ResourceDictionary themeDictionary = GetThemeResourceDictionary(theme);
 
-            if (removeDictionary != null)
+            if (themeDictionary != null)
             {
                 control.Resources.MergedDictionaries.Clear();
-                control.Resources.MergedDictionaries.Add(removeDictionary);
+                control.Resources.MergedDictionaries.Add(themeDictionary);
             }
         }
 
