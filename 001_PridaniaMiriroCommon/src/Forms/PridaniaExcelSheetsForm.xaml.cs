@@ -280,10 +280,10 @@ namespace Pridania.Miriro.Common.Forms
 			var items = this._managedSheetsData.ItemsSource as IEnumerable<XlsWorksheet>;
 			if (items != null)
 			{
-				var isSheets = items.FirstOrDefault(i => i.IsValid());
-				if (isSheets != null)
+				var firstValidSheet = items.FirstOrDefault(i => i.IsValid());
+				if (firstValidSheet != null)
 				{
-					this._managedSheetsData.SelectedItem = isSheets; // => will trigger selection changed!
+					this._managedSheetsData.SelectedItem = firstValidSheet; // => will trigger selection changed!
 				}
 			}
 		}
