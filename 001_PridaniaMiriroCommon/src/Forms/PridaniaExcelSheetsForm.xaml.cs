@@ -196,10 +196,10 @@ namespace Pridania.Miriro.Common.Forms
 			Action dowork = this.LoadSheets;
 			dowork.BeginInvoke(ar =>
 			{
-				var _workAction = ar.AsyncState as Action;
+				var workAction = ar.AsyncState as Action;
 				try
 				{
-					_workAction.EndInvoke(ar);
+					workAction.EndInvoke(ar);
 
 					Action fillin = () =>
 					{
