@@ -136,8 +136,8 @@ namespace Pridania.Miriro.Common.Forms.Controls.ProductTour
 
 		public void Next()
 		{
-			var nextStep = (this.CurrentStep().Value?.Order ?? 0);
-			var next = CurrentTour().Steps.FirstOrDefault(m => m.Order > nextStep);
+			var currentOrder = (this.CurrentStep().Value?.Order ?? 0);
+			var next = CurrentTour().Steps.FirstOrDefault(m => m.Order > currentOrder);
 			if (next != null)
 			{
 				ShowStep(next);
@@ -160,11 +160,11 @@ namespace Pridania.Miriro.Common.Forms.Controls.ProductTour
 
 		public void Previous()
 		{
-			var prevStep = (this.CurrentStep().Value?.Order ?? 0);
+			var currentOrder = (this.CurrentStep().Value?.Order ?? 0);
 
 			var prev = CurrentTour().Steps
 				.OrderByDescending(m =>m.Order)
-				.FirstOrDefault(m => m.Order < prevStep);
+				.FirstOrDefault(m => m.Order < currentOrder);
 			if (prev != null)
 			{
 				ShowStep(prev);
