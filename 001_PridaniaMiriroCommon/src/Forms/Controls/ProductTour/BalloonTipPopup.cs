@@ -131,7 +131,7 @@ namespace Pridania.Miriro.Common.Forms.Controls.ProductTour
         {
             if (Location != TooltipLocation.Default)
             {
-                ProductGuideContainers().Register((IProductGuideContainer)this);
+                ProductGuideContainers().Register(this);
             }
             base.EndInit();
         }
@@ -142,7 +142,7 @@ namespace Pridania.Miriro.Common.Forms.Controls.ProductTour
         public void Dispose()
         {
             PridaniaFactory.GetInstance<IProductGuideService>().StopCurrentTour();
-            ProductGuideContainers().UnRegister((IProductGuideContainer)this);
+            ProductGuideContainers().UnRegister(this);
         }
 
         /// <summary>
