@@ -36,8 +36,7 @@ namespace Pridania.Miriro.Common.Forms
             PridaniaCredentialsForm form = new PridaniaCredentialsForm();
             form.Owner = owner;
 
-            bool? res = form.ShowDialog();
-            if (res == true)
+            if (form.ShowDialog() == true)
             {
                 result = form.Result;
             }
