@@ -49,20 +49,20 @@ namespace Pridania.Miriro.Common.Forms
 
         public static void ShowFormModal(SettingsDocument document)
         {
-            IDisposable service = null;
+            IDisposable calloutDialogRegistration = null;
             CalloutServiceRoot calloutServiceRoot = PridaniaFactory.TryGetInstance<CalloutServiceRoot>();
             if (calloutServiceRoot != null)
             {
-                service = calloutServiceRoot.RegisterModalDialog();
+                calloutDialogRegistration = calloutServiceRoot.RegisterModalDialog();
             }
             
             instance = new PridaniaAboutFormNew(document);
             PridaniaFactory.GetInstance<DialogWindowManager>().ShowDialog(instance);
             instance = null;
 
-            if (service != null)
+            if (calloutDialogRegistration != null)
             {
-                service.Dispose();
+                calloutDialogRegistration.Dispose();
             }
         }
 
