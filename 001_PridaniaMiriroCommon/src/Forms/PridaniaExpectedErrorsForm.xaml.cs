@@ -22,13 +22,13 @@ namespace Pridania.Miriro.Common.Forms
 
 			if (errors != null)
 			{
-				var sb = string.Empty;
+				var errorLines = string.Empty;
 				foreach (var e in errors)
 				{
-					sb += string.Format("{0}{1}", e.ToString(), Environment.NewLine);
+					errorLines += string.Format("{0}{1}", e.ToString(), Environment.NewLine);
 				}
 
-				this._errorText.Text = string.Format("Origin:   \t{0}{1}Caller:\t{2}{1}{1}{3}", modul, Environment.NewLine, caller, sb);
+				this._errorText.Text = string.Format("Origin:   \t{0}{1}Caller:\t{2}{1}{1}{3}", modul, Environment.NewLine, caller, errorLines);
 			}
 		}
 		#endregion
