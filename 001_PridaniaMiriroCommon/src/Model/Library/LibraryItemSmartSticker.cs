@@ -102,7 +102,7 @@ namespace Pridania.Miriro.Common.Model.Library
             var centerTop = 0f;
             var origWidth = 0f;
             var origHeight = 0f;
-            var wasrueckpraller = false;
+            var replacedSelectedSticker = false;
             if (slide.Application.ActiveWindow.Selection.Type == PpSelectionType.ppSelectionShapes ||
                 slide.Application.ActiveWindow.Selection.Type == PpSelectionType.ppSelectionText)
             {
@@ -142,7 +142,7 @@ namespace Pridania.Miriro.Common.Model.Library
 
                 if (selectedShapes[1].IsSmartSticker() && predecessorIsInSameGroup)
                 {
-                    wasrueckpraller = true;
+                    replacedSelectedSticker = true;
                     origWidth = selectedShapes[1].Width;
                     origHeight = selectedShapes[1].Height;
                     slide.DeleteShapesByTag(PridaniaPptElementTags.Element, PridaniaPptElementTags.SmartSticker);
@@ -183,7 +183,7 @@ namespace Pridania.Miriro.Common.Model.Library
                     shapeOnSlide =
                         slide.Shapes.Range(shapenames.ToArray()).Group();
 
-                    if (wasrueckpraller && predecessorIsInSameGroup)
+                    if (replacedSelectedSticker && predecessorIsInSameGroup)
                     {
                         shapeOnSlide.Width = origWidth;
                         shapeOnSlide.Height = origHeight;
@@ -204,7 +204,7 @@ namespace Pridania.Miriro.Common.Model.Library
                 shapeOnSlide =
                     slide.GetShapeById(shapesOriginal[0].Id);
 
-                if (wasrueckpraller)
+                if (replacedSelectedSticker)
                 {
                     shapeOnSlide.Width = origWidth;
                     shapeOnSlide.Height = origHeight;
