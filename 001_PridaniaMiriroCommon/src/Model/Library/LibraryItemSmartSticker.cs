@@ -111,9 +111,9 @@ namespace Pridania.Miriro.Common.Model.Library
 
                 if (selectedShapes.HasTable == MsoTriState.msoTrue)
                 {
-                    var left1R = 9999f;
+                    var selectionLeft = 9999f;
                     var right = 0f;
-                    var top1C = 9999f;
+                    var selectionTop = 9999f;
                     var bottom = 0f;
                     for (var i = 1; i <= selectedShapes.Table.Rows.Count; i++)
                     {
@@ -121,18 +121,18 @@ namespace Pridania.Miriro.Common.Model.Library
                         {
                             if (selectedShapes.Table.Cell(i, j).Selected)
                             {
-                                left1R = Math.Min(left1R, selectedShapes.Table.Cell(i, j).Shape.Left);
+                                selectionLeft = Math.Min(selectionLeft, selectedShapes.Table.Cell(i, j).Shape.Left);
                                 right = Math.Max(right, selectedShapes.Table.Cell(i, j).Shape.Left +
                                                         selectedShapes.Table.Cell(i, j).Shape.Width);
-                                top1C = Math.Min(top1C, selectedShapes.Table.Cell(i, j).Shape.Top);
+                                selectionTop = Math.Min(selectionTop, selectedShapes.Table.Cell(i, j).Shape.Top);
                                 bottom = Math.Max(bottom, selectedShapes.Table.Cell(i, j).Shape.Top +
                                                           selectedShapes.Table.Cell(i, j).Shape.Height);
                             }
                         }
                     }
 
-                    centerLeft = left1R + (right - left1R)/2;
-                    centerTop = top1C + (bottom - top1C)/2;
+                    centerLeft = selectionLeft + (right - selectionLeft)/2;
+                    centerTop = selectionTop + (bottom - selectionTop)/2;
                 }
                 else
                 {
