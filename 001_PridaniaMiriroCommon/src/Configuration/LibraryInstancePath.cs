@@ -174,9 +174,9 @@ namespace Pridania.Miriro.Common.Configuration
         /// </summary>
         public string DisplayName()
         {
-            var _ = LocalPath.GetDirectoryName();
+            var directoryName = LocalPath.GetDirectoryName();
             return LibraryInstanceType == LibraryInstanceType.DefaultFileSystemInstancePath ? Resources.DisplayName_Private
-                : _ ?? string.Empty;
+                : directoryName ?? string.Empty;
         }
 
         /// <summary>
