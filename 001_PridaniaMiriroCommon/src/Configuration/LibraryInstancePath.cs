@@ -201,13 +201,13 @@ namespace Pridania.Miriro.Common.Configuration
         {
             var localSyncPathConverter = PridaniaFactory.GetCreateInstance<LocalSyncPathConverter>();
 
-            var tryFindNetworToLocal = localSyncPathConverter.TryFindLocalSyncPath( NetworkPath );
-            if ( !string.IsNullOrEmpty( tryFindNetworToLocal ) && LocalPath != tryFindNetworToLocal )
+            var localSyncPath = localSyncPathConverter.TryFindLocalSyncPath( NetworkPath );
+            if ( !string.IsNullOrEmpty( localSyncPath ) && LocalPath != localSyncPath )
             {
-                LocalPath = tryFindNetworToLocal;
+                LocalPath = localSyncPath;
                 IsReadonly.Value = LocalPath.IsReadonly();
             }
-            else if ( string.IsNullOrEmpty( tryFindNetworToLocal ) && LocalPath != tryFindNetworToLocal )
+            else if ( string.IsNullOrEmpty( localSyncPath ) && LocalPath != localSyncPath )
             {
                 LocalPath = string.Empty;
                 IsReadonly.Value = false;
