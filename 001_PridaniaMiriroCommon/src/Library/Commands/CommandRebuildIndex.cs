@@ -55,16 +55,16 @@ namespace Pridania.Miriro.Common.Library.Commands
             LibraryInstancePath.State.Value = LibraryInstancePath.IndexState.Indexing;
 
             // Load all files
-            var indexFile = Path.Combine(LibraryInstancePath.LocalPath, PridaniaFolderConstants.PptIndexFolderName);
+            var indexFolder = Path.Combine(LibraryInstancePath.LocalPath, PridaniaFolderConstants.PptIndexFolderName);
             var libraryFiles = LibraryInstancePath.LocalPath.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptFilePattern);
-            var indexedFiles = indexFile.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptIndexFilePattern, PridaniaFilePatternConstants.PptIndexDropCacheFilePattern);
+            var indexedFiles = indexFolder.GetFilesWithoutExtensions(PridaniaFilePatternConstants.PptIndexFilePattern, PridaniaFilePatternConstants.PptIndexDropCacheFilePattern);
 
             // Find and create missing index files
             foreach (KeyValuePair<string, string> kvp in libraryFiles)
             {
                 if (!indexedFiles.ContainsKey(kvp.Key))
                 {
-                    _MoveAndAddFile(kvp.Value, Path.Combine(indexFile, kvp.Key + PridaniaFolderConstants.LibraryIndexFileExtension));
+                    _MoveAndAddFile(kvp.Value, Path.Combine(indexFolder, kvp.Key + PridaniaFolderConstants.LibraryIndexFileExtension));
                 }
             }
 
