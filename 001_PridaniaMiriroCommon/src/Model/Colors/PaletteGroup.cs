@@ -90,13 +90,13 @@ namespace Pridania.Miriro.Common.Model.Colors
         public void UpdateCurrentPalette()
         {
             var palette = CurrentPalette();
-            var colorPaletteValue = palette.SchemeColors.Where(a => !a.IsHyperlinkColor());
-            var schemeColors = palette.ShadedColors.Where(a => !a.IsHyperlinkColor());
+            var themeColors = palette.SchemeColors.Where(a => !a.IsHyperlinkColor());
+            var shadedColors = palette.ShadedColors.Where(a => !a.IsHyperlinkColor());
             var additionalColors = palette.AdditionalColors;
 
-            this.FontColors.Value = new Palettes(typeof(CommandColorFont), colorPaletteValue, schemeColors, additionalColors, this.PaletteSortingComparer);
-            this.OutlineColors.Value = new Palettes(typeof(CommandColorOutline), colorPaletteValue, schemeColors, additionalColors, this.PaletteSortingComparer);
-            this.FillColors.Value = new Palettes(typeof(CommandColorFill), colorPaletteValue, schemeColors, additionalColors, this.PaletteSortingComparer);
+            this.FontColors.Value = new Palettes(typeof(CommandColorFont), themeColors, shadedColors, additionalColors, this.PaletteSortingComparer);
+            this.OutlineColors.Value = new Palettes(typeof(CommandColorOutline), themeColors, shadedColors, additionalColors, this.PaletteSortingComparer);
+            this.FillColors.Value = new Palettes(typeof(CommandColorFill), themeColors, shadedColors, additionalColors, this.PaletteSortingComparer);
         }
 
         public virtual void ResetCurrentPalette()
