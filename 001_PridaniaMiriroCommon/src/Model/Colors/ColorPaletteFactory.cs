@@ -14,7 +14,7 @@ namespace Pridania.Miriro.Common.Model.Colors
         public virtual Dictionary<string, ColorPalette> CreateColorPalettes(Presentation presentation)
         {
             var settings = Pridania.Miriro.Common.PridaniaFactory.GetInstance<Configuration.Settings>();
-            var palette = settings.Colors
+            var additionalColors = settings.Colors
                 .GroupBy(a => a.Group)
                 .Select(a => a.Select(b => Color.Parse(b.Hex, b.Name)));
 
@@ -30,7 +30,7 @@ namespace Pridania.Miriro.Common.Model.Colors
                     var shadedColors = settings.ColorsPane_IsShowShadeColor.Value ?
                         CreateShadedColors(schemeColors).ToArray() : Enumerable.Empty<Color>();
 
-                    return new ColorPalette(themeColorsPane, shadedColors, palette, isReadOnly: false, justColors: true);
+                    return new ColorPalette(themeColorsPane, shadedColors, additionalColors, isReadOnly: false, justColors: true);
                 });
         }
 
