@@ -37,8 +37,8 @@ namespace Pridania.Miriro.Common.Model
                 do
                 {
                     computedValue = initialValue;
-                    var newValue2 = (PropertyChangedEventHandler)Delegate.Combine(computedValue, value);
-                    initialValue = Interlocked.CompareExchange(ref _propertyChanged, newValue2, computedValue);
+                    var newHandler = (PropertyChangedEventHandler)Delegate.Combine(computedValue, value);
+                    initialValue = Interlocked.CompareExchange(ref _propertyChanged, newHandler, computedValue);
                 } while (!ReferenceEquals(initialValue, computedValue));
             }
             remove
@@ -48,8 +48,8 @@ namespace Pridania.Miriro.Common.Model
                 do
                 {
                     computedValue = initialValue;
-                    var newValue2 = (PropertyChangedEventHandler)Delegate.Remove(computedValue, value);
-                    initialValue = Interlocked.CompareExchange(ref _propertyChanged, newValue2, computedValue);
+                    var newHandler = (PropertyChangedEventHandler)Delegate.Remove(computedValue, value);
+                    initialValue = Interlocked.CompareExchange(ref _propertyChanged, newHandler, computedValue);
                 } while (!ReferenceEquals(initialValue, computedValue));
             }
         }
