@@ -86,9 +86,9 @@ namespace Pridania.Miriro.Common.Model.Mso
                 for (var i = 1; i <= Value<int>(OfficeProperties.RulerLevels2Count); i++)
                 {
                     // from powerpoint object level is fetched to make sure that internally gets update.
-                    var wPowerpointInstance = other.Item(i);
-                    if (firstMargin[i - 1] != wPowerpointInstance.FirstMargin ||
-                        leftMargin[i - 1] != wPowerpointInstance.LeftMargin)
+                    var otherLevel = other.Item(i);
+                    if (firstMargin[i - 1] != otherLevel.FirstMargin ||
+                        leftMargin[i - 1] != otherLevel.LeftMargin)
                         return SameResult.MajorNotEqual;
                 }
             }
