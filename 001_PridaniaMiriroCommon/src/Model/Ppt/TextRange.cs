@@ -135,18 +135,18 @@ namespace Pridania.Miriro.Common.Model.Ppt
 				set { SetFromSourceValue(nameof(ActionSettings), value); }
 			}
 
-			private ActionSetting zv_ActionsSettingMouseClick;
+			private ActionSetting _actionsSettingMouseClick;
 			public ActionSetting ActionsSettingMouseClick
 			{
-				get { return zv_ActionsSettingMouseClick; }
-				private set { zv_ActionsSettingMouseClick = value; }
+				get { return _actionsSettingMouseClick; }
+				private set { _actionsSettingMouseClick = value; }
 			}
 
-			private ActionSetting zv_ActionsSettingMouseOver;
+			private ActionSetting _actionsSettingMouseOver;
 			public ActionSetting ActionsSettingMouseOver
 			{
-				get { return zv_ActionsSettingMouseOver; }
-				private set { zv_ActionsSettingMouseOver = value; }
+				get { return _actionsSettingMouseOver; }
+				private set { _actionsSettingMouseOver = value; }
 			}
 			#endregion
 
