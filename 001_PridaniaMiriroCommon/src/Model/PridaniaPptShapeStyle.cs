@@ -29,9 +29,9 @@ namespace Pridania.Miriro.Common.Model
             base.DoToTarget(target, type, doCheckPropertyValue);
         }
 
-        public override SameResult DoHasSamePropertyValues(powerpoint.Shape other, string type, IsEqualCustomMethod doIsValuse = null)
+        public override SameResult DoHasSamePropertyValues(powerpoint.Shape other, string type, IsEqualCustomMethod isEqualMethod = null)
         {
-            return base.DoHasSamePropertyValues(other, type, doIsValuse);
+            return base.DoHasSamePropertyValues(other, type, isEqualMethod);
         }
     }
 }

@@ -270,7 +270,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
                 {
                     return Layout.BoundingStyle.DoHasSamePropertyValues(adorner.BoundingShape.UnderlyingShape,
                         Common.Model.PridaniaPptTableLayoutColumn.BOUNDING_STYLE_NAME,
-                        doIsValuse: (prop, prname, val, cmp) => HasMatchingProperties(getTheRuleEvenItIsNotTrue, prop, prname, val, cmp));
+                        isEqualMethod: (prop, prname, val, cmp) => HasMatchingProperties(getTheRuleEvenItIsNotTrue, prop, prname, val, cmp));
                 }
                 else
                 {
