@@ -26,9 +26,9 @@ namespace Pridania.Miriro.Common.Model.Library {
         public override void UpdateFromShapeRange(Selection selection) {
             var shapeRange = selection.ShapeRange;
             var presentation = PridaniaFactory.TryGetInstance<Application>().Presentations.Add(MsoTriState.msoFalse);
-            var newShape = shapeRange[1];
+            var selectedShape = shapeRange[1];
             presentation.Slides.Add(PpSlideLayout.ppLayoutBlank);
-            newShape.Copy();
+            selectedShape.Copy();
             presentation.Slides[1].Shapes.PasteSpecial(PpPasteDataType.ppPasteDefault);
             presentation.DeleteUnusedMaster();
             presentation.SaveAs(this.BackPptFile(), PpSaveAsFileType.ppSaveAsDefault, MsoTriState.msoTriStateMixed);
