@@ -108,19 +108,19 @@ namespace Pridania.Miriro.Common.Model.Library
 
         public void AddAfterSlide(Slide slide)
         {
-            var temp = PridaniaFactory.TryGetInstance<Application>().Presentations.Open(BackPptFile(),
+            var backPptPresentation = PridaniaFactory.TryGetInstance<Application>().Presentations.Open(BackPptFile(),
                 MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoFalse);
             var presentation = (Presentation) slide.Parent;
 
             var indices = new System.Collections.Generic.List<int>();
-            for (var i = 1; i <= temp.Slides.Count; i++)
+            for (var i = 1; i <= backPptPresentation.Slides.Count; i++)
             {
                 indices.Add(i);
             }
 
-            temp.Slides.Range(indices.ToArray()).Copy();
+            backPptPresentation.Slides.Range(indices.ToArray()).Copy();
             presentation.Application.CommandBars.ExecuteMso("PasteSourceFormatting");
-            temp.Close();
+            backPptPresentation.Close();
         }
                
     }
