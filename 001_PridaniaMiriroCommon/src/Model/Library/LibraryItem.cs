@@ -14,7 +14,7 @@ namespace Pridania.Miriro.Common.Model.Library {
         protected string _thumbnailStr;
         private Image _thumbnail;
 
-        public abstract void UpdateFromShapeRange(Selection shapes);
+        public abstract void UpdateFromShapeRange(Selection selection);
         public abstract LibraryItem Clone();
 
         protected LibraryItem(string name, LibraryItemType type, Image image) : this(name, type) {

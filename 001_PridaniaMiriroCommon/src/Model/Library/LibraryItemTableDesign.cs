@@ -65,7 +65,7 @@ namespace Pridania.Miriro.Common.Model.Library
             }
         }
 
-        public override void UpdateFromShapeRange(Selection shapes)
+        public override void UpdateFromShapeRange(Selection selection)
         {
             throw new System.NotSupportedException();
         }
