@@ -104,17 +104,17 @@ namespace Pridania.Miriro.Common.Model.Library
         /// </summary>
         public bool ContainsColumns(IEnumerable<DataHeader> columnNames)
         {
-            var result = 0;
+            var matchCount = 0;
             if (ColumnNames.Count() > columnNames.Count()) return false; 
             foreach (var columnName in ColumnNames)
             {
                 if (columnNames.Any(header => columnName.EqualsIgnoreCaseSafe(header.DisplayValue)))
                 {
-                    result ++;
+                    matchCount ++;
                 }
             }
 
-            return result >= ColumnNames.Count() / 2;
+            return matchCount >= ColumnNames.Count() / 2;
         }
     }
 }
