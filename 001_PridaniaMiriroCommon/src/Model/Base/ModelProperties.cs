@@ -136,15 +136,15 @@ namespace Pridania.Miriro.Common.Model.Base
             {
                 if (typeof(T).IsSubclassOf(typeof(ModelProperties)))
                 {
-                    var key = Activator.CreateInstance(typeof(T), new object[] {this, name}) as object;
-                    Properties.Add(name, key);
-                    result = (T) key;
+                    var newValue = Activator.CreateInstance(typeof(T), new object[] {this, name}) as object;
+                    Properties.Add(name, newValue);
+                    result = (T) newValue;
                 }
                 else
                 {
-                    var key = Activator.CreateInstance<T>() as object;
-                    Properties.Add(name, key);
-                    result = (T)key;
+                    var newValue = Activator.CreateInstance<T>() as object;
+                    Properties.Add(name, newValue);
+                    result = (T)newValue;
                 }
             }
             else
