@@ -136,7 +136,7 @@ namespace Pridania.Miriro.Common.Model.Base
             {
                 if (typeof(T).IsSubclassOf(typeof(ModelProperties)))
                 {
-                    var newValue = Activator.CreateInstance(typeof(T), new object[] {this, name}) as object;
+                    var newValue = Activator.CreateInstance(typeof(T), new object[] {this, name});
                     Properties.Add(name, newValue);
                     result = (T) newValue;
                 }
