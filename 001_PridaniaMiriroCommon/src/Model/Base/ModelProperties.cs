@@ -462,15 +462,14 @@ namespace Pridania.Miriro.Common.Model.Base
         #region EXPERIMENTAL
         public bool HasValueLog(string propertyName, [CallerMemberName]string caller = "")
         {
-            var propName = propertyName;
             using (PridaniaLogProxy log = new PridaniaLogProxy(InstanceType.Name, caller))
             {
 
-                var result = Properties.Any(a => a.Key == propName);
+                var result = Properties.Any(a => a.Key == propertyName);
 
                 if (result == false)
                 {
-                    LogHasValueError(log, caller, propName);
+                    LogHasValueError(log, caller, propertyName);
                 }
 
                 return result;
