@@ -136,15 +136,15 @@ namespace Pridania.Miriro.Common.Model.Base
             {
                 if (typeof(T).IsSubclassOf(typeof(ModelProperties)))
                 {
-                    var key = Activator.CreateInstance(typeof(T), new object[] {this, name}) as object;
-                    Properties.Add(name, key);
-                    result = (T) key;
+                    var newValue = Activator.CreateInstance(typeof(T), new object[] {this, name});
+                    Properties.Add(name, newValue);
+                    result = (T) newValue;
                 }
                 else
                 {
-                    var key = Activator.CreateInstance<T>() as object;
-                    Properties.Add(name, key);
-                    result = (T)key;
+                    var newValue = Activator.CreateInstance<T>() as object;
+                    Properties.Add(name, newValue);
+                    result = (T)newValue;
                 }
             }
             else
@@ -462,15 +462,14 @@ namespace Pridania.Miriro.Common.Model.Base
         #region EXPERIMENTAL
         public bool HasValueLog(string propertyName, [CallerMemberName]string caller = "")
         {
-            var propName = propertyName;
             using (PridaniaLogProxy log = new PridaniaLogProxy(InstanceType.Name, caller))
             {
 
-                var result = Properties.Any(a => a.Key == propName);
+                var result = Properties.Any(a => a.Key == propertyName);
 
                 if (result == false)
                 {
-                    LogHasValueError(log, caller, propName);
+                    LogHasValueError(log, caller, propertyName);
                 }
 
                 return result;
