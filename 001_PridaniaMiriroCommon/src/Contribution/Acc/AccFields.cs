@@ -44,23 +44,15 @@ namespace Pridania.Miriro.Common.Contribution.Acc
         private void GetFieldsSafe()
         {
             this.fields = new List<AccField>();
-            var fields = this.ProxyType.InvokeMember("Fields", System.Reflection.BindingFlags.InvokeMethod, null, this.ProxyObject, null);
-            try {
-                Type fieldsProxyType = fields.GetType();
-                fieldsProxyType.InvokeMember("Refresh", System.Reflection.BindingFlags.InvokeMethod, null, fields, null);
-                var count = Convert.ToInt32(fieldsProxyType.InvokeMember("Count", System.Reflection.BindingFlags.GetProperty, null, fields, null));
-                for (int i = 0; i < count; i++)
-                {
-                    var item = fieldsProxyType.InvokeMember("Item", System.Reflection.BindingFlags.GetProperty, null, fields, new object[] { i });
-                    this.fields.Add(new AccField(item));
-                }
-            }
-            finally
+            // the proxy is the recordset's Fields collection (AccTable.Fields); Dispose releases it
+            var fields = this.ProxyObject;
+            Type fieldsProxyType = this.ProxyType;
+            fieldsProxyType.InvokeMember("Refresh", System.Reflection.BindingFlags.InvokeMethod, null, fields, null);
+            var count = Convert.ToInt32(fieldsProxyType.InvokeMember("Count", System.Reflection.BindingFlags.GetProperty, null, fields, null));
+            for (int i = 0; i < count; i++)
             {
-                if(fields is MarshalByRefObject)
-                {
-                    Marshal.ReleaseComObject(fields);
-                }
+                var item = fieldsProxyType.InvokeMember("Item", System.Reflection.BindingFlags.GetProperty, null, fields, new object[] { i });
+                this.fields.Add(new AccField(item));
             }
         }
         #region IDisposable Support
