@@ -36,9 +36,6 @@ namespace Pridania.Miriro.Common.Os.EventMonitor
         private static readonly SystemEventHook _moveSizeHook = new SystemEventHook(EVENT_SYSTEM_MOVESIZESTART, EVENT_SYSTEM_MOVESIZEEND);
         private static readonly SystemEventHook _minimizeHook = new SystemEventHook(EVENT_SYSTEM_MINIMIZESTART, EVENT_SYSTEM_MINIMIZEEND);
 
-        // Number of handlers subscribed to each hook
-        private static readonly Dictionary<SystemEventHook, int> _subscribers = new Dictionary<SystemEventHook, int>();
-
         // Handlers subscribed to each hook
         private static readonly Dictionary<SystemEventHook, List<EventHandler<SystemEventArgs>>> _handlers = new Dictionary<SystemEventHook, List<EventHandler<SystemEventArgs>>>();
 
@@ -80,7 +77,6 @@ namespace Pridania.Miriro.Common.Os.EventMonitor
 
                 hook.SystemEventRaised += handler;
                 Handlers(hook).Add(handler);
-                _subscribers[hook] = SubscriberCount(hook) + 1;
                 if (!hook.IsActive)
                 {
                     hook.IsActive = true;
@@ -93,13 +89,12 @@ namespace Pridania.Miriro.Common.Os.EventMonitor
         {
             lock (_lock)
             {
-                if (handler == null || SubscriberCount(hook) == 0 || !Handlers(hook).Remove(handler))
+                if (handler == null || !Handlers(hook).Remove(handler))
                 {
                     return;
                 }
 
                 hook.SystemEventRaised -= handler;
-                _subscribers[hook] = SubscriberCount(hook) - 1;
                 if (hook.IsActive && SubscriberCount(hook) == 0)
                 {
                     if (hook.HasHandle)
@@ -114,8 +109,7 @@ namespace Pridania.Miriro.Common.Os.EventMonitor
 
         private static int SubscriberCount(SystemEventHook hook)
         {
-            int count;
-            return _subscribers.TryGetValue(hook, out count) ? count : 0;
+            return Handlers(hook).Count;
         }
 
         private static List<EventHandler<SystemEventArgs>> Handlers(SystemEventHook hook)
