@@ -297,31 +297,11 @@ namespace Pridania.Miriro.Common.Model.Library
                 {
                     selectedItem = (T)_currentSelection;
                 }
-                else if (_currentSelection is T && !((T)_currentSelection).Name.EqualsIgnoreCaseSafe(Name.Value))
+                else if (_currentSelection is T || _currentSelection is LibraryFolder)
                 {
-                    var parentFolder = ((T)_currentSelection).ParentOfType<LibraryFolder>();
-                    if (!parentFolder.Name.EqualsIgnoreCaseSafe(Group.Value))
-                    {
-                        var itemProvider = parentFolder.ThisOrParentOfType<LibraryProvider>();
-                        parentFolder = itemProvider.ThisOrChildrenOfType<LibraryFolder>().FirstOrDefault(a => a.Name.EqualsIgnoreCaseSafe(Group.Value));
-                        if (parentFolder == null)
-                        {
-                            parentFolder = new LibraryFolder(Group.Value, itemProvider.LibraryItemType, itemProvider.IsReadonly);
-                            itemProvider.AddNode(parentFolder);
-                        }
-                    }
-
-                    selectedItem = parentFolder.ChildrenOfType<T>().FirstOrDefault(a => a.Name.EqualsIgnoreCaseSafe(Name.Value));
-                    if (selectedItem == null)
-                    {
-                        selectedItem = CreateItemCore();
-                        parentFolder.AddNode(selectedItem);
-                    }
-                }
-                else if (_currentSelection is LibraryFolder)
-                {
+                    // another item's name: saved into its folder, or the group's, as from a selected folder
                     LibraryFolder folder = null;
-                    var selectedFolder = (LibraryFolder)_currentSelection;
+                    var selectedFolder = _currentSelection as LibraryFolder ?? ((T)_currentSelection).ParentOfType<LibraryFolder>();
                     if (selectedFolder.Name.EqualsIgnoreCaseSafe(Group.Value))
                     {
                         folder = selectedFolder;
