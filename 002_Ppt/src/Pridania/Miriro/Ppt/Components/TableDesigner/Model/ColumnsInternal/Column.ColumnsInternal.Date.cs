@@ -200,16 +200,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
                     throw new ArgumentException();
                 }
 
-                var dataBoundValue = adorner.Parent.DataBoundValue();
-                DateTime dateTimeValue = dataBoundValue.TryGetConvertedValue(DateTime.MinValue);
-                if (dateTimeValue == DateTime.MinValue)
-                {
-                    double doubleValue = dataBoundValue.TryGetConvertedValue(0d);
-                    if (doubleValue != 0)
-                    {
-                        dateTimeValue = DateTime.FromOADate(doubleValue);
-                    }
-                }
+                DateTime dateTimeValue = GetBoundDateTime(adorner);
 
                 DateFormatRule rule = null;
                 if (UseConditionalFormating && DateFormatRuleExtensions.FindMatchingDateRule(ColumnConfiguration.FormatRules, dateTimeValue, ref rule))
@@ -236,7 +227,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
                     throw new ArgumentException();
                 }
 
-                DateTime dateTimeValue = getBoundDateTime(adorner);
+                DateTime dateTimeValue = GetBoundDateTime(adorner);
                 DateFormatRule getTheRuleEvenItIsNotTrue = null;
 
                 if (UseConditionalFormating && DateFormatRuleExtensions.FindMatchingDateRule(ColumnConfiguration.FormatRules, dateTimeValue, ref getTheRuleEvenItIsNotTrue))
@@ -263,7 +254,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
                     throw new ArgumentException();
                 }
 
-                DateTime dateTimeValue = getBoundDateTime(adorner);
+                DateTime dateTimeValue = GetBoundDateTime(adorner);
                 DateFormatRule getTheRuleEvenItIsNotTrue = null;
 
                 if (UseConditionalFormating && DateFormatRuleExtensions.FindMatchingDateRule(ColumnConfiguration.FormatRules, dateTimeValue, ref getTheRuleEvenItIsNotTrue))
@@ -370,7 +361,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.ColumnsInternal
             return info;
         }
 
-        private DateTime getBoundDateTime(CellAdorner adorner)
+        private DateTime GetBoundDateTime(CellAdorner adorner)
         {
             var dataBoundValue = adorner.Parent.DataBoundValue();
             DateTime dateTimeValue = dataBoundValue.TryGetConvertedValue(DateTime.MinValue);
