@@ -90,19 +90,15 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Forms
 
         private void DateFormatTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            try
-            {
-                this.formatPreviewLabel.Content = $"Your Format: {Now.ToString(formatComboBox.Text, this.GetCultureByLCID(this.LCID))}";
-            }
-            catch (FormatException)
-            {
-                this.formatPreviewLabel.Content = "Your Format: ";
-            }
-            this.okButton.IsEnabled = !string.IsNullOrWhiteSpace(formatComboBox.Text);
-
+            this.ShowPreview();
         }
 
         private void Cb_Language_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            this.ShowPreview();
+        }
+
+        private void ShowPreview()
         {
             try
             {
