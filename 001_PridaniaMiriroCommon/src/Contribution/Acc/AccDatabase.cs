@@ -13,8 +13,6 @@ namespace Pridania.Miriro.Common.Contribution.Acc
 
         private Type ProxyType;
 
-        private AccTable _accTable;
-
         private readonly Dictionary<string, AccTable> _accTables = new Dictionary<string, AccTable>();
 
         /// <summary>
@@ -83,21 +81,21 @@ namespace Pridania.Miriro.Common.Contribution.Acc
         /// <exception cref="InvalidOperationException">Thrown when failed to open the table</exception>
         public AccTable OpenTable(string tableName)
         {
-            if (!this._accTables.TryGetValue(tableName, out this._accTable))
+            if (!this._accTables.TryGetValue(tableName, out AccTable accTable))
             {
                 Execute.Call(() =>
                 {
                     var recordset = this.ProxyObject.OpenTable(tableName, Missing.Value);
 
-                    this._accTable = new AccTable(recordset);
-                    this._accTables[tableName] = this._accTable;
+                    accTable = new AccTable(recordset);
+                    this._accTables[tableName] = accTable;
                 }, e =>
                 {
                     throw new InvalidOperationException("Failed to open the table, " + tableName + ".", e);
                 }, Execute.CatchMode.CatchAndLogError);
             }
             
-            return this._accTable;
+            return accTable;
         }
         #region IDisposable Support
 
@@ -111,7 +109,6 @@ namespace Pridania.Miriro.Common.Contribution.Acc
                 table?.Dispose();
             }
             this._accTables.Clear();
-            this._accTable = null;
 
             if (this.ProxyObject != null)
             {
