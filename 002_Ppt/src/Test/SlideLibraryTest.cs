@@ -66,6 +66,32 @@ namespace Pridania.Miriro.Ppt.Test
         }
 
         [Test]
+        public void RenamingADeckMovesItsFilesUnlessTheNewNameIsTaken()
+        {
+            SelectTwoNewSlides();
+            var deck = new LibraryItemSlideDeck("Before rename", new Bitmap(8, 8));
+            var other = new LibraryItemSlideDeck("Taken name", new Bitmap(8, 8));
+            Decks.AddNode(deck);
+            Decks.AddNode(other);
+            deck.UpdateFromShapeRange(PowerPoint.ActiveWindow.Selection);
+            other.UpdateFromShapeRange(PowerPoint.ActiveWindow.Selection);
+
+            Rename(deck, "After rename");
+            Assert.That(new[] { deck.BackLibraryFile(), deck.BackPptFile() }.All(File.Exists), Is.True);
+
+            Rename(deck, "Taken name");
+            Assert.That(deck.Name, Is.EqualTo("After rename"), "the files can't move, the name comes back");
+            Assert.That(new[] { deck.BackLibraryFile(), deck.BackPptFile() }.All(File.Exists), Is.True);
+        }
+
+        private static void Rename(LibraryItem item, string name)
+        {
+            item.Commands[typeof(Common.Model.Library.Commands.CommandRenameItem)].Execute(item);
+            item.Annotation.Title.Value = name;
+            item.Annotation.IsReadOnly.Value = true;
+        }
+
+        [Test]
         public void SavingAsAFolderWritesADeckForEachSelectedSlide()
         {
             SelectTwoNewSlides();

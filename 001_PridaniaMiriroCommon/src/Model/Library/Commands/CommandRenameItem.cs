@@ -39,7 +39,11 @@ namespace Pridania.Miriro.Common.Model.Library.Commands
             string oldName = Node.TextBackup.Value;
             if (Node.Name != oldName)
             {
-                FileExtensions.TryMoveFile(Node.BackLibraryFile(oldName), Node.BackLibraryFile());
+                if (System.IO.File.Exists(Node.BackPptFile()) || !FileExtensions.TryMoveFile(Node.BackLibraryFile(oldName), Node.BackLibraryFile()))
+                {
+                    Node.Annotation.Title.Value = oldName;
+                    return;
+                }
                 FileExtensions.TryMoveFile(Node.BackPptFile(oldName), Node.BackPptFile());
             }
         }
