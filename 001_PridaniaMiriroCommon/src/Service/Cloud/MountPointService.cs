@@ -7,9 +7,9 @@ namespace Pridania.Miriro.Common.Service.Cloud
 {
     public class MountPointService
     {
-        private static readonly string RelativePathToSyncPaths = @"Software\Microsoft\Windows\CurrentVersion\SyncRootManager";
-        private static readonly string SyncRootManagerLocalPath = "DisplayNameResource";
-        private static readonly string SyncRootManagerUrlNamespace = "NamespaceCLSID";
+        private static readonly string RelativePathToSyncPaths = @"Software\SyncEngines\Providers";
+        private static readonly string SyncRootManagerLocalPath = "MountPoint";
+        private static readonly string SyncRootManagerUrlNamespace = "UrlNamespace";
 
         public IEnumerable<MountPoint> GetAllMountPoints()
         {

@@ -291,6 +291,28 @@ namespace Pridania.Miriro.Common.Test.Service.Cloud
             Assert.That(resultPath, Is.EqualTo(expectedLocalPath));
         }
 
+        [Test]
+        public void ASyncedUrlIsOpenedFromTheLocalFolderOfItsSyncRoot()
+        {
+            const string key = @"Software\SyncEngines\Providers\OneDrive\PridaniaMiriroTest";
+            var mountPoint = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Synced Documents");
+            using (var syncRoot = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
+            {
+                syncRoot.SetValue("MountPoint", mountPoint);
+                syncRoot.SetValue("UrlNamespace", "https://contoso.sharepoint.com/sites/team/Documents/");
+            }
+            try
+            {
+                var path = new NetworkPathConverter().UnifyFilePath("https://contoso.sharepoint.com/sites/team/Documents/Plan%202027.xlsx", NetworkPathConverter.Transform.TryLocal);
+
+                Assert.That(path, Is.EqualTo(System.IO.Path.Combine(mountPoint, "Plan 2027.xlsx")));
+            }
+            finally
+            {
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(key);
+            }
+        }
+
         private void SetUp()
         {
             _sut = new LocalSyncPathConverter();
