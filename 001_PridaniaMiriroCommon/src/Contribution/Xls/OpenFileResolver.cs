@@ -14,7 +14,7 @@ namespace Pridania.Miriro.Common.Contribution.Xls {
             var unifier = PridaniaFactory.GetCreateInstance<NetworkPathConverter>();
             var unifiedFileName = unifier.UnifyFilePath(fileName, NetworkPathConverter.Transform.TryLocal | NetworkPathConverter.Transform.TryUrl);
             if (unifiedFileName.IsUrl() || unifiedFileName.Exists()) {
-                return LoadWorkbook(unifiedFileName, ExcelFileOpenMode.CloseApplicationOnDispose);
+                return LoadWorkbook(unifiedFileName, ExcelFileOpenMode.CloseWorkbookOnDispose | ExcelFileOpenMode.CloseApplicationOnDispose);
             }
 
             return null;
