@@ -131,6 +131,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.Formating
 
             element.Add(new System.Xml.Linq.XElement("Value", this.Value.ToInvariantString()));
             element.Add(new System.Xml.Linq.XElement("Condition", this.Condition.ToInvariantString()));
+            element.Add(new System.Xml.Linq.XElement("IgnoreTime", this.IgnoreTime.ToInvariantString()));
             element.Add(new System.Xml.Linq.XElement("StopIfTrue", this.StopIfTrue.ToInvariantString()));
             element.Add(new System.Xml.Linq.XElement("FontColor", this.FontColor.ToInvariantString()));
             element.Add(new System.Xml.Linq.XElement("FontBold", this.FontBold.ToInvariantString()));
@@ -144,6 +145,7 @@ namespace Pridania.Miriro.Ppt.Components.TableDesigner.Model.Formating
         {
             this.Value = element.Element("Value").Value.FromInvariantString(DateTime.MinValue);
             this.Condition = element.Element("Condition").Value.FromInvariantString(DateFormatCondition.Match);
+            this.IgnoreTime = ((string)element.Element("IgnoreTime")).FromInvariantString(true);
             this.StopIfTrue = element.Element("StopIfTrue").Value.FromInvariantString(false);
             this.FontColor = element.Element("FontColor").Value.FromInvariantString();
             this.FontBold = element.Element("FontBold").Value.FromInvariantNullableString(false);
