@@ -112,6 +112,22 @@ namespace Pridania.Miriro.Ppt.Test
         }
 
         [Test]
+        public void AStylesClickActionReachesTheShapeItIsPaintedOn()
+        {
+            Shape source = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 20, 20), target = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 30, 0, 20, 20);
+            ActionSetting click = source.ActionSettings[PpMouseActivation.ppMouseClick];
+            click.Action = PpActionType.ppActionNamedSlideShow;
+            click.SlideShowName = "Short version";
+            var style = new Common.Model.Ppt.Shape();
+            style.FromSource(source);
+
+            style.DoToTarget(target, string.Empty);
+
+            click = target.ActionSettings[PpMouseActivation.ppMouseClick];
+            Assert.That(new object[] { click.Action, click.SlideShowName }, Is.EqualTo(new object[] { PpActionType.ppActionNamedSlideShow, "Short version" }));
+        }
+
+        [Test]
         public void DataIsRenderedAsColumnsAndRowsOfShapesWithTheCellTexts()
         {
             Assert.That(table.Columns.AllItems().Select(c => c.GetType()), Is.EqualTo(Kinds));

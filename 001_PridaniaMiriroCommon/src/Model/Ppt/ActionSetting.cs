@@ -32,6 +32,10 @@ namespace Pridania.Miriro.Common.Model.Ppt
 
         public override void ToTarget(Microsoft.Office.Interop.PowerPoint.ActionSetting target, List<Exception> errorLog, string type, ToTargetCustom customPassed = null)
         {
+            if (HasValue(nameof(Action)) && ToTargetCustomPassed(customPassed, nameof(Action), target))
+                target.Action = Value<PpActionType>(nameof(Action));
+            if (HasValue(nameof(target.SlideShowName)) && ToTargetCustomPassed(customPassed, nameof(target.SlideShowName), target))
+                target.SlideShowName = Value<string>(nameof(target.SlideShowName));
             if (HasValue(nameof(Hyperlink)) && ToTargetCustomPassed(customPassed, nameof(Hyperlink), target))
                 Value<Hyperlink>(nameof(Hyperlink)).DoToTarget(target.Hyperlink, errorLog, type, customPassed);
         }
