@@ -98,8 +98,8 @@ namespace Pridania.Miriro.Common.Model.Base
             get => Properties.First(a => a.Key == name).Value;
             set
             {
-                var current = Properties[name];
-                if (!EqualsValue(current, value))
+                Properties.TryGetValue(name, out var current);
+                if (!Properties.ContainsKey(name) || !EqualsValue(current, value))
                 {
                     Properties[name] = value;
                     RaisePropertyChanged(name);
