@@ -461,7 +461,7 @@ internal sealed class LayoutEngine : IDisposable
         {
             foreach (ShapeSnapshot outer in Shapes.Where(snapshot => snapshot.SecondaryAnchor == SizeMode.Fixed && snapshot.PrimaryAnchor == SizeMode.Fixed))
             {
-                if (inner != outer)
+                if (inner != outer && outer.Parent != inner)
                 {
                     // wenn Shape bereits innerhalb Shape 2 liegt, wird Shape 1 als darin befindlich gekennzeichnet.
                     if (inner.Left >= outer.Left - AlignTolerance && inner.Left + inner.Width <= outer.Left + outer.Width + AlignTolerance && inner.Top >= outer.Top - AlignTolerance && inner.Top + inner.Height <= outer.Top + outer.Height + AlignTolerance && outer.Rotation == 0)

@@ -97,6 +97,27 @@ namespace Pridania.Miriro.Ppt.Test
         }
 
         [Test]
+        public void TwoShapesOfTheSameBoundsMoveWithTheirColumn()
+        {
+            Slide slide = NewSlide();
+            Shape a = Box(slide, 100, 100), b = Box(slide, 250, 110, 40, 20), c = Box(slide, 250, 110, 40, 20);
+            using (var layout = new LayoutEngine())
+            {
+                // as the clever-cluster overlay edits the spacing
+                layout.Rows = new List<RowInfo> { new RowInfo(100, 50, RowType.Standard) };
+                layout.Columns = new List<FloatPair> { new FloatPair(100, 100), new FloatPair(234, 100) };
+                layout.Shapes = new[] { a, b, c }.Select(s => new ShapeSnapshot(s)).ToList();
+                layout.AssignAnchorsAndTags(false);
+                layout.LinkAlignedShapes();
+                layout.AlignSiblingOffsets();
+                layout.SpaceColumns(20);
+                layout.ApplyAllPositions();
+            }
+
+            Assert.That(new[] { b.Left, c.Left }, Is.EqualTo(new[] { 236f, 236f }));
+        }
+
+        [Test]
         public void FitBoxOutlinesAndOverlayCoversTheSelection()
         {
             Slide slide = NewSlide();
