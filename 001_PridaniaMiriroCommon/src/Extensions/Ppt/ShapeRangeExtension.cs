@@ -86,7 +86,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
             
             var app = PridaniaFactory.GetInstance<Microsoft.Office.Interop.PowerPoint.Application>();
             var slide = app.ActiveSlide(true, false);
-            var selectedRange = app.ActiveWindow.Selection.ShapeRange;
+            var selectedRange = app.ActiveWindow.Selection.Type == PpSelectionType.ppSelectionShapes ? app.ActiveWindow.Selection.ShapeRange : null;
             
             if (height == 0 || width == 0)
             {
@@ -124,7 +124,7 @@ namespace Pridania.Miriro.Common.Extensions.Ppt
                 helper.Delete();
             }
 
-            selectedRange.Select();
+            selectedRange?.Select();
             
             return path;
         }
