@@ -42,7 +42,7 @@ namespace Pridania.Miriro.Xls.Components.TemplateTooling.Commands
         {
             var sheetContext = PridaniaFactory.GetInstance<ExcelSheetContext>();
             var data = ActiveSheetExtensions.HasListObject(sheetContext)
-                ? new ExcelDataReader().ReadListObject(PridaniaFactory.GetInstance<ExcelSheetContext>().GetActiveCell().ListObject, IndicesType.ByFilter)
+                ? new ExcelDataReader().ReadListObject(PridaniaFactory.GetInstance<ExcelSheetContext>().GetActiveCell().ListObject, Type)
                 : new ExcelDataReader().ReadActiveSheet(Type, 99999);
 
             var progressService = new TableDesignerServiceProgress();
