@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using Pridania.Miriro.Common.Service.Client;
 using Pridania.Miriro.Common.Utils;
+using Pridania.Miriro.Common.Win32;
 
 namespace Pridania.Miriro.Common.Updater
 {
@@ -84,6 +85,10 @@ namespace Pridania.Miriro.Common.Updater
             {
                 var setupPath = Path.Combine(Path.GetTempPath(), "PridaniaMiriro", latest.ToString(), SetupFileName);
                 DownloadClient.DownloadFile(ServerFileUrl(SetupFileName), setupPath, TimeoutMilliseconds * 6);
+                if (!WinTrust.IsSignatureTrusted(setupPath))
+                {
+                    throw new InvalidOperationException($"Setup of version {latest} has no valid signature of a trusted publisher");
+                }
 
                 using (var setup = Process.Start(new ProcessStartInfo(setupPath, SetupArguments) { UseShellExecute = false }))
                 {
