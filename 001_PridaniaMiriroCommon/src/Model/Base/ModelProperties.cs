@@ -98,8 +98,7 @@ namespace Pridania.Miriro.Common.Model.Base
             get => Properties.First(a => a.Key == name).Value;
             set
             {
-                Properties.TryGetValue(name, out var current);
-                if (!Properties.ContainsKey(name) || !EqualsValue(current, value))
+                if (!Properties.TryGetValue(name, out var current) || !EqualsValue(current, value))
                 {
                     Properties[name] = value;
                     RaisePropertyChanged(name);

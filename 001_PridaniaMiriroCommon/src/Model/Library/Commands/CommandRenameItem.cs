@@ -39,7 +39,7 @@ namespace Pridania.Miriro.Common.Model.Library.Commands
             string oldName = Node.TextBackup.Value;
             if (Node.Name != oldName)
             {
-                if (System.IO.File.Exists(Node.BackPptFile()) || !FileExtensions.TryMoveFile(Node.BackLibraryFile(oldName), Node.BackLibraryFile()))
+                if (Node.BackPptFile().Exists() || !FileExtensions.TryMoveFile(Node.BackLibraryFile(oldName), Node.BackLibraryFile()))
                 {
                     Node.Annotation.Title.Value = oldName;
                     return;
